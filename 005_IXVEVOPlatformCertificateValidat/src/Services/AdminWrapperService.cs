@@ -1,0 +1,17 @@
+using System.Security.Principal;
+
+namespace IXVEVO.PlatformCertificate.Validation.Commons.Services
+{
+    public class AdminWrapperService : IAdminWrapperService
+    {
+        /// <summary>
+        /// Checks membership of the current Windows identity in the built-in Administrators role.
+        /// </summary>
+        public bool IsAdmin()
+        {
+            var identity = WindowsIdentity.GetCurrent();
+            var principal = new WindowsPrincipal(identity);
+            return principal.IsInRole(WindowsBuiltInRole.Administrator);
+        }
+    }
+}

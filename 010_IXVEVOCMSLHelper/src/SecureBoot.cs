@@ -1,0 +1,6 @@
+using IXVEVO.SecureUtilityLib.ProtectedKeyManager;
+using System.Security;
+
+namespace IXVEVO.CMSLHelper
+{
+}

@@ -1,0 +1,5 @@
+using IXVEVO.ExternalDisplayControl.ColorCalibration.Struct;
+
+namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Common
+{
+}

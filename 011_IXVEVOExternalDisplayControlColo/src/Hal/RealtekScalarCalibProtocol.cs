@@ -1,0 +1,3 @@
+namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Hal
+{
+}

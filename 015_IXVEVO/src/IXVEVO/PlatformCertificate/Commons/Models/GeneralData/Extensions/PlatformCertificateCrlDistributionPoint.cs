@@ -1,0 +1,34 @@
+using Org.BouncyCastle.Asn1;
+
+namespace IXVEVO.PlatformCertificate.Commons.Models.GeneralData.Extensions
+{
+    /// <summary>
+    /// CRL Distribution Points
+    /// https://www.ietf.org/rfc/rfc3280.txt
+    /// </summary>
+    public class PlatformCertificateCrlDistributionPoint : Asn1Encodable
+    {
+        /// <summary>
+        /// The value of the distributionPoint DistributionPoint
+        /// </summary>
+        public string? DistributionPoint { get; init; }
+
+        /// <summary>
+        /// constructor
+        /// </summary>
+        /// <param name="distributionPoint"></param>
+        public PlatformCertificateCrlDistributionPoint(string distributionPoint)
+        {
+            // Stored as given; the property allows null even though this parameter does not.
+            DistributionPoint = distributionPoint;
+        }
+
+        /// <inheritdoc/>
+        public override Asn1Object ToAsn1Object()
+        {
+            // Encodes just the text of the distribution point as a UTF8 string, not a
+            // DistributionPoint structure.
+            return new DerUtf8String(DistributionPoint);
+        }
+    }
+}

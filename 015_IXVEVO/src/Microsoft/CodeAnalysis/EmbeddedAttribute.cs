@@ -1,0 +1,8 @@
+namespace Microsoft.CodeAnalysis
+{
+    /// <summary>
+    /// Embed
+    /// </summary>
+    internal sealed class EmbeddedAttribute : Attribute
+    { }
+}

@@ -1,0 +1,16 @@
+#if !NETSTANDARD2_1_OR_GREATER
+using System.ComponentModel;
+
+// ReSharper disable once CheckNamespace
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>
+    /// Reserved to be used by the compiler for tracking metadata.
+    /// This class should not be used by developers in source code.
+    /// </summary>
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    internal class IsExternalInit
+    {
+    }
+}
+#endif
