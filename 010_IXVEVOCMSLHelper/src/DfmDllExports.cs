@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using IXVEVO.SecureUtilityLib.ProtectedKeyManager;
 using System.Security;
 
 namespace IXVEVO.CMSLHelper

@@ -85,6 +85,21 @@ namespace IXVEVO.CMSLHelper
 
 
     /// <summary>
+    /// Day of a sure-recover schedule, one byte: 0 = not scheduled, 1 = Sunday ... 7 = Saturday.
+    /// </summary>
+    public enum surerecover_day_of_week : byte
+    {
+        None      = 0,
+        Sunday    = 1,
+        Monday    = 2,
+        Tuesday   = 3,
+        Wednesday = 4,
+        Thursday  = 5,
+        Friday    = 6,
+        Saturday  = 7,
+    };
+
+    /// <summary>
     /// Four single-byte fields give a packed size of 4 bytes. A window_size of 0 means no schedule,
     /// and the other fields are then ignored.
     /// </summary>

@@ -1,5 +1,4 @@
 using System.Runtime.InteropServices;
-using IXVEVO.SecureUtilityLib.ProtectedKeyManager;
 using System.Threading;
 using System.Security;
 

@@ -1,4 +1,3 @@
-using IXVEVO.SecureUtilityLib.ProtectedKeyManager;
 using System.Security;
 
 namespace IXVEVO.CMSLHelper

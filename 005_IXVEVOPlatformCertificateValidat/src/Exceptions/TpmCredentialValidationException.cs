@@ -111,12 +111,12 @@ namespace IXVEVO.PlatformCertificate.Validation.Commons.Exceptions
         public static TpmCredentialValidationException CabSignatureError(string reason)
         {
             // The message carries the CabFileProcessingError code, while the exception's ErrorCode
-            // is SignatureValidationError. The two codes differ by construction.
+            // is FailedSignatureVerification. The two codes differ by construction.
             var errorInstance = new ErrorInstance(
                 ErrorCatalog.GetCode(ErrorCodes.CabFileProcessingError),
                 $"Failed to validate CAB file signature. Reason: {reason}"
             );
-            return new TpmCredentialValidationException((int)ErrorCodes.SignatureValidationError,
+            return new TpmCredentialValidationException((int)ErrorCodes.FailedSignatureVerification,
                 errorInstance.ToString());
         }
 
@@ -134,7 +134,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Commons.Exceptions
                 $"Failed to validate CAB file signature. Reason: {reason}"
             );
             // Same pairing of codes as the overload above, plus the inner exception.
-            return new TpmCredentialValidationException((int)ErrorCodes.SignatureValidationError,
+            return new TpmCredentialValidationException((int)ErrorCodes.FailedSignatureVerification,
                 errorInstance.ToString(), innerException);
         }
     }

@@ -93,6 +93,14 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.Utility
         }
 
         /// <summary>
+        /// Returns the hexadecimal value in as many bytes as its digits take.
+        /// </summary>
+        internal static byte[] GetOctetByteArray(string value)
+        {
+            return GetOctetByteArray(value, (value.Length + 1) / 2);
+        }
+
+        /// <summary>
         /// Each group of 8 binary digits becomes one byte; leftover digits beyond a multiple of 8
         /// are dropped.
         /// </summary>
@@ -101,7 +109,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.Utility
             return Enumerable.Range(0, bitString.Length / 8).Select(pos => Convert.ToByte(bitString.Substring(pos * 8, 8), 2)).ToArray();
         }
 
-        internal static byte[] ConvertHexStringToByteArray(string hexString)
+        internal static byte[] ConvertHexStringToByteArray(this string hexString)
         {
             byte[] byteArr = new byte[hexString.Length / 2];
             for (int i = 0; i < hexString.Length; i += 2)

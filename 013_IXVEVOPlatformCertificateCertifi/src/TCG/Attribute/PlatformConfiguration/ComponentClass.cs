@@ -34,7 +34,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.PlatformC
         {
             var asn1EncodableVector = new Asn1EncodableVector();
             asn1EncodableVector.Add(new DerObjectIdentifier(ComponentClassRegistry));
-            asn1EncodableVector.Add(new DerOctetString(Helper.GetOctetByteArray(ComponentClassValue)));
+            asn1EncodableVector.Add(new DerOctetString(Helper.GetOctetByteArray(ComponentClassValue, 4)));
 
             return new DerSequence(asn1EncodableVector);
         }

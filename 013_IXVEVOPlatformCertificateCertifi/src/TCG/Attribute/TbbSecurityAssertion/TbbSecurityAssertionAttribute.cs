@@ -90,7 +90,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.TbbSecuri
             {
                 // A BOOLEAN is added only when true, so false and absent encode the same way. It
                 // carries no context tag, and its position follows the rtmType entry.
-                asn1EncodableVector.Add(new DerBoolean(true));
+                asn1EncodableVector.Add(DerBoolean.True);
             }
 
             // Null and empty URIs are both left out. Any non-empty value is written as IA5String,
