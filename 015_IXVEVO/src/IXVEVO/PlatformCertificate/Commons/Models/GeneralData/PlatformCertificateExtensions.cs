@@ -69,7 +69,7 @@ namespace IXVEVO.PlatformCertificate.Commons.Models.GeneralData
             // empty list here.
             Asn1Object id_pkix_authorityInfoAccess = BouncyCastleExtension.GetExtensionAsn1Object(certificate, "1.3.6.1.5.5.7.1.1"); // Id_pkix_authorityInfoAccess
             // Every access description is kept, in certificate order.
-            var accessDescriptions = AuthorityInformationAccess.GetInstance(id_pkix_authorityInfoAccess).GetAccessDescriptions();
+            var accessDescriptions = Asn1Sequence.GetInstance(id_pkix_authorityInfoAccess).Cast<Asn1Encodable>().Select(AccessDescription.GetInstance);
             foreach (AccessDescription accessDescri in accessDescriptions)
             {
                 PlatformCertificateAuthorityInfoAccess.Add(new PlatformCertificateAuthorityInfoAccess(accessDescri));

@@ -66,7 +66,7 @@ namespace IXVEVO.PlatformCertificate.Commons.Models.GeneralData.Extensions
             string authorityCertSerialNumber = authorityKeyIdentifier.AuthorityCertSerialNumber?.ToString() ?? string.Empty;
             // Renders the key bytes as uppercase hex pairs joined by dashes, e.g. bytes 0x0A 0xFF
             // give "0A-FF".
-            string keyIdentifier = BitConverter.ToString(authorityKeyIdentifier.GetKeyIdentifier());
+            string keyIdentifier = BitConverter.ToString(authorityKeyIdentifier.GetKeyIdentifier() ?? Array.Empty<byte>());
             
             KeyIdentifier = keyIdentifier;
             AuthorityCertIssuer = authorityCertIssuer;

@@ -1,4 +1,5 @@
 using Org.BouncyCastle.Asn1;
+using Org.BouncyCastle.Asn1.X509;
 
 namespace IXVEVO.PlatformCertificate.Commons.Models.GeneralData.Extensions
 {
@@ -21,6 +22,19 @@ namespace IXVEVO.PlatformCertificate.Commons.Models.GeneralData.Extensions
         {
             // Stored as given; the property allows null even though this parameter does not.
             DistributionPoint = distributionPoint;
+        }
+
+        /// <summary>
+        /// constructor
+        /// </summary>
+        /// <param name="distributionPoint">Its full name's URIs are kept, joined by ", "; none gives an empty string.</param>
+        public PlatformCertificateCrlDistributionPoint(DistributionPoint distributionPoint)
+        {
+            var name = distributionPoint.DistributionPointName;
+            var names = name?.Type == DistributionPointName.FullName ? GeneralNames.GetInstance(name.Name).GetNames() : System.Array.Empty<GeneralName>();
+            DistributionPoint = string.Join(", ", names
+                .Where(generalName => generalName.TagNo == GeneralName.UniformResourceIdentifier)
+                .Select(generalName => DerIA5String.GetInstance(generalName.Name).GetString()));
         }
 
         /// <inheritdoc/>
