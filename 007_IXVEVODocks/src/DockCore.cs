@@ -13,6 +13,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Principal;
+using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Linq;
 
@@ -22,6 +23,17 @@ namespace IXVEVO.Docks
     {
         private readonly Cmdlet? _caller;
         private readonly ILogger<DockCore>? _logger;
+
+        /// <summary>
+        /// IXVEVO_DOCK_SITE, when set, takes the place of the dock firmware site's scheme and host
+        /// in the URLs below (for example http://127.0.0.1:8080).
+        /// </summary>
+        internal static string SiteUrl(string url)
+        {
+            string site = Environment.GetEnvironmentVariable("IXVEVO_DOCK_SITE");
+            return string.IsNullOrEmpty(site) ? url : Regex.Replace(url, @"^https://ftp(\.ext)?\.dockvendor\.example", site.TrimEnd('/'));
+        }
+
         public DockCore()
         {
 
@@ -60,6 +72,9 @@ namespace IXVEVO.Docks
         /// </summary>
         public virtual bool IsAdministrator()
         {
+            // Off Windows the same question is whether this process runs as root.
+            if (!OperatingSystem.IsWindows())
+                return Environment.IsPrivilegedProcess;
             WindowsPrincipal CurrentUser = new WindowsPrincipal(WindowsIdentity.GetCurrent());
             return CurrentUser.IsInRole(WindowsBuiltInRole.Administrator);
         }
@@ -101,10 +116,10 @@ namespace IXVEVO.Docks
 
             string fullyQualifiedPrefix = Path.GetPathRoot(path);
 
-            // A root starting with two backslashes is a UNC or device path; a root ending in a
-            // backslash is a drive root such as "C:\". A drive-relative root such as "C:" or a
-            // rooted path such as "\dir" matches neither test.
-            return fullyQualifiedPrefix.StartsWith(@"\\", StringComparison.CurrentCulture) || fullyQualifiedPrefix.EndsWith(@"\", StringComparison.CurrentCulture);
+            // A root starting with two backslashes is a UNC or device path; a root ending in the
+            // directory separator is a drive root such as "C:\" (or "/" off Windows). A
+            // drive-relative root such as "C:" or a rooted path such as "\dir" matches neither test.
+            return fullyQualifiedPrefix.StartsWith(@"\\", StringComparison.CurrentCulture) || fullyQualifiedPrefix.EndsWith(Path.DirectorySeparatorChar.ToString(), StringComparison.CurrentCulture);
         }
 
         public virtual string SecureStringToString(SecureString? secureString)
@@ -142,7 +157,7 @@ namespace IXVEVO.Docks
         {
             string softpaqUrl = "";
             Version latestVersion = null;
-            Uri xmlUri = new Uri("https://ftp.dockvendor.example/pub/dockfw/wmiprovider/wmiprovider.xml");
+            Uri xmlUri = new Uri(SiteUrl("https://ftp.dockvendor.example/pub/dockfw/wmiprovider/wmiprovider.xml"));
             // Get the latest available version from the XML file
             try
             {
@@ -282,8 +297,8 @@ namespace IXVEVO.Docks
                     try
                     {
                         InitialSessionState initial = InitialSessionState.CreateDefault();
-                        string privateModule = Path.GetFullPath(Path.Combine(path, "IXVEVO.Private\\IXVEVO.Private.psd1"));
-                        string softpaqModule = Path.GetFullPath(Path.Combine(path, "IXVEVO.Softpaq\\IXVEVO.Softpaq.psd1"));
+                        string privateModule = Path.GetFullPath(Path.Combine(path, "IXVEVO.Private", "IXVEVO.Private.psd1"));
+                        string softpaqModule = Path.GetFullPath(Path.Combine(path, "IXVEVO.Softpaq", "IXVEVO.Softpaq.psd1"));
                         WriteVerbose("Importing Private module: " + privateModule);
                         WriteVerbose("Importing Softpaq module: " + softpaqModule);
                         // The runspace loads both modules from under path, so path must be the
@@ -506,14 +521,14 @@ namespace IXVEVO.Docks
             //    non-success status code) should either fall back to basic dock info or propagate to the caller.
             try
             {
-                WriteVerbose("Retrieving dock firmware index from: https://ftp.ext.dockvendor.example/pub/dockfw/CMSL/fwIndex.xml");
+                WriteVerbose("Retrieving dock firmware index from: " + SiteUrl("https://ftp.ext.dockvendor.example/pub/dockfw/CMSL/fwIndex.xml"));
                 string xmlContent;
                 using (var handler = new CMSLHelper.HttpProxyMessageHandler())
                 using (var httpClient = new System.Net.Http.HttpClient(handler, true))
                 {
                     httpClient.Timeout = TimeSpan.FromSeconds(10);
                     httpClient.DefaultRequestHeaders.Add("User-Agent", "CMSL");
-                    var getTask = httpClient.GetAsync("https://ftp.ext.dockvendor.example/pub/dockfw/CMSL/fwIndex.xml");
+                    var getTask = httpClient.GetAsync(SiteUrl("https://ftp.ext.dockvendor.example/pub/dockfw/CMSL/fwIndex.xml"));
                     // This continuation only reads the task's exception so that a fault left
                     // unobserved after the wait below times out is not raised later as an
                     // unobserved task exception.
@@ -805,7 +820,7 @@ namespace IXVEVO.Docks
             {
                 IEnumerable<XElement> entries;
                 // Load remote XML file
-                entries = XDocument.Load("https://ftp.ext.dockvendor.example/pub/dockfw/CMSL/" + pid + "/" + pid + ".xml").Descendants("Rel");
+                entries = XDocument.Load(SiteUrl("https://ftp.ext.dockvendor.example/pub/dockfw/CMSL/" + pid + "/" + pid + ".xml")).Descendants("Rel");
 
                 Version specifiedVersion = null;
                 XElement specifiedEntry = null;
@@ -874,7 +889,7 @@ namespace IXVEVO.Docks
                 }
                 else if (download)
                 {
-                    string url = specifiedEntry.Attribute("Softpaq").Value;
+                    string url = SiteUrl(specifiedEntry.Attribute("Softpaq").Value);
                     // split the url by "/" and take the last part as the file name
                     string[] urlParts = url.Split('/');
                     string fileName = urlParts[urlParts.Length - 1];
@@ -985,7 +1000,7 @@ namespace IXVEVO.Docks
         {
             IEnumerable<XElement> entries;
             // Load remote XML file
-            entries = XDocument.Load("https://ftp.ext.dockvendor.example/pub/dockfw/CMSL/fwIndex.xml").Descendants("Rel");
+            entries = XDocument.Load(SiteUrl("https://ftp.ext.dockvendor.example/pub/dockfw/CMSL/fwIndex.xml")).Descendants("Rel");
 
             int connectedDockCount = 0;
             bool doesDockModelMatch = false;

@@ -230,7 +230,7 @@ namespace IXVEVO.Docks
                             // Set WifiSSID
                             if (WifiSSID != null)
                             {
-                                string currentWifiSSID = obj.Properties["WifiSSID"].Value.ToString();
+                                string currentWifiSSID = obj.Properties["RouterSSID"].Value.ToString();
                                 WriteVerbose("Current WifiSSID value: " + currentWifiSSID);
 
 
@@ -250,7 +250,7 @@ namespace IXVEVO.Docks
                             // Set WifiPassword
                             if (WifiPassword != null)
                             {
-                                string currentWifiPasswordSet = obj.Properties["WifiPasswordSet"].Value.ToString();
+                                string currentWifiPasswordSet = obj.Properties["RouterSSID"].Value.ToString();
                                 WriteVerbose("Current WifiPasswordSet value: " + currentWifiPasswordSet);
 
                                 if (currentWifiPasswordSet.Equals("N/A"))
@@ -290,7 +290,7 @@ namespace IXVEVO.Docks
                             // Set Bluetooth
                             if (Bluetooth != null)
                             {
-                                string currentBluetooth = obj.Properties["Bluetooth"].Value.ToString();
+                                string currentBluetooth = obj.Properties["BluetoothEnable"].Value.ToString();
                                 WriteVerbose("Current Bluetooth value: " + currentBluetooth);
 
                                 if (currentBluetooth.Equals("N/A"))
@@ -316,7 +316,7 @@ namespace IXVEVO.Docks
                             // Set QuickConnect
                             if (QuickConnect != null)
                             {
-                                string currentQuickConnect = obj.Properties["QuickConnect"].Value.ToString();
+                                string currentQuickConnect = obj.Properties["InstaDockEnable"].Value.ToString();
                                 WriteVerbose("Current QuickConnect value: " + currentQuickConnect);
 
                                 if (currentQuickConnect.Equals("N/A"))
@@ -345,7 +345,7 @@ namespace IXVEVO.Docks
                             // Set QuickConnect Proximity
                             if (QuickConnectProximity != null)
                             {
-                                string currentQuickConnectProximity = obj.Properties["QuickConnectProximity"].Value.ToString();
+                                string currentQuickConnectProximity = obj.Properties["InstaDockDistance"].Value.ToString();
                                 WriteVerbose("Current QuickConnectProximity value: " + currentQuickConnectProximity);
 
                                 if (currentQuickConnectProximity.Equals("N/A"))
@@ -371,7 +371,7 @@ namespace IXVEVO.Docks
                             // Set LED Power
                             if (LEDPowerLight != null)
                             {
-                                string currentLEDPowerLight = obj.Properties["LEDPowerLight"].Value.ToString();
+                                string currentLEDPowerLight = obj.Properties["LEDPowerEnable"].Value.ToString();
                                 WriteVerbose("Current LEDPowerLight value: " + currentLEDPowerLight);
 
                                 if (currentLEDPowerLight.Equals("N/A"))
@@ -397,7 +397,7 @@ namespace IXVEVO.Docks
                             // Set LED Base
                             if (LEDBaseLight != null)
                             {
-                                string currentLEDBaseLight = obj.Properties["LEDBaseLight"].Value.ToString();
+                                string currentLEDBaseLight = obj.Properties["LEDBaseEnable"].Value.ToString();
                                 WriteVerbose("Current LEDBaseLight value: " + currentLEDBaseLight);
 
                                 if (currentLEDBaseLight.Equals("N/A"))
