@@ -9,6 +9,9 @@ namespace IXVEVO.PlatformCertificate.Validation.Commons.Services
         /// </summary>
         public bool IsAdmin()
         {
+            // Off Windows the same question is whether this process runs as root.
+            if (!OperatingSystem.IsWindows())
+                return Environment.IsPrivilegedProcess;
             var identity = WindowsIdentity.GetCurrent();
             var principal = new WindowsPrincipal(identity);
             return principal.IsInRole(WindowsBuiltInRole.Administrator);
