@@ -1,15 +1,10 @@
 using IXVEVO.ExternalControl.Log;
-using IXVEVO.ExternalControl.Log.Logger;
-using IXVEVO.ExternalControl.Log.Util;
 using IXVEVO.ExternalDisplayControl.Enumerations;
-using IXVEVO.ExternalDisplayControl.Factories;
 using IXVEVO.ExternalDisplayControl.Interfaces;
-using IXVEVO.ExternalDisplayControl.Interfaces.Camera;
 using IXVEVO.ExternalDisplayControl.Interfaces.Model;
 using IXVEVO.ExternalDisplayControl.Interfaces.Model.Camera;
 using IXVEVO.ExternalDisplayControl.Model;
 using IXVEVO.ExternalDisplayControl.Utilities;
-using IXVEVO.ExternalDisplayControl.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Tracing;
@@ -311,9 +306,9 @@ namespace IXVEVO.ExternalDisplayControl
                     {
                         isSuccess = MonitorHelper.Instance.GetContinuousVCPFeatureValue(serialNumber, VCPMasterFunction.AudioMuteOrScreenBlank, out int mValue);
                         // Muted only when the raw continuous value equals the enum value of
-                        // AudioMuteOrScreenBlank. Any other value, including 0 after a failed
+                        // AudioMuteMuteAudio. Any other value, including 0 after a failed
                         // read, reads as unmuted.
-                        speakerMuteStatus = (mValue == (int)VCPSubFunction.AudioMuteOrScreenBlank);
+                        speakerMuteStatus = (mValue == (int)VCPSubFunction.AudioMuteMuteAudio);
                         _logger.WriteLog(EventLevel.Informational, $"DisplayControls::GetSpeakerMuteStatus : Speaker mute status is set through VCP invocation. Status = {isSuccess}, mValue = {mValue} and speakerMuteStatus = {speakerMuteStatus}");
                     }
                 }

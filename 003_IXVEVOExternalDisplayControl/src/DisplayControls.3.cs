@@ -1,8 +1,6 @@
 using IXVEVO.DesktopPartition;
 using IXVEVO.DesktopPartition.Controls;
 using IXVEVO.ExternalControl.Log;
-using IXVEVO.ExternalDisplayControl.AppData;
-using IXVEVO.ExternalDisplayControl.Contracts;
 using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalDisplayControl.Interfaces;
 using IXVEVO.ExternalDisplayControl.Model;
@@ -659,7 +657,7 @@ namespace IXVEVO.ExternalDisplayControl
             if (MonitorHelper.Instance.GetMonitorInfo(serialNumber, out retrievedMonitor))
             {
                 partition = new List<IPartition>();
-                var partitions = _deskTopPartitionHandler.GetPartition(retrievedMonitor.SerialNumber, ref isCustom);
+                var partitions = _deskTopPartitionHandler.GetPartition(retrievedMonitor.SerialNumber, out isCustom);
                 // Standard layouts keep their grid fields. Custom layouts carry only Index and
                 // Rect.
                 if (!isCustom)
@@ -702,7 +700,7 @@ namespace IXVEVO.ExternalDisplayControl
             if (MonitorHelper.Instance.GetMonitorInfo(serialNumber, out retrievedMonitor))
             {
                 partition = new List<IPartition>();
-                var partitions = _deskTopPartitionHandler.GetPartition(retrievedMonitor.SerialNumber, ref isCustom, ref ID);
+                var partitions = _deskTopPartitionHandler.GetPartition(retrievedMonitor.SerialNumber, out isCustom, out ID);
                 if (!isCustom)
                 {
                     partitions.ForEach(p => partition.Add(new Partition()
@@ -738,7 +736,7 @@ namespace IXVEVO.ExternalDisplayControl
             MonitorInfo retrievedMonitor = null;
             if (MonitorHelper.Instance.GetMonitorInfo(serialNumber, out retrievedMonitor))
             {
-                List<DesktopPartition.Interfaces.IPartition> customPartitions = new List<DesktopPartition.Interfaces.IPartition>();
+                List<IXVEVO.DesktopPartition.Interfaces.IPartition> customPartitions = new List<IXVEVO.DesktopPartition.Interfaces.IPartition>();
                 // A null partitions list clears the custom layout to empty rather than throwing
                 // here.
                 partitions?.ForEach(p => customPartitions.Add(new CustomPartition(p.Index, p.Rect)));

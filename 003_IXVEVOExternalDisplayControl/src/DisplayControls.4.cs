@@ -1,10 +1,7 @@
-using HidLibrary;
 using IXVEVO.DesktopPartition;
+using IXVEVO.DesktopPartition.Interfaces;
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.Enumerations;
-using IXVEVO.ExternalDisplayControl.Handlers.DesktopPartition;
-using IXVEVO.ExternalDisplayControl.Handlers.FirmwareUpdate;
-using IXVEVO.ExternalDisplayControl.Handlers.LightSensor;
 using IXVEVO.ExternalDisplayControl.Helpers;
 using IXVEVO.ExternalDisplayControl.Interfaces;
 using IXVEVO.ExternalDisplayControl.Interfaces.FirmwareUpdate;
@@ -12,7 +9,6 @@ using IXVEVO.ExternalDisplayControl.Model;
 using IXVEVO.ExternalDisplayControl.Model.Calibration;
 using IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate;
 using IXVEVO.ExternalDisplayControl.MonitorDetails;
-using IXVEVO.ExternalDisplayControl.RecipeConfiguration;
 using IXVEVO.ExternalDisplayControl.Utilities;
 using Microsoft.Win32;
 using System;
@@ -102,7 +98,7 @@ namespace IXVEVO.ExternalDisplayControl
         public Model.DesktopPartition.PartitionRectModel RemovePartitionWindows(IntPtr hwnd, out StringBuilder windowtitle, out string partitionUniqueId)
         {
             var desPartitonRectModel = new Model.DesktopPartition.PartitionRectModel();
-            DesktopPartition.Model.PartitionRectModel rec = _deskTopPartitionHandler.RemovePartitionWindows(hwnd, DisplayUtil.CurrentDPI, out windowtitle, out partitionUniqueId);
+            IXVEVO.DesktopPartition.Model.PartitionRectModel rec = _deskTopPartitionHandler.RemovePartitionWindows(hwnd, DisplayUtil.CurrentDPI, out windowtitle, out partitionUniqueId);
 
             desPartitonRectModel.Top = rec.Top;
             desPartitonRectModel.Bottom = rec.Bottom;
@@ -129,7 +125,7 @@ namespace IXVEVO.ExternalDisplayControl
         /// </summary>
         public bool MoveAppToPartition(string appName, Model.DesktopPartition.PartitionRectModel rect)
         {
-            DesktopPartition.Model.PartitionRectModel rec = new DesktopPartition.Model.PartitionRectModel();
+            IXVEVO.DesktopPartition.Model.PartitionRectModel rec = new IXVEVO.DesktopPartition.Model.PartitionRectModel();
 
             rec.Top = rect.Top;
             rec.Bottom = rect.Bottom;

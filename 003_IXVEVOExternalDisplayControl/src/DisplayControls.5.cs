@@ -1,4 +1,5 @@
 using IXVEVO.ExternalDisplayControl.Enumerations;
+using IXVEVO.ExternalDisplayControl.Helpers;
 using IXVEVO.ExternalDisplayControl.Interfaces;
 using IXVEVO.ExternalDisplayControl.Model;
 using IXVEVO.ExternalDisplayControl.Model.Camera;
@@ -124,7 +125,7 @@ namespace IXVEVO.ExternalDisplayControl
         {
             _logger.WriteLog(EventLevel.Informational, "DisplayControls : Inside SetResponseTime");
             // Anything other than On, Default included, is written as Off.
-            VCPSubFunction vcpSubFunction = status == OnOffStatus.On ? VCPSubFunction.PersistenUSBCInputStateOn : VCPSubFunction.PersistenusbCInputStateoff;
+            VCPSubFunction vcpSubFunction = status == OnOffStatus.On ? VCPSubFunction.PersistenUSBCInputStateOn : VCPSubFunction.PersistenUSBCInputStateOff;
             return MonitorHelperInstance.SetNonContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.PersistentUSBCInputState, serialNumber, vcpSubFunction);
         }
 
@@ -391,7 +392,7 @@ namespace IXVEVO.ExternalDisplayControl
                     _logger.WriteLog(EventLevel.Informational, "DisplayControls : USB Connection available ");
                     return true;
                 }
-                else if (IXVEVO.ExternalDisplayControl.ColorCalibration.Helper.RealtekCommandsHelper.InitializeRealtekHub(serialNumber, ref isInternalScalar))
+                else if (IXVEVO.ExternalDisplayControl.ColorCalibration.Helper.RealtekCommandsHelper.InitializeRealtekHub(serialNumber, out isInternalScalar))
                 {
                     IXVEVO.ExternalDisplayControl.ColorCalibration.Helper.RealtekCommandsHelper.CloseRealtekHubDevice();
                     _logger.WriteLog(EventLevel.Informational, "DisplayControls : Realtek USB Connection available ");
@@ -531,7 +532,7 @@ namespace IXVEVO.ExternalDisplayControl
 
                     retValue = MonitorHelper.Instance.GetNonContinuousVCPFeatureWithErrorCode(serialNumber, VCPMasterFunction.DSCSwitch, out VCPSubFunction vcpSubFunction);
                     // Supported here means the DSC switch currently reads On.
-                    status = vcpSubFunction == VCPSubFunction.DSCOn ? SupportStatus.Supported : SupportStatus.Unsupported;
+                    status = vcpSubFunction == VCPSubFunction.DSCOn ? SupportStatus.On : SupportStatus.Unsupported;
                 }
             }
             catch (Exception ex)

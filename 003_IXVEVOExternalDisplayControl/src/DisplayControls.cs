@@ -245,7 +245,7 @@ namespace IXVEVO.ExternalDisplayControl
         /// </summary>
         private string Version => Assembly.GetExecutingAssembly()?.GetCustomAttribute<AssemblyFileVersionAttribute>()?.Version ?? "Unknown";
         
-        private void _deskTopPartitionHandler_OnWindowDropped(DesktopPartition.Interop.DragDropEventArgs e)
+        private void _deskTopPartitionHandler_OnWindowDropped(IXVEVO.DesktopPartition.Interop.DragDropEventArgs e)
         {
             Interops.DragDropEventArgs eArgs = new Interops.DragDropEventArgs(e.HWND,e.Pt.x,e.Pt.y);
             OnWindowDropped?.Invoke(eArgs);

@@ -1,22 +1,10 @@
-using HidLibrary;
 using IXVEVO.DesktopPartition;
 using IXVEVO.DesktopPartition.Interfaces;
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.ColorCalibration;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.ICC;
-using IXVEVO.ExternalDisplayControl.Converter;
 using IXVEVO.ExternalDisplayControl.Enumerations;
-using IXVEVO.ExternalDisplayControl.Help;
-using IXVEVO.ExternalDisplayControl.Help.JSON;
-using IXVEVO.ExternalDisplayControl.Helper.ReadData;
 using IXVEVO.ExternalDisplayControl.Interfaces;
 using IXVEVO.ExternalDisplayControl.Model;
-using IXVEVO.ExternalDisplayControl.Model.BoxSizeData;
-using IXVEVO.ExternalDisplayControl.Model.ColorCalibration;
-using IXVEVO.ExternalDisplayControl.Model.Report;
-using IXVEVO.ExternalDisplayControlSupport.Hdmi;
-using IXVEVO.ILMService;
-using Microsoft.SmallBiz.Management.Log;
 using Microsoft.Win32;
 using Microsoft.Win32.TaskScheduler;
 using Newtonsoft.Json;
@@ -32,7 +20,6 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Forms;
 using FirmwareUpdate = IXVEVO.ExternalDisplayControl.Interfaces.FirmwareUpdate;
-using HP_LPCFilterControlHelper = IXVEVO.ExternalDisplayControl.Helper.Audio.HP_LPCFilterControlHelper;
 using System.ServiceProcess;
 
 namespace IXVEVO.ExternalDisplayControl

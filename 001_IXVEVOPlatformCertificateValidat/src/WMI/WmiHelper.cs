@@ -1,4 +1,5 @@
 using System.Management;
+using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Services;
 
 namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Management;
+using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Services;
 
 namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI
 {

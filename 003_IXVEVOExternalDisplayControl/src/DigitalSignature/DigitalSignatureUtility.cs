@@ -9,6 +9,7 @@ using System.Text.RegularExpressions;
 using IXVEVO.DesktopPartition.Interop.Structures;
 
 using IXVEVO.ExternalControl.Log;
+using IXVEVO.ExternalDisplayControl.Interops;
 
 namespace IXVEVO.ExternalDisplayControl.DigitalSignature
 {

@@ -295,7 +295,10 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
         Started = 0,
         Completed = 1,
         NetworkError = 2,
-        UpdateError = 3
+        UpdateError = 3,
+        Failed = 4,
+        /// <summary> Completed under the name the calibration handler tests. </summary>
+        SUCCESS = Completed
     }
 
     /// <summary> Service server Type for pointing the request towards. </summary>
@@ -319,7 +322,10 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
         Modify,       //Modifying an existing calibrated display
         Recalibrate,  //Recalibrating an existing calibrated display
         Validate,      //Validating an existing calibrated display
-        HDRRecalibrate //HDR Recalibrating an existing calibrated display
+        HDRRecalibrate, //HDR Recalibrating an existing calibrated display
+        BlackLuminescence,
+        SpyderColorCheckerClassic,
+        ColorCheckPassport
     }
 
     /// <summary>
@@ -348,7 +354,16 @@ namespace IXVEVO.ExternalDisplayControl.Enumerations
         CreatingICCProfile,
         SavingData,
         Uploading,
-        LuminanceCalibration
+        LuminanceCalibration,
+        CreateHDRGammaTable,
+        CreateHDRPanelInfo,
+        UploadHDRPanelGamma,
+        SaveHDRAdjustment,
+        ExitHDRMode,
+        /// <summary> The steps above under the names the calibration library reports. </summary>
+        CalibrationInitializing = Initializing,
+        SavingCalibrationData = SavingData,
+        UploadingCalibrationData = Uploading
     }
 
     /// <summary>

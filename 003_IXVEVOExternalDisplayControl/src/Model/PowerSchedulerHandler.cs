@@ -1,5 +1,4 @@
 using IXVEVO.ExternalControl.Log;
-using IXVEVO.ExternalDisplayControl.Containers;
 using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalDisplayControl.Interfaces.Model.Scheduler;
 using IXVEVO.ExternalDisplayControl.MonitorDetails;
@@ -14,7 +13,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
-using static IXVEVO.ExternalDisplayControl.Enumerations.WinOSEnums;
 
 namespace IXVEVO.ExternalDisplayControl.Model
 {
@@ -236,7 +234,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
                     // There is one task per monitor, named after the serial. Registering under an
                     // existing name replaces that task, so a new schedule overwrites the old one.
                     _currentSchedulerName = "DisplayControlTask_" + monitorInfo.SerialNumber;
-                    int value = isPowerOff ? (int)VCPSubFunction.PowerButtonOff : (int)VCPSubFunction.PowerButtonStandby;
+                    int value = isPowerOff ? (int)VCPSubFunction.PowerButtonOff : (int)VCPSubFunction.PowerModeStandby;
                     // The task argument has the form "serial|code#value~occurrence", for example
                     // "SN1|<PowerMode as integer>#<PowerButtonOff or Standby as
                     // integer>~EveryDay". GetValuesFromTaskAction and ProcessSchedulerMessage both

@@ -86,7 +86,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 {
                     return VCPErrorCode.OSDOpenError;
                 }
-                returnErrorCode = isSuccess ? VCPErrorCode.Success : VCPErrorCode.ProcessError;
+                returnErrorCode = isSuccess ? VCPErrorCode.Success : VCPErrorCode.Failure;
             }
             else
             {
@@ -125,7 +125,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 {
                     return VCPErrorCode.OSDOpenError;
                 }
-                returnErrorCode = isSuccess ? VCPErrorCode.Success : VCPErrorCode.ProcessError;
+                returnErrorCode = isSuccess ? VCPErrorCode.Success : VCPErrorCode.Failure;
             }
             else
             {
@@ -156,7 +156,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 {
                     return VCPErrorCode.OSDOpenError;
                 }
-                returnErrorCode = isSuccess ? VCPErrorCode.Success : VCPErrorCode.ProcessError;
+                returnErrorCode = isSuccess ? VCPErrorCode.Success : VCPErrorCode.Failure;
             }
             else
             {
@@ -197,8 +197,8 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                     }
                 }
                 // A display that is found but has no sub-functions is reported as
-                // NoSubFunctionFound, not as a display error.
-                returnStatus = isSuccess ? VCPErrorCode.Success : VCPErrorCode.NoSubFunctionFound;
+                // SubFunctionNotExist, not as a display error.
+                returnStatus = isSuccess ? VCPErrorCode.Success : VCPErrorCode.SubFunctionNotExist;
             }
             else
             {
@@ -359,7 +359,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
             if (GetMonitorInfo(serialNumber, out monitorInfo))
             {
                 isSuccess = SetNonContinuousVCPFeatureValue(vcpMasterFunction, vcpSubFunction, monitorInfo);
-                returnErrorCode = isSuccess ? VCPErrorCode.Success : VCPErrorCode.ProcessError;
+                returnErrorCode = isSuccess ? VCPErrorCode.Success : VCPErrorCode.Failure;
             }
             else
             {
@@ -387,7 +387,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
             if (GetMonitorInfo(serialNumber, out monitorInfo))
             {
                 isSuccess = SetContinuousVCPFeatureValue(vcpMasterFunction, value, monitorInfo);
-                returnErrorCode = isSuccess ? VCPErrorCode.Success : VCPErrorCode.ProcessError;
+                returnErrorCode = isSuccess ? VCPErrorCode.Success : VCPErrorCode.Failure;
             }
             else
             {
@@ -883,7 +883,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                         return VCPErrorCode.OSDOpenError;
                     }
                 }
-                result = status ? VCPErrorCode.Success : VCPErrorCode.ProcessError;
+                result = status ? VCPErrorCode.Success : VCPErrorCode.Failure;
                 _logger.WriteLog(EventLevel.Informational, $"MonitorHelper:SetNonContinuousVCPFeatureValue:: VCP CommandByte = {cmdCode}, Result = {result} and Value = {applyValue}.");
                 intIndex++;
             } while (!status && intIndex <= 1);

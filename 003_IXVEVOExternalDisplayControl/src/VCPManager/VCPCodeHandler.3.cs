@@ -6,7 +6,7 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
     /// <summary>
     /// Represents the VCP code handler.
     /// </summary>
-    public class VCPCodeHandler : IVCPCodeHandler
+    public partial class VCPCodeHandler : IVCPCodeHandler
     {
         /// <summary>
         /// Gets the virtual control panel master function of raw byte.

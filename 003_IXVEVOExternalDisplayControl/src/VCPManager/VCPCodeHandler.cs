@@ -11,7 +11,7 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
     /// reports whether the value is continuous (a range), non-continuous (a fixed choice) or a
     /// string. The class keeps no state, so one instance can serve any number of callers.
     /// </summary>
-    public class VCPCodeHandler : IVCPCodeHandler
+    public partial class VCPCodeHandler : IVCPCodeHandler
     {
         #region Variables
         #endregion

@@ -39,6 +39,15 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationEnums
             /// EOTF Chart
             /// </summary>
             EOTF = 16,
+
+            /// <summary>
+            /// The charts above under the names the report layout uses
+            /// </summary>
+            DeltaEChart = ColorChecker_Classic,
+            DeltaEFleshTonesChart = SV_Flesh_Tones,
+            DeltaEGrayChart = Grayscale,
+            CIEChart = Chromaticity,
+            EOTFChart = EOTF,
         }
 
         /// <summary>
@@ -50,6 +59,8 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationEnums
             /// Color Checker Data Sheet
             /// </summary>
             Data_Page = 1,            
+
+            sRGBDatasTable = Data_Page,
         }
 
         
@@ -211,6 +222,10 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationEnums
             /// ChartText
             /// </summary>
             Chart_Text = 4,
+
+            Calibration = Why_We_Calibrate,
+
+            DeltaE = What_is_E2000,
         }
     }
 }

@@ -14,6 +14,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
     using Monitor;
     using CalibrationsData;
     using Interfaces;
+    using global::IXVEVO.ExternalDisplayControl.Enumerations;
 
     public class Calibration
     {

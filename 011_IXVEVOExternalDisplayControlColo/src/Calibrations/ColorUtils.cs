@@ -13,7 +13,16 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
     /// </summary>
     public static class StatusUpdate
     {
-        public static int StatusUpdateState { get; set; }
+        public static State StatusUpdateState { get; set; }
+
+        /// <summary>
+        /// Calibration steps that report their state here.
+        /// </summary>
+        public enum State
+        {
+            None,
+            SaveNV
+        }
 
     }
     public static class ColorUtils

@@ -1,3 +1,4 @@
+using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.ColorPrimary;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
@@ -93,7 +94,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
             {
                 //Assume Instance of HDRCalibrationCore
                 HDRCalibrationCore hdrCore = core as HDRCalibrationCore;
-                CalibrationStatusNotifier.Instance.UpdateStatus(IXVEVO.ExternalDisplayControl.ColorCalibration.Common.CalibrationStatus.CalibrationInitializing);
+                CalibrationStatusNotifier.Instance.UpdateStatus(CalibrationStatus.CalibrationInitializing);
                 currentPresetSettings = InitilizeHDRColorSpaceData();
 
                 //Step1: Measurement flow
@@ -108,7 +109,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
                 }            
 
                 DumpMeasurements(hdrmeas);
-                CalibrationStatusNotifier.Instance.UpdateStatus(IXVEVO.ExternalDisplayControl.ColorCalibration.Common.CalibrationStatus.CreateHDRGammaTable);
+                CalibrationStatusNotifier.Instance.UpdateStatus(CalibrationStatus.CreateHDRGammaTable);
                 //Step2: Gamma Calculation
 
                 ushort[,] postLUT;
@@ -134,7 +135,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
                 }
 
                 //Step4: Update Panel Info to monitor
-                CalibrationStatusNotifier.Instance.UpdateStatus(IXVEVO.ExternalDisplayControl.ColorCalibration.Common.CalibrationStatus.CreateHDRPanelInfo);
+                CalibrationStatusNotifier.Instance.UpdateStatus(CalibrationStatus.CreateHDRPanelInfo);
 
                 double minLum;
                 status = GetMinLuminance(out minLum);
@@ -189,7 +190,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
                 monitor.EnableInternalpattern(ThreePercentage);
 
                 //Step4: Update Panel Info to monitor 2
-                CalibrationStatusNotifier.Instance.UpdateStatus(IXVEVO.ExternalDisplayControl.ColorCalibration.Common.CalibrationStatus.CreateHDRPanelInfo);
+                CalibrationStatusNotifier.Instance.UpdateStatus(CalibrationStatus.CreateHDRPanelInfo);
 
                 // The second pass re-measures black and white after the first panel-info upload
                 // has taken effect. The values here overwrite minLum and maxLum from the first
@@ -415,7 +416,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
         {
             try
             {
-                CalibrationStatusNotifier.Instance.UpdateStatus(IXVEVO.ExternalDisplayControl.ColorCalibration.Common.CalibrationStatus.UploadHDRPanelGamma);
+                CalibrationStatusNotifier.Instance.UpdateStatus(CalibrationStatus.UploadHDRPanelGamma);
                 logger.WriteLog(System.Diagnostics.Tracing.EventLevel.Informational, "HDRCalibration:UploadCalibData");
 
                 // A failed gamma send is mapped to ErrorMonitorComm. Invalid-operation and
@@ -504,7 +505,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
         private Common.Status RegularMeasurementFlow(ref ColorspaceData hDRcolorSpaceData, out HDRMeasurements measurements)
         {
             measurements = new HDRMeasurements();
-            CalibrationStatusNotifier.Instance.UpdateStatus(IXVEVO.ExternalDisplayControl.ColorCalibration.Common.CalibrationStatus.CalibrationInitializing);
+            CalibrationStatusNotifier.Instance.UpdateStatus(CalibrationStatus.CalibrationInitializing);
 
             logger.WriteLog(System.Diagnostics.Tracing.EventLevel.Informational, "HDRCalibration: RegularMeasurementFlow");
             //Step 1: Initializing Calibration, while doing initializing, make sure reading 3% pattern successfully, 
@@ -523,7 +524,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
 
             //Step 3. Fetch Factory Measurements
             byte correctionLevel = 1;
-            CalibrationStatusNotifier.Instance.UpdateStatus(IXVEVO.ExternalDisplayControl.ColorCalibration.Common.CalibrationStatus.FetchFactoryMeasurements);
+            CalibrationStatusNotifier.Instance.UpdateStatus(CalibrationStatus.FetchFactoryMeasurements);
 
             Common.Status status;
             double maxLum;

@@ -1,3 +1,4 @@
+using IXVEVO.ExternalDisplayControl.Enumerations;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Tracing;
@@ -108,7 +109,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
                 Directory.CreateDirectory(driversPath);
             }
 
-            DisplayHandler displayHadler = CalibrationOptions.displayHandler;
+            Interfaces.ICalibrationHandler displayHadler = CalibrationOptions.displayHandler;
             MonitorModel monitorModel = displayHadler.GetModel();
             logger.WriteLog(EventLevel.Informational, "Monitor Model name= " + monitorModel.ToString());
             string fileName = string.Empty;

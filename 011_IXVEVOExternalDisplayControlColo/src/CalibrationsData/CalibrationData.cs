@@ -1,3 +1,4 @@
+using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Helper;
 using System;
@@ -175,7 +176,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationsData
 			// In recalibration the modified preset name is kept so the preset being recalibrated
 			// keeps its name; otherwise the name is cleared. ModPresetName itself is not reset
 			// here.
-			if (CalibrationOptions.CalibrationMode == (uint)ModeOfCalibration.Recalibration)
+			if (CalibrationOptions.CalibrationMode == (uint)CalibrationMode.Recalibrate)
 			{
 				PresetName = ModPresetName;
 			}

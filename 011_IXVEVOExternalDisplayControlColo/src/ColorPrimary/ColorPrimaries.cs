@@ -8,7 +8,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.ColorPrimary
     using IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations;
     using IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationsData;
     using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
-    using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
+    using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
     using IXVEVO.ExternalDisplayControl.ColorCalibration.Helper;
     using IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces;
     using IXVEVO.ExternalDisplayControl.ColorCalibration.Struct;

@@ -12,7 +12,7 @@ using System.Threading;
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
+using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 
 internal class CRDevice : Colorimeter
 {

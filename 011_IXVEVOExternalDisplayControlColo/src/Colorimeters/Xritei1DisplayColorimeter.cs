@@ -1,3 +1,4 @@
+using IXVEVO.ExternalDisplayControl.Enumerations;
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -22,6 +22,13 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Common
             /// Unknown Scalar
             /// </summary>
             Unknown = 2,
+            /// <summary>
+            /// Realtek, MediaTek and unknown scalars under the names other callers use
+            /// </summary>
+            REALTEK = Realtek,
+            REALTEK_SCALAR = Realtek,
+            MEDIATEK_SCALAR = MediaTek,
+            DEFAULT = Unknown,
         }
 
         /// <summary>
@@ -148,7 +155,12 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Common
             ///<summary>
             /// Time Out
             ///</summary>
-            User_Color_Calibration_Timeout = 6
+            User_Color_Calibration_Timeout = 6,
+
+            ///<summary>
+            /// Factory Calibration under the name the report reader sends
+            ///</summary>
+            FactoryPresetCountCommand = Factory_Calibration_Color_Preset_Count
         }
 
         /// <summary>
@@ -224,7 +236,20 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Common
             /// <summary>
             /// Verify the color preset setting through derby.
             /// </summary>
-            Factory_Verify_Color_Preset_Settings = 13
+            Factory_Verify_Color_Preset_Settings = 13,
+
+            /// <summary>
+            /// The codes above under the names the report reader sends
+            /// </summary>
+            PresetName = Factory_Verify_Color_Preset_Name,
+            PatternAndCategoryCount = Factory_Verify_Pattern_Count,
+            PatternName = Verify_Pattern_Name,
+            XYZPatternData = Verify_Pattern_XYZ,
+            DeltaE2000 = Verify_Pattern_DeltaE2000,
+            EOTFPatternData = Verify_EOTF_Pattern_Information,
+            CategoryInformation = Verify_Pattern_Category_Information,
+            sRGBPatternData = Verify_Pattern_RGB_based_on_standard_SRGB,
+            GamutIndex = Factory_Verify_Color_Preset_Settings
         }
     }
 }

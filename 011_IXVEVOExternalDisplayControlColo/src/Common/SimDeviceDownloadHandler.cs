@@ -1,5 +1,7 @@
+using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.SimDeviceConfig;
+using IXVEVO.ExternalDisplayControl.ColorCalibration.Helper;
 using System;
 using System.ComponentModel;
 using System.Diagnostics.Tracing;

@@ -1,5 +1,5 @@
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Colorimeters;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
+using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces;
 using System;
 using System.Windows;

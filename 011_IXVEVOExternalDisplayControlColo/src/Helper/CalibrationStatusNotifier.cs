@@ -1,3 +1,4 @@
+using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
 
 namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper

@@ -35,6 +35,14 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
         private const Int32 CsSwitchDelay = 4000; // delay for CS switch (filter change) to complete
         private const UInt16 LutEntries = 1024;   // for metacal 10-bit LUT's
         protected const UInt16 MaxLutPayload = 40; // maximum bytes of LUT payload per packet
+
+        /// <summary>
+        /// Byte positions in a transmit buffer.
+        /// </summary>
+        protected enum FieldOffset
+        {
+            Command = 3
+        }
         private bool IsOpened = false;
 
         #region Constructor
@@ -904,6 +912,19 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             txBuffer[0] = 0x6E;
             txBuffer[1] = 0x51;
             txBuffer[3] = command;
+
+            return txBuffer;
+        }
+
+        /// <summary>
+        /// Creates a transmit buffer with only the lead bytes set; the caller writes the command
+        /// from FieldOffset.Command on.
+        /// </summary>
+        protected Byte[] CreateTxBuffer(Int32 Size)
+        {
+            Byte[] txBuffer = new Byte[Size];
+            txBuffer[0] = 0x6E;
+            txBuffer[1] = 0x51;
 
             return txBuffer;
         }

@@ -1,6 +1,5 @@
 using IXVEVO.ExternalDisplayControl.ColorCalibration.ColorPrimary;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Entities;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Tracing;

@@ -10,11 +10,12 @@ using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationsData;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
+using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interop;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Model;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Struct;
-using static IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationEnums;
+using IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationEnums;
 
 namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
 {
@@ -694,7 +695,8 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
                             CategoryName = item.Key,
                             PatternName = patternName,
                             PatternValue = deltaE,
-                            SRGBPatternData = sRGBPatternData
+                            SRGBPatternData = sRGBPatternData,
+                            XYZPatternData = (XYZPatternData)GetXYZPatternData(presetIndex, (byte)categorycount, patternCountindex)
                         };
 
                         // NULs are removed and case is ignored before comparing with the grayscale
@@ -2306,6 +2308,118 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             serialNumber = Encoding.ASCII.GetString(data.Skip(5).Take(10).ToArray());
 
             return Common.Status.Success;
+        }
+
+        // The Realtek scaler has its own commands for these (GetModelName(ref), GetPresetCount(ref),
+        // the calibration steps above); the MediaTek-style ones are not sent to it.
+        public string GetModelName()
+        {
+            throw new NotSupportedException();
+        }
+
+        public (int, int) GetLuminanceRange()
+        {
+            throw new NotSupportedException();
+        }
+
+        public int GetPresetCount()
+        {
+            throw new NotSupportedException();
+        }
+
+        public int GetPanelLuminance()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status SetPanelLuminance(ushort luminance)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status SetNativePerformance()
+        {
+            throw new NotSupportedException();
+        }
+
+        public int GetCalibratedLuminance()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status SetCalibratedLuminance(int luminance)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status SetTargetLuminance(int luminance)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status SetGammaValue(double gamma)
+        {
+            throw new NotSupportedException();
+        }
+
+        public bool SetColorSpaceName(string name)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status SetColorSpacePresetNumber(int preset)
+        {
+            throw new NotSupportedException();
+        }
+
+        public bool ShowColor(byte red, byte green, byte blue)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status EnableInternalPattern(byte enable)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status SetXYPrimaries(double rx, double ry, double gx, double gy, double bx, double by)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status SetWhitePointXY(double wx, double wy)
+        {
+            throw new NotSupportedException();
+        }
+
+        public bool UploadMatrix(ushort[] matrix)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status UploadLut(ushort[] lut, byte type, byte color)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status SaveToNVRAM()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status SetFullRangeRgb()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status SetMStarCalFlow()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Common.Status GetMeasurement(ref XYZ meas, byte colorIndex, byte patternIndex)
+        {
+            throw new NotSupportedException();
         }
     }
 }

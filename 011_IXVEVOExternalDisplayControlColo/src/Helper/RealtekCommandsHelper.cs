@@ -905,7 +905,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
 
                     // buffer[0] of the transmit buffer is used as the configuration address, and
                     // buffer[1] as the read address passed below.
-                    if ((i2cStatus = RealtekHidComandsAPI.RH_HidI2CConfig(devicePointer, wBuffer[0], 1, (uint)1)) == 0)  //Address pull out reg address
+                    if ((i2cStatus = RealtekHidComandsAPI.RH_HidI2CConfig(devicePointer, wBuffer[0], 1, 1)) == 0)  //Address pull out reg address
                     {
                         // The array is pinned so the native read writes into fixed memory. It is
                         // always freed in the finally block, even if the call throws.
@@ -958,7 +958,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
                 if (buffer != null && buffer.Length > 0)
                 {
 
-                    if ((i2cStatus = RealtekHidComandsAPI.RH_HidI2CConfig(devicePointer, buffer[0], 1, (uint)1)) == 0)  //Address pull out reg address
+                    if ((i2cStatus = RealtekHidComandsAPI.RH_HidI2CConfig(devicePointer, buffer[0], 1, 1)) == 0)  //Address pull out reg address
                     {
                         // The first two bytes are addresses passed separately, so the write starts
                         // at the length byte. For a 7-byte buffer, 5 bytes go out.

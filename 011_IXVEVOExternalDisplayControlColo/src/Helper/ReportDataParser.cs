@@ -1,4 +1,4 @@
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
+using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 using System;
 using System.Text;
 

@@ -5,7 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
+using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Monitor;
 using System.Reflection;

@@ -1,5 +1,5 @@
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
+using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Struct;
 
 namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces

@@ -1,7 +1,4 @@
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Interfaces;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Interop;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Struct;
+using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 using System.Security;
 
 namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Interop

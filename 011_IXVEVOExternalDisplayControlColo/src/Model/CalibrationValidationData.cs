@@ -1,4 +1,3 @@
-using IXVEVO.ExternalDisplayControl.ColorCalibration.ColorConversions;
 using System;
 using System.Collections.Generic;
 

@@ -3,6 +3,7 @@ using IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces;
 using IXVEVO.Simone;
+using Command = IXVEVO.Simone.GLHubServiceCommand;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Tracing;

@@ -9,7 +9,7 @@ using IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationEnums;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationsData;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.ColorPrimary;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
+using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Helper;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interop;
@@ -700,7 +700,10 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Monitor
             meas = default(Calibrations.XYZ);
             // Also throws when the helper lacks the report interface, because .Value is read from
             // a null Status?.
-            return ((GLCommandHelper as IGLReportAndRealtekCommandHelper)?.DisplayPatternAndMeasure(R, G, B, out meas)).Value;
+            // The pattern command takes 10-bit codes: 8-bit values are scaled as ValidateMeasurement does.
+            int panelBit = RealtekScalarCalibParams.FwInfo.panelBit;
+            Func<byte, int> code = value => value == 255 && panelBit == 10 ? 1023 : value * 4;
+            return ((GLCommandHelper as IGLReportAndRealtekCommandHelper)?.DisplayPatternAndMeasure(code(R), code(G), code(B), out meas)).Value;
         }
 
         public Status Validate(int[,] pattern)
@@ -755,6 +758,62 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Monitor
         public bool Initialize(string SerialNumber,out bool snMatch)
         {
             return GLCommandHelper.Initialize(SerialNumber,out snMatch);
+        }
+
+        // The HDR commands are not sent to this scaler over the GL hub.
+        public Status EnableHDRRun()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Status DisableHDRRun()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Status EnableHDRDemoMode()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Status DisableHDRDemoMode()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Status SetColorBypass()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Status EnableInternalpattern(byte pattern)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Status DisableInternalPattern(byte pattern)
+        {
+            throw new NotSupportedException();
+        }
+
+        public Status EnableMaxHDRBackLight()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Status DisableMaxHDRBackLight()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Status RecallColorSettings()
+        {
+            throw new NotSupportedException();
+        }
+
+        public Status ShowColor(ushort red, ushort green, ushort blue)
+        {
+            throw new NotSupportedException();
         }
     }
 }

@@ -8,8 +8,6 @@ using IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.ColorPrimary;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.CalibrationEnums;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.CMCalibrations;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.ColorConversions;
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Model;
 

@@ -1,5 +1,4 @@
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Struct;
+using static IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Struct;
 using System.Collections.Generic;

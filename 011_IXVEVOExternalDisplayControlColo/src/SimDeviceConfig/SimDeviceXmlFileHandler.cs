@@ -111,7 +111,8 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.SimDeviceConfig
       public bool ValidateFilePath(string filePath)
       {
          Regex regex = new Regex(@"^[a-zA-Z]:\\(((?![<>:""/\\|?*]).)+((?<![.])\\)?)*$", RegexOptions.IgnoreCase);
-         if (!regex.IsMatch(filePath))
+         // Off Windows the same question is asked of this machine's paths: an absolute path.
+         if (OperatingSystem.IsWindows() ? !regex.IsMatch(filePath) : !Path.IsPathFullyQualified(filePath))
          {
             return false;
          }

@@ -535,6 +535,9 @@ public enum LUTType : byte
 #endregion
 
 #region DataVerification
+// Another version of VerifyInputStruct and VerifyOutputStruct, which Calibration.API.Struct.cs holds as
+// the structs GLRealtekCommandHelper fills: that copy is the one built.
+#if REALTEK_VERIFY_CLASSES
 
 /// <summary>
 /// TP always starts as a new Lvxy, while GP stays null until it is set.
@@ -561,4 +564,5 @@ public class VerifyOutputStruct
     public double u_v_err;
     public double Color_D;
 }
+#endif
 #endregion

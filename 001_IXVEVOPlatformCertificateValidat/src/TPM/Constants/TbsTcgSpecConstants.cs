@@ -8,6 +8,12 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Constants
     /// </summary>
     public static class TbsTcgSpecConstants
     {
+        // NV indices of the endorsement certificates (TbsEkIndex), as case labels
+        public const uint TPM_NV_INDEX_EKCERT = (uint)TbsEkIndex.RsaSha256Size2048;
+        public const uint TPM_NV_INDEX_EKCERTECC = (uint)TbsEkIndex.EccSha256NistP256;
+        public const uint TPM_NV_INDEX_EKCERTECC_EXT_384 = (uint)TbsEkIndex.EccSha384NistP384;
+        public const uint TPM_NV_INDEX_EKCERTECC_EXT_521 = (uint)TbsEkIndex.EccSha512NistP521;
+
         // PolicyOR
         public static readonly byte[] PolicyCertifySha256 =
         {

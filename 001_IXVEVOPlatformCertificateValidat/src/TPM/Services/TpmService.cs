@@ -1,6 +1,5 @@
 using IXVEVO.PlatformCertificate.Validation.Collector.Exceptions;
 using IXVEVO.PlatformCertificate.Validation.Collector.TPM.Constants;
-using IXVEVO.PlatformCertificate.Validation.Collector.TPM.IServices;
 using IXVEVO.PlatformCertificate.Validation.Collector.TPM.Models;
 using IXVEVO.PlatformCertificate.Validation.Collector.TPM.Utilities;
 using Serilog;
@@ -9,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using Tpm2Lib;
+using TpmException = IXVEVO.PlatformCertificate.Validation.Collector.Exceptions.TpmException;
 
 namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
 {
@@ -89,7 +89,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
                 // only the original message is kept.
                 throw new TpmException(new Validation.Commons.Exceptions.ErrorInstance(
                     Validation.Commons.Exceptions.ErrorCatalog.GetCode(Validation.Commons.Exceptions.ErrorCodes
-                        .InternalError), "Failed to get endorsement certificate from NV Index. Reason:" + ex.Message)
+                        .TpmOperationError), "Failed to get endorsement certificate from NV Index. Reason:" + ex.Message)
                     .ToString());
             }
         }
@@ -221,7 +221,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
             {
                 throw new TpmException(new Validation.Commons.Exceptions.ErrorInstance(
                     Validation.Commons.Exceptions.ErrorCatalog.GetCode(Validation.Commons.Exceptions.ErrorCodes
-                        .InternalError), "Signature or attest is null on CertifyCreation").ToString());
+                        .TpmOperationError), "Signature or attest is null on CertifyCreation").ToString());
             }
 
             var signatureEcc = (SignatureEcdsa)signature;
@@ -567,7 +567,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
             {
                 throw new TpmException(new Validation.Commons.Exceptions.ErrorInstance(
                     Validation.Commons.Exceptions.ErrorCatalog.GetCode(Validation.Commons.Exceptions.ErrorCodes
-                        .InternalError), "Failed to create TPM instance : reason " + ex.Message).ToString());
+                        .TpmOperationError), "Failed to create TPM instance : reason " + ex.Message).ToString());
             }
         }
         #endregion

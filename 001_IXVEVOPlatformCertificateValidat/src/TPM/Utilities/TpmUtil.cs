@@ -89,7 +89,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Utilities
 
             var credentialBlob = m.GetBytes();
 
-            return (encSecret, credentialBlob);
+            return (credentialBlob, encSecret);
         }
 
         /// <summary>

@@ -2,8 +2,6 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 
-using IXVEVO.PlatformCertificate.Validation.Collector.Contracts;
-
 namespace IXVEVO.PlatformCertificate.Validation.Collector.Utilities.Services
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using IXVEVO.PlatformCertificate.Validation.Collector.Contracts;
 using System.Runtime.InteropServices;
 using System.Security;
 

@@ -72,7 +72,7 @@ public class Win32DataService : IWmiService<Win32Data>
             // Any failure from the tables above, including an empty single-row table hitting
             // First(), comes out as a ManagementException. It carries the unexpected-error code
             // and the inner message, and the original exception is kept as InnerException.
-            throw new ManagementException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnexpectedError),
+            throw new ManagementException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnknownError),
                 $"Error while getting Win32 data. Reason: {ex.Message}").ToString(), ex);
         }
     }

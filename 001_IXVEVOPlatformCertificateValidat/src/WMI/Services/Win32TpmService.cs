@@ -54,7 +54,7 @@ public class Win32TpmService : IWmiService<Win32Tpm>
             // clear error instead of a WMI access failure.
             if (!_adminWrapperService.IsAdmin())
             {
-                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.ElevationOfPrivilegerequired), ErrorCatalog.GetMessage(ErrorCodes.ElevationOfPrivilegerequired)).ToString());
+                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnauthorizedAccess), ErrorCatalog.GetMessage(ErrorCodes.UnauthorizedAccess)).ToString());
             }
             // The query only runs once the admin check has passed.
             var managementObjectCollection = GetManagementObjectCollection();

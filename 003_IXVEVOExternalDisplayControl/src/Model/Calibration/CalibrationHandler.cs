@@ -9,12 +9,10 @@ using System.Data;
 using System.IO;
 using System.Globalization;
 using System.Linq;
-using IXVEVO.ExternalDisplayControl.Model.Monitor;
 using IXVEVO.ExternalDisplayControl.Utilities;
 using IXVEVO.ExternalControl.Log;
 using System.Windows;
 using System.Xml.Serialization;
-using HidLibrary;
 using System.Windows.Media;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.SimDeviceConfig;
 using IXVEVO.ExternalDisplayControl.MonitorDetails;
@@ -33,6 +31,7 @@ using CalibrationStatus = IXVEVO.ExternalDisplayControl.Enumerations.Calibration
 using DownloadStatus = IXVEVO.ExternalDisplayControl.Enumerations.DownloadStatus;
 using MonitorScalarTypes = IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums.MonitorScalarTypes;
 using ColoriMeterTypes = IXVEVO.ExternalDisplayControl.ColorCalibration.Common.Enums.ColoriMeterTypes;
+using Constants = IXVEVO.ExternalDisplayControl.ColorCalibration.Helper.Constants;
 using ValidationData = IXVEVO.ExternalDisplayControl.CalibrationSupport.ValidationData;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Struct;
 using IXVEVO.ExternalDisplayControl.CalibrationSupport;
@@ -517,7 +516,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             {
                 RtkCalibParameters calibParameters = new RtkCalibParameters();
 
-                if (ColorPrimaries.GetCalibParamsRtk((int)CalibrationOptions.PresetNum, ref calibParameters))
+                if (ColorPrimaries.GetCalibParamsRtk((int)CalibrationOptions.PresetNum, out calibParameters))
                 {
                     e.Result = 1;
                 }
@@ -1103,8 +1102,8 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
                         _displayEnumerator?.FillVCPBasedDetails(ref monitorInfo);
                     }
 
-                    VCPMasterFunction masterFunction = isHDR ? VCPMasterFunction.HdrCalibration : VCPMasterFunction.ScanCalibration;
-                    VCPSubFunction subFunction = isHDR ? VCPSubFunction.HdrCalibrationNoColorimeter : VCPSubFunction.DeviceHardwareOperations;
+                    VCPMasterFunction masterFunction = isHDR ? VCPMasterFunction.HdrCalibrationStatus : VCPMasterFunction.UserCalibrationStatus;
+                    VCPSubFunction subFunction = isHDR ? VCPSubFunction.HDRCalibEnable : VCPSubFunction.UserCalibEnabled;
 
                     VCPMasterFeature calibrationFeature = monitorInfo?.VCPMasterFeatures?.FirstOrDefault(feature => feature.MasterFeature == masterFunction);
                     if (calibrationFeature?.SubFeatures != null)
@@ -1507,13 +1506,13 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
                 else
                 {
                     _calibration = new ColorCalibration.Calibrations.Calibration();
-                    status = _calibration.Calibrate(ref panelWhite, ref panelBlack, isPuckLess);
+                    status = _calibration.Calibrate(out panelWhite, out panelBlack, isPuckLess);
                     if (status == Status.PASS)
                     {
                         if (!isPuckLess)
                         {
                             PresetConfig presetConfig = new PresetConfig();
-                            status = _calibration.Validate(panelWhite, panelBlack, ref validationResult, ref presetConfig);
+                            status = _calibration.Validate(panelWhite, panelBlack, out validationResult, out presetConfig);
 
                             if (status == Status.PASS)
                             {
@@ -1560,7 +1559,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
                 status = hDRCalibration.Calibrate();
                 if (status == Status.PASS)
                 {
-                    status = hDRCalibration.Validate(ref validationResult);
+                    status = hDRCalibration.Validate(out validationResult);
                 }
                 e.Result = status;
             }
@@ -1662,7 +1661,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             {
                 var calibration = new ColorCalibration.Calibrations.Calibration();
                 CalibrationData.PresetName = _calibrationValidationData.presetConfig.PresetName;
-                var status = calibration.ValidateCalibration(_calibrationValidationData, ref validationResult);
+                var status = calibration.ValidateCalibration(_calibrationValidationData, out validationResult);
                 e.Result = status;
                 _logger.WriteLog(
                     EventLevel.Informational,

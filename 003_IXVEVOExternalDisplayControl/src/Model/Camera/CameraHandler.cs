@@ -1063,7 +1063,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Camera
             try
             {
                 CameraAIFeatureResult result = AICameraSettings.HPFI_GetCameraAIStatus(null, cameraAIFeature, out status);
-                if(result == CameraAIFeatureResult.HPFI_SUCCESS)
+                if(result == CameraAIFeatureResult.HPFI_RESULT_SUCCESS)
                 {
                     // Returns the state itself, so false means either the feature is off or the
                     // query failed. Only the log tells them apart.
@@ -1091,7 +1091,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Camera
             try
             {
                 CameraAIFeatureResult result = AICameraSettings.HPFI_SetCameraAIProperty(null, cameraFeature, toggleStatus);
-                if (result != CameraAIFeatureResult.HPFI_SUCCESS)
+                if (result != CameraAIFeatureResult.HPFI_RESULT_SUCCESS)
                 {
                     retValue = false;
                     _logger.WriteLog(EventLevel.Informational, $"CamerHandler : Inside SetAICameraFeature :Could not set {cameraFeature} AI Camera data. HPFI Result : {result}");

@@ -1,6 +1,5 @@
 using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalDisplayControl.Interfaces.Model.Camera;
-using IXVEVO.ExternalDisplayControl.Log;
 using System.Diagnostics.Tracing;
 
 namespace IXVEVO.ExternalDisplayControl.Model.Camera

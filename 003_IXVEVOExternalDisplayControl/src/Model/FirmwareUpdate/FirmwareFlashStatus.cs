@@ -18,6 +18,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate
         FileCreationFailure = -9,
         FileReadFailue = -10,
         EmptyRecipePackageVersion = -11,
+        ExitByApplication = -12,
         InstallorStageFailure = 101,
         ConfigurationFileLoadFailure = 102,
         FWPackageLoadFailure = 103,

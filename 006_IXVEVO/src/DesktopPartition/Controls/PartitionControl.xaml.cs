@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using IXVEVO.DesktopPartition.Enums;
 using IXVEVO.DesktopPartition.Helper;
 using IXVEVO.DesktopPartition.Interfaces;
 using IXVEVO.DesktopPartition.Model;

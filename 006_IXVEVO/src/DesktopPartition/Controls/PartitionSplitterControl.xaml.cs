@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using IXVEVO.DesktopPartition.Enums;
 using Mouse = System.Windows.Input.Mouse;
 
 namespace IXVEVO.DesktopPartition.Controls

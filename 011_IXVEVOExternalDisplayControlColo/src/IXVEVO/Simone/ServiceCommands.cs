@@ -196,5 +196,20 @@ namespace IXVEVO.Simone
         Command5,
 
         Command6,
+
+        /// <summary>
+        /// The commands above under the names CalibMonitor sends.
+        /// </summary>
+        Open = OpenMonitor,
+
+        GetCsName = GetColorSpaceName,
+
+        SetCsName = SetColorSpaceName,
+
+        SetPresetNumber = SetCSpacePresetNum,
+
+        EnableColorPattern = EnableInternalPattern,
+
+        SetFullRangeRGB = SetFullRangeRgb,
     }
 }

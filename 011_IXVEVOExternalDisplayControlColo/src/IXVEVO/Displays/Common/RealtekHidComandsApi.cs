@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using IXVEVO.ExternalDisplayControl.ColorCalibration.Interop;
 
 namespace IXVEVO.Displays.Common
 {

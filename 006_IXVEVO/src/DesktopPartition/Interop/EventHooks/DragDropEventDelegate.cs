@@ -1,0 +1,4 @@
+namespace IXVEVO.DesktopPartition.Interop.EventHooks
+{
+    public delegate void DragDropEventDelegate(DragDropEventArgs e);
+}
