@@ -111,7 +111,7 @@ namespace IXVEVO.Displays
                 }
 
                 var brightness = (object)"N/A";
-                if (supportedVcpFeatures.Any(x => x.MasterFeature == VCPMasterFunction.BrightnessFeature))
+                if (supportedVcpFeatures.Any(x => x.MasterFeature == VCPMasterFunction.Brightness))
                 {
                     WriteVerbose("Brightness supported.");
                     if (!displayControls.GetBrightness(display.SerialNumber, out int brightnessRetrieved))
@@ -129,7 +129,7 @@ namespace IXVEVO.Displays
                 }
 
                 var contrast = (object)"N/A";
-                if (supportedVcpFeatures.Any(x => x.MasterFeature == VCPMasterFunction.ContrastFeature))
+                if (supportedVcpFeatures.Any(x => x.MasterFeature == VCPMasterFunction.Contrast))
                 {
                     WriteVerbose("Contrast supported");
                     if (!displayControls.GetContrast(display.SerialNumber, out int contrastRetrieved))
@@ -427,10 +427,10 @@ namespace IXVEVO.Displays
 
 
                     // This call and the other getters in this group return a VCPErrorCode instead
-                    // of a bool. Only NoError counts as success, and the code is added to the
+                    // of a bool. Only Success counts as success, and the code is added to the
                     // verbose message.
                     var errorCode = displayControls.GetElectronicCalibrationSupportStatus(display.SerialNumber, out VCPSubFunction status);
-                    if (errorCode != VCPErrorCode.NoError)
+                    if (errorCode != VCPErrorCode.Success)
                     {
                         WriteVerbose($"Failed to get electronic calibration support status for display {display.SerialNumber}. Error code: {errorCode}");
                     }
@@ -452,7 +452,7 @@ namespace IXVEVO.Displays
                     // its own mapping method.
                     var errorCode = displayControls.GetPersistentUSBCInputState(display.SerialNumber, out OnOffStatus persistentStateStatus);
 
-                    if (errorCode != VCPErrorCode.NoError)
+                    if (errorCode != VCPErrorCode.Success)
                     {
                         WriteVerbose($"Failed to get persistent USBC input state status for display {display.SerialNumber}. Error code: {errorCode}");
                     }
@@ -473,7 +473,7 @@ namespace IXVEVO.Displays
                     // The feature code is cast to VCPMasterFunction and passed in, so the same
                     // getter can serve other on-screen message features.
                     var errorCode = displayControls.GetOSDMessageStatus(display.SerialNumber, (VCPMasterFunction)0x139A, out VCPSubFunction singlePowerOnMessageStatus);
-                    if (errorCode != VCPErrorCode.NoError)
+                    if (errorCode != VCPErrorCode.Success)
                     {
                         WriteVerbose($"Failed to get single power on message for display {display.SerialNumber}. Error code: {errorCode}");
                     }
@@ -492,7 +492,7 @@ namespace IXVEVO.Displays
                 {
                     WriteVerbose("Language supported");
                     var errorCode = displayControls.GetOSDLanguage(display.SerialNumber, out VCPSubFunction osdLanguage);
-                    if (errorCode != VCPErrorCode.NoError)
+                    if (errorCode != VCPErrorCode.Success)
                     {
                         WriteVerbose($"Failed to get OSD language for display {display.SerialNumber}. Error code: {errorCode}");
                     }
@@ -523,7 +523,7 @@ namespace IXVEVO.Displays
                 {
                     WriteVerbose("Response time supported");
                     var errorCode = displayControls.GetResponseTime(display.SerialNumber, out VCPSubFunction responseTimeRetrieved);
-                    if (errorCode != VCPErrorCode.NoError)
+                    if (errorCode != VCPErrorCode.Success)
                     {
                         WriteVerbose($"Failed to get response time for display {display.SerialNumber}. Error code: {errorCode}");
                     }
@@ -542,7 +542,7 @@ namespace IXVEVO.Displays
                 {
                     WriteVerbose("Auto sleep mode supported");
                     var errorCode = displayControls.GetAutoSleepModeStatus(display.SerialNumber, out VCPSubFunction autoSleepMode);
-                    if (errorCode != VCPErrorCode.NoError)
+                    if (errorCode != VCPErrorCode.Success)
                     {
                         WriteVerbose($"Failed to get auto sleep mode status for display {display.SerialNumber}. Error code: {errorCode}");
                     }
@@ -606,14 +606,14 @@ namespace IXVEVO.Displays
                     WriteVerbose("Running as admin");
 
                     // The admin-only features are read through ITAdminHandler. Each one still
-                    // needs its feature code to be advertised. A non-NoError result leaves that
+                    // needs its feature code to be advertised. A non-Success result leaves that
                     // property as "N/A", not as the non-admin text.
                     if (supportedVcpFeatures.Any(x => (int)x.MasterFeature == 0x77C))
                     {
                         WriteVerbose("Presence detection supported");
 
                         var errorCode = displayControls.ITAdminHandler.GetITAdminPresenceDetectionStatus(display.SerialNumber, out VCPSubFunction presenceDetectionStatus);
-                        if (errorCode != VCPErrorCode.NoError)
+                        if (errorCode != VCPErrorCode.Success)
                         {
                             WriteVerbose($"Failed to get presence detection status for display {display.SerialNumber}." +
                                 $" Feature might not be supported for this display. Error code: {errorCode}");
@@ -645,7 +645,7 @@ namespace IXVEVO.Displays
                         }
 
                         var errorCode = displayControls.ITAdminHandler.GetITAdminSpeakerStatus(display.SerialNumber, out VCPSubFunction speakersStatusValue);
-                        if (errorCode != VCPErrorCode.NoError)
+                        if (errorCode != VCPErrorCode.Success)
                         {
                             WriteVerbose($"Failed to get speakers status for display {display.SerialNumber}." +
                                 $" Feature might not be supported for this display. Error code: {errorCode}");
@@ -665,7 +665,7 @@ namespace IXVEVO.Displays
                         WriteVerbose("Ethernet port supported");
 
                         var errorCode = displayControls.ITAdminHandler.GetITAdminEthernetPortStatus(display.SerialNumber, out VCPSubFunction ethernetPortStatus);
-                        if (errorCode != VCPErrorCode.NoError)
+                        if (errorCode != VCPErrorCode.Success)
                         {
                             WriteVerbose($"Failed to get ethernet port status for display {display.SerialNumber}." +
                                 $" Feature might not be supported for this display. Error code: {errorCode}");
@@ -685,7 +685,7 @@ namespace IXVEVO.Displays
                         WriteVerbose("USB hub menu supported");
 
                         var errorCode = displayControls.ITAdminHandler.GetITAdminUSBHubMenuStatus(display.SerialNumber, out VCPSubFunction usbHubStatus);
-                        if (errorCode != VCPErrorCode.NoError)
+                        if (errorCode != VCPErrorCode.Success)
                         {
                             WriteVerbose($"Failed to get USB hub menu status for display {display.SerialNumber}." +
                                 $" Feature might not be supported for this display. Error code: {errorCode}");
@@ -705,7 +705,7 @@ namespace IXVEVO.Displays
                         WriteVerbose("Audio menu supported");
 
                         var errorCode = displayControls.ITAdminHandler.GetITAdminAudioMenuStatus(display.SerialNumber, out VCPSubFunction audioMenuStatus);
-                        if (errorCode != VCPErrorCode.NoError)
+                        if (errorCode != VCPErrorCode.Success)
                         {
                             WriteVerbose($"Failed to get audio menu status for display {display.SerialNumber}." +
                                 $" Feature might not be supported for this display. Error code: {errorCode}");
@@ -724,7 +724,7 @@ namespace IXVEVO.Displays
                     {
                         WriteVerbose("Web cam supported");
                         var errorCode = displayControls.ITAdminHandler.GetITAdminWebCamStatus(display.SerialNumber, out VCPSubFunction webCamStatus);
-                        if (errorCode != VCPErrorCode.NoError)
+                        if (errorCode != VCPErrorCode.Success)
                         {
                             WriteVerbose($"Failed to get web cam status for display {display.SerialNumber}." +
                                 $" Feature might not be supported for this display. Error code: {errorCode}");
@@ -744,7 +744,7 @@ namespace IXVEVO.Displays
                         WriteVerbose("Microphone supported");
 
                         var errorCode = displayControls.ITAdminHandler.GetITAdminMicrophoneStatus(display.SerialNumber, out VCPSubFunction microphoneStatus);
-                        if (errorCode != VCPErrorCode.NoError)
+                        if (errorCode != VCPErrorCode.Success)
                         {
                             WriteVerbose($"Failed to get microphone status for display {display.SerialNumber}." +
                                 $" Feature might not be supported for this display. Error code: {errorCode}");
@@ -764,7 +764,7 @@ namespace IXVEVO.Displays
                         WriteVerbose("Device bridge file transfer supported");
 
                         var errorCode = displayControls.ITAdminHandler.GetITAdminDeviceBridgeFileTransferStatus(display.SerialNumber, out VCPSubFunction deviceBridgeFileTransferStatus);
-                        if (errorCode != VCPErrorCode.NoError)
+                        if (errorCode != VCPErrorCode.Success)
                         {
                             WriteVerbose($"Failed to get device bridge file transfer status for display {display.SerialNumber}." +
                                 $" Feature might not be supported for this display. Error code: {errorCode}");
@@ -885,42 +885,41 @@ namespace IXVEVO.Displays
         {
             switch (value)
             {
-                case VCPSubFunction.VGA1: return "VGA1";
-                case VCPSubFunction.VGA2: return "VGA2";
-                case VCPSubFunction.DigitalDVI1: return "DigitalDVI1";
-                case VCPSubFunction.DigitalDVI2: return "DigitalDVI2";
-                case VCPSubFunction.CompositeVideoIO1: return "CompositeVideo1";
-                case VCPSubFunction.CompositeVideoIO2: return "CompositeVideo2";
-                case VCPSubFunction.SVideo1: return "SVideo1";
-                case VCPSubFunction.SVideo2: return "SVideo2";
-                case VCPSubFunction.Tuner1: return "Tuner1";
-                case VCPSubFunction.Tuner2: return "Tuner2";
-                case VCPSubFunction.Tuner3: return "Tuner3";
-                case VCPSubFunction.Component1: return "Component1";
-                case VCPSubFunction.Component2: return "Component2";
-                case VCPSubFunction.Component3: return "Component3";
-                case VCPSubFunction.HDMI1: return "HDMI1";
-                case VCPSubFunction.HDMI2: return "HDMI2";
-                case VCPSubFunction.DisplayPort1: return "DP1";
-                case VCPSubFunction.DisplayPort2: return "DP2";
-                case VCPSubFunction.USBCVideo1: return "USBCVideo1";
-                case VCPSubFunction.USBCVideo2: return "USBCVideo2";
-                case VCPSubFunction.USBCVideoThunderbolt4Input1: return "USBCVideo1Thunderbolt4";
-                case VCPSubFunction.USBCVideoThunderbolt4Input2: return "USBCVideo2Thunderbolt4";
+                case VCPSubFunction.InputSelectAVone: return "VGA1";
+                case VCPSubFunction.InputSelectAVTwo: return "VGA2";
+                case VCPSubFunction.InputSelectDVIOne: return "DigitalDVI1";
+                case VCPSubFunction.InputSelectDVITwo: return "DigitalDVI2";
+                case VCPSubFunction.InputSelectCompositeVideoOne: return "CompositeVideo1";
+                case VCPSubFunction.InputSelectCompositeVideoTwo: return "CompositeVideo2";
+                case VCPSubFunction.InputSelectSVideoOne: return "SVideo1";
+                case VCPSubFunction.InputSelectSVideoTwo: return "SVideo2";
+                case VCPSubFunction.InputSelectTunerOne: return "Tuner1";
+                case VCPSubFunction.InputSelectTunerTwo: return "Tuner2";
+                case VCPSubFunction.InputSelectTunerThree: return "Tuner3";
+                case VCPSubFunction.InputSelectComponentVideoOne: return "Component1";
+                case VCPSubFunction.InputSelectComponentVideoTwo: return "Component2";
+                case VCPSubFunction.InputSelectComponentVideoThree: return "Component3";
+                case VCPSubFunction.InputSelectHDMIOne: return "HDMI1";
+                case VCPSubFunction.InputSelectHDMITwo: return "HDMI2";
+                case VCPSubFunction.InputSelectDisplayPortOne: return "DP1";
+                case VCPSubFunction.InputSelectDisplayPortTwo: return "DP2";
+                case VCPSubFunction.InputSelectUSBC1: return "USBCVideo1";
+                case VCPSubFunction.InputSelectUSBC2: return "USBCVideo2";
+                case VCPSubFunction.InputSelectUSBC1VideoThunderbolt4: return "USBCVideo1Thunderbolt4";
+                case VCPSubFunction.InputSelectUSBC2VideoThunderbolt4: return "USBCVideo2Thunderbolt4";
                 default: return "N/A";
             }
         }
 
         /// <summary>
-        /// Only two power modes are recognised. The enum member maximumPowerMode is shown as
-        /// "PerformanceMode".
+        /// Only two power modes are recognised; any other value gives "N/A".
         /// </summary>
         public String GetStandardPowerManagementValue(VCPSubFunction value)
         {
             switch (value)
             {
                 case VCPSubFunction.PowerSaverMode: return "PowerSaverMode";
-                case VCPSubFunction.maximumPowerMode: return "PerformanceMode";
+                case VCPSubFunction.PerformanceMode: return "PerformanceMode";
                 default: return "N/A";
             }
         }
@@ -933,8 +932,8 @@ namespace IXVEVO.Displays
         {
             switch (value)
             {
-                case VCPSubFunction.AutoInputSwitchingManual: return true;
-                case VCPSubFunction.AutoInputSwitchingAuto: return false;
+                case VCPSubFunction.AutoInputSwitchOn: return true;
+                case VCPSubFunction.AutoInputSwitchOff: return false;
                 default: return "N/A";
             }
         }
@@ -955,9 +954,9 @@ namespace IXVEVO.Displays
         {
             switch (value)
             {
-                case VCPSubFunction.AudioPresetMusic: return "Music";
-                case VCPSubFunction.AudioPresetMovie: return "Movie";
-                case VCPSubFunction.AudioPresetVoice: return "Voice";
+                case VCPSubFunction.MusicAudioPreset: return "Music";
+                case VCPSubFunction.MovieAudioPreset: return "Movie";
+                case VCPSubFunction.VoiceAudioPreset: return "Voice";
                 default: return "N/A";
             }
         }
@@ -970,8 +969,8 @@ namespace IXVEVO.Displays
         {
             switch (value)
             {
-                case VCPSubFunction.DeviceBridgeFileTransferBlockOff: return false;
-                case VCPSubFunction.DeviceBridgeFileTransferBlockOn: return true;
+                case VCPSubFunction.DeviceBridgeFileTransferOn: return false;
+                case VCPSubFunction.DeviceBridgeFileTransferOff: return true;
                 default: return "N/A";
             }
         }
@@ -980,8 +979,8 @@ namespace IXVEVO.Displays
         {
             switch (value)
             {
-                case VCPSubFunction.MicrophoneDNNOff: return "Off";
-                case VCPSubFunction.MicrophoneDNNOn: return "On";
+                case VCPSubFunction.MicrophoneNoiseCancellationOff: return "Off";
+                case VCPSubFunction.MicrophoneNoiseCancellationOn: return "On";
                 default: return "N/A";
             }
         }
@@ -990,8 +989,8 @@ namespace IXVEVO.Displays
         {
             switch (value)
             {
-                case VCPSubFunction.AmbientLightSensorDisable: return "Disabled";
-                case VCPSubFunction.AmbientLightSensorEnable: return "Enabled";
+                case VCPSubFunction.AmbientLightSensorDisabled: return "Disabled";
+                case VCPSubFunction.AmbientLightSensorEnabled: return "Enabled";
                 default: return "N/A";
             }
         }
@@ -1087,8 +1086,8 @@ namespace IXVEVO.Displays
         {
             switch (value)
             {
-                case VCPSubFunction.electronicCalibrationIsNotSupported: return "Disabled";
-                case VCPSubFunction.electronicCalibrationIsSupported: return "Enabled";
+                case VCPSubFunction.CalibReportDisabled: return "Disabled";
+                case VCPSubFunction.CalibReportEnabled: return "Enabled";
                 default: return "N/A";
             }
         }
@@ -1114,8 +1113,8 @@ namespace IXVEVO.Displays
         {
             switch ((int)value)
             {
-                case 0x108C: return "Off";
-                case 0x108D: return "On";
+                case 0x10EC: return "Off";
+                case 0x10ED: return "On";
                 default: return "N/A";
             }
         }
@@ -1126,12 +1125,12 @@ namespace IXVEVO.Displays
             switch (value)
             {
                 case VCPSubFunction.ResponseTimeOff: return "Off";
-                case VCPSubFunction.ResponseTimeLevel1: return "Level1";
-                case VCPSubFunction.ResponseTimeLevel2: return "Level2";
-                case VCPSubFunction.ResponseTimeLevel3: return "Level3";
-                case VCPSubFunction.ResponseTimeLevel4: return "Level4";
-                case VCPSubFunction.ResponseTimeLevel5: return "Level5";
-                case VCPSubFunction.ResponseTimeLevel6: return "Level6";
+                case VCPSubFunction.ResponseLevel1: return "Level1";
+                case VCPSubFunction.ResponseLevel2: return "Level2";
+                case VCPSubFunction.ResponseLevel3: return "Level3";
+                case VCPSubFunction.ResponseLevel4: return "Level4";
+                case VCPSubFunction.ResponseLevel5: return "Level5";
+                case VCPSubFunction.ResponseLevel6: return "Level6";
                 default: return "N/A";
             }
         }

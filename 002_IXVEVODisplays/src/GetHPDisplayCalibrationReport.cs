@@ -99,7 +99,7 @@ namespace IXVEVO.Displays
 
                 // On success, path receives the report content itself, which is written out as the
                 // file text below.
-                if (displayControls.GetCalibrationReport(monitor.SerialNumber, preset, ref path))
+                if (displayControls.GetCalibrationReport(monitor.SerialNumber, preset, out path))
                 {
                     if (string.IsNullOrEmpty(path))
                     {

@@ -72,8 +72,8 @@ namespace IXVEVO.Displays
         [ValidateSet(new string[] { "Off", "Low", "Medium", "High" })]
         public string BlackStretch { get; set; }
 
-        [Parameter(Position = 12, Mandatory = false, HelpMessage = "Specifies the color preset to set to the display. Valid values are: UserCalib1,UserCalib2,UserCalib3,UserCalib4,UserCalib5,UserCalib6,UserCalib7,UserCalib8,UserCalib9,UserCalib10,UserCalib11,UserCalib12,UserCalib13,UserCalib14,UserCalib15,UserCalib16,DesignforprintsRGBD50,DesignforwebsRGBD65,PhotographyP3D65,HDvideoBT709,sRGBD50,BT709,BT709D65,BT601,P3D65,AdobeRGBD50,AdobeRGBD65,BT2020,sRGBD65,EPD,DICOM,FullNative,SDRCustom1,SDRCustom2,SDRCustom3,SDRCustom4,SDRCustom5,Warm,Cool,Neutral,Standard,Gaming,Cinema,Multimedia,Photo, HPEnhance,CustomRGB,RetroGamingMode,ColorMatch,PQHDR10,HLG,SDRLowBlueLight,ReadingMode,Vivid,Movie,Night,DisplayP3,GameRemasterMode,ECO,FPS,RPG,RTS,ColorPresetsRGB,ColorPresetPanelNative,ColorPresetCinema,ColorPresetWarm,ColorPresetStandardNeutral,ColorPresetCool,ColorPresetGaming,ColorPresetVivid,ColorPresetCustomColor,ColorPresetHPEnhancePlus,ColorPresetLowBlueLight,Reading,TrNight,TrDicom,TrDicom0,TrDicom2,Text,Custom,MovieorCinema,LegacyPhoto,LegacyGaming,LegacyHPEnhancePlus,LegacyLowBlueLight,LegacyReading,LegacyNight,LegacyTechnicolor,LegacyMultimedia,LegacyWarm,LegacyNeutralorStandard,LegacyCool,Full,sRGB,Rec709BT709,AdobeRGB,Rec601,DCIP3,Custom1,Custom2,Custom3,Custom4,Custom5,Custom6,Custom7,DCIM,Custom1,Custom2,Custom3,Custom4,Custom5,Custom6,Custom7,DCIM")]
-        [ValidateSet(new string[] { "UserCalib1", "UserCalib2", "UserCalib3", "UserCalib4", "UserCalib5", "UserCalib6", "UserCalib7", "UserCalib8", "UserCalib9", "UserCalib10", "UserCalib11", "UserCalib12", "UserCalib13", "UserCalib14", "UserCalib15", "UserCalib16", "DesignforprintsRGBD50", "DesignforwebsRGBD65", "PhotographyP3D65", "HDvideoBT709", "sRGBD50", "BT709", "BT709D65", "BT601", "P3D65", "AdobeRGBD50", "AdobeRGBD65", "BT2020", "sRGBD65", "EPD", "DICOM", "FullNative", "SDRCustom1", "SDRCustom2", "SDRCustom3", "SDRCustom4", "SDRCustom5", "Warm", "Cool", "Neutral", "Standard", "Gaming", "Cinema", "Multimedia", "Photo", "HPEnhance", "CustomRGB", "RetroGamingMode", "ColorMatch", "PQHDR10", "HLG", "SDRLowBlueLight", "ReadingMode", "Vivid", "Movie", "Night", "DisplayP3", "GameRemasterMode", "ECO", "FPS", "RPG", "RTS", "ColorPresetsRGB", "ColorPresetPanelNative", "ColorPresetCinema", "ColorPresetWarm", "ColorPresetStandardNeutral", "ColorPresetCool", "ColorPresetGaming", "ColorPresetVivid", "ColorPresetCustomColor", "ColorPresetHPEnhancePlus", "ColorPresetLowBlueLight", "Reading", "TrNight", "TrDicom", "TrDicom0", "TrDicom2", "Text", "Custom", "MovieorCinema", "LegacyPhoto", "LegacyGaming", "LegacyHPEnhancePlus", "LegacyLowBlueLight", "LegacyReading", "LegacyNight", "LegacyTechnicolor", "LegacyMultimedia", "LegacyWarm", "LegacyNeutralorStandard", "LegacyCool", "Full", "sRGB", "Rec709BT709", "AdobeRGB", "Rec601", "DCIP3", "Custom1", "Custom2", "Custom3", "Custom4", "Custom5", "Custom6", "Custom7", "DCIM" })]
+        [Parameter(Position = 12, Mandatory = false, HelpMessage = "Specifies the color preset to set to the display. Valid values are: UserCalib1,UserCalib2,UserCalib3,UserCalib4,UserCalib5,UserCalib6,UserCalib7,UserCalib8,UserCalib9,UserCalib10,UserCalib11,UserCalib12,UserCalib13,UserCalib14,UserCalib15,UserCalib16,DesignforprintsRGBD50,DesignforwebsRGBD65,PhotographyP3D65,HDvideoBT709,sRGBD50,BT709,BT709D65,BT601,P3D65,AdobeRGBD50,AdobeRGBD65,BT2020,sRGBD65,EPD,DICOM,FullNative,SDRCustom1,SDRCustom2,SDRCustom3,SDRCustom4,SDRCustom5,Warm,Cool,Neutral,Standard,Gaming,Cinema,Multimedia,Photo, HPEnhance,CustomRGB,RetroGamingMode,ColorMatch,PQ2084HDR10,HLG,SDRLowBlueLight,ReadingMode,Vivid,Movie,Night,DisplayP3,GameRemasterMode,ECO,FPS,RPG,RTS,ColorPresetsRGB,ColorPresetPanelNative,ColorPresetCinema,ColorPresetWarm,ColorPresetStandardNeutral,ColorPresetCool,ColorPresetGaming,ColorPresetVivid,ColorPresetCustomColor,ColorPresetHPEnhancePlus,ColorPresetLowBlueLight,Reading,TrNight,TrDicom,TrDicom0,TrDicom2,Text,Custom,MovieorCinema,LegacyPhoto,LegacyGaming,LegacyHPEnhancePlus,LegacyLowBlueLight,LegacyReading,LegacyNight,LegacyTechnicolor,LegacyMultimedia,LegacyWarm,LegacyNeutralorStandard,LegacyCool,Full,sRGB,Rec709BT709,AdobeRGB,Rec601,DCIP3,Custom1,Custom2,Custom3,Custom4,Custom5,Custom6,Custom7,DCIM,Custom1,Custom2,Custom3,Custom4,Custom5,Custom6,Custom7,DCIM")]
+        [ValidateSet(new string[] { "UserCalib1", "UserCalib2", "UserCalib3", "UserCalib4", "UserCalib5", "UserCalib6", "UserCalib7", "UserCalib8", "UserCalib9", "UserCalib10", "UserCalib11", "UserCalib12", "UserCalib13", "UserCalib14", "UserCalib15", "UserCalib16", "DesignforprintsRGBD50", "DesignforwebsRGBD65", "PhotographyP3D65", "HDvideoBT709", "sRGBD50", "BT709", "BT709D65", "BT601", "P3D65", "AdobeRGBD50", "AdobeRGBD65", "BT2020", "sRGBD65", "EPD", "DICOM", "FullNative", "SDRCustom1", "SDRCustom2", "SDRCustom3", "SDRCustom4", "SDRCustom5", "Warm", "Cool", "Neutral", "Standard", "Gaming", "Cinema", "Multimedia", "Photo", "HPEnhance", "CustomRGB", "RetroGamingMode", "ColorMatch", "PQ2084HDR10", "HLG", "SDRLowBlueLight", "ReadingMode", "Vivid", "Movie", "Night", "DisplayP3", "GameRemasterMode", "ECO", "FPS", "RPG", "RTS", "ColorPresetsRGB", "ColorPresetPanelNative", "ColorPresetCinema", "ColorPresetWarm", "ColorPresetStandardNeutral", "ColorPresetCool", "ColorPresetGaming", "ColorPresetVivid", "ColorPresetCustomColor", "ColorPresetHPEnhancePlus", "ColorPresetLowBlueLight", "Reading", "TrNight", "TrDicom", "TrDicom0", "TrDicom2", "Text", "Custom", "MovieorCinema", "LegacyPhoto", "LegacyGaming", "LegacyHPEnhancePlus", "LegacyLowBlueLight", "LegacyReading", "LegacyNight", "LegacyTechnicolor", "LegacyMultimedia", "LegacyWarm", "LegacyNeutralorStandard", "LegacyCool", "Full", "sRGB", "Rec709BT709", "AdobeRGB", "Rec601", "DCIP3", "Custom1", "Custom2", "Custom3", "Custom4", "Custom5", "Custom6", "Custom7", "DCIM" })]
         public string ColorPreset { get; set; }
 
         [Parameter(Position = 13, Mandatory = false, HelpMessage = "Specifies the volume level to set to the display's speaker. Valid values are between 0 and 100. If a decimal value is specified, it will be rounded to the nearest integer. If connected via USBC, SpeakerVolume will follow SystemVolume despite value specified by SpeakerVolume parameter.")]
@@ -92,8 +92,8 @@ namespace IXVEVO.Displays
         [ValidateSet(new string[] { "Off", "On" })]
         public string SinglePowerOnMessage { get; set; }
 
-        [Parameter(Position = 17, Mandatory = false, HelpMessage = "Specifies the language to set to the display. Valid values are: ChineseTraditional, English, French, German, Italian, Japanese, Korean, PortuguesePortugal, Russian, Spanish, Swedish, Turkish, ChineseSimplified, PortugueseBrazil, Arabic, Bulgarian, Croatian, Czech, Danish, Dutch, Estonian, Finnish, Greek, Hebrew, Hindi, Hungarian, Latvian, Lituanian, Norwegian, Polish, Romanian, Serbian, Slovak, Slovenian, Thai, Ukrainian, Vietnamese")]
-        [ValidateSet(new string[] { "ChineseTraditional", "English", "French", "German", "Italian", "Japanese", "Korean", "PortuguesePortugal", "Russian", "Spanish", "Swedish", "Turkish", "ChineseSimplified", "PortugueseBrazil", "Arabic", "Bulgarian", "Croatian", "Czech", "Danish", "Dutch", "Estonian", "Finnish", "Greek", "Hebrew", "Hindi", "Hungarian", "Latvian", "Lituanian", "Norwegian", "Polish", "Romanian", "Serbian", "Slovak", "Slovenian", "Thai", "Ukrainian", "Vietnamese" })]
+        [Parameter(Position = 17, Mandatory = false, HelpMessage = "Specifies the language to set to the display. Valid values are: ChineseTraditional, English, French, German, Italian, Japanese, Korean, PortuguesePortugal, Russian, Spanish, Swedish, Turkish, ChineseSimplified, PortugueseBrazil, Arabic, Bulgarian, Croatian, Czech, Danish, Dutch, Estonian, Finnish, Greek, Hebrew, Hindi, Hungarian, Latvian, Lithuanian, Norwegian, Polish, Romanian, Serbian, Slovak, Slovenian, Thai, Ukrainian, Vietnamese")]
+        [ValidateSet(new string[] { "ChineseTraditional", "English", "French", "German", "Italian", "Japanese", "Korean", "PortuguesePortugal", "Russian", "Spanish", "Swedish", "Turkish", "ChineseSimplified", "PortugueseBrazil", "Arabic", "Bulgarian", "Croatian", "Czech", "Danish", "Dutch", "Estonian", "Finnish", "Greek", "Hebrew", "Hindi", "Hungarian", "Latvian", "Lithuanian", "Norwegian", "Polish", "Romanian", "Serbian", "Slovak", "Slovenian", "Thai", "Ukrainian", "Vietnamese" })]
         public string Language { get; set; }
 
         [Parameter(Position = 18, Mandatory = false, HelpMessage = "Specifies the volume level to set to the system. Display volume is synced with the host when connected via USB. Valid values are between 0 and 100.")]
@@ -192,7 +192,7 @@ namespace IXVEVO.Displays
                     // Each setting is checked against the display's advertised features first, so
                     // an unsupported feature gives a "not supported" error instead of a failed
                     // write.
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPBrightness))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.Brightness))
                     {
                         if (displayControls.SetBrightness(monitorInfo.SerialNumber, Brightness))
                         {
@@ -220,7 +220,7 @@ namespace IXVEVO.Displays
                     // that frequency. For example, 60 -> ["1920x1080", "1280x720"] and 75 ->
                     // ["1920x1080"].
                     Dictionary<int, List<String>> resFreq = null;
-                    displayControls.GetSupportedResolutionFrequencyCollection(monitorInfo.SerialNumber, ref resFreq);
+                    displayControls.GetSupportedResolutionFrequencyCollection(monitorInfo.SerialNumber, out resFreq);
 
                     // resFreq is dereferenced here before its Count is checked, so the call above
                     // is relied on to leave a non-null dictionary.
@@ -256,7 +256,7 @@ namespace IXVEVO.Displays
                         string getFreq = null;
                         // Without the current frequency there is nothing to keep, so the
                         // resolution change is abandoned for this display.
-                        if (!displayControls.GetFrequency(monitorInfo.SerialNumber, ref getFreq))
+                        if (!displayControls.GetFrequency(monitorInfo.SerialNumber, out getFreq))
                         {
                             WriteError(new ErrorRecord(new Exception($"Failed to get frequency for display with serial number {monitorInfo.SerialNumber}. Cannot continue with setting resolution"), "FailedToGetFrequency", ErrorCategory.InvalidOperation, CurrentResolution));
                         }
@@ -317,7 +317,7 @@ namespace IXVEVO.Displays
                 //set contrast if specified
                 if (Contrast != -1)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPContrast))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.Contrast))
                     {
                         if (displayControls.SetContrast(monitorInfo.SerialNumber, Contrast))
                         {
@@ -341,13 +341,13 @@ namespace IXVEVO.Displays
                 {
                     // Auto input switch is gated on the input-source feature, not a feature of its
                     // own.
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPInputSource))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.InputSelect))
                     {
                         // Off is the default, so only an explicit true switches to On.
-                        var autoInputSwitchMode = VCPSubFunction.VCPInputAutoSwitchOff;
+                        var autoInputSwitchMode = VCPSubFunction.AutoInputSwitchOff;
                         if (AutoInputEnabled.Value == true)
                         {
-                            autoInputSwitchMode = VCPSubFunction.VCPInputAutoSwitchOn;
+                            autoInputSwitchMode = VCPSubFunction.AutoInputSwitchOn;
                         }
 
                         if (displayControls.SetInputAutoSwitch(monitorInfo.SerialNumber, autoInputSwitchMode))
@@ -370,7 +370,7 @@ namespace IXVEVO.Displays
                 //set power management if specified
                 if (PowerManagement != null)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPPowerManagement))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.PowerModeStatus))
                     {
                         VCPSubFunction mode;
                         // ValidateSet normally keeps the default branch unreachable. If it is
@@ -379,10 +379,10 @@ namespace IXVEVO.Displays
                         switch (PowerManagement)
                         {
                             case "PowerSaverMode":
-                                mode = VCPSubFunction.VCPPowerManagementPowerSaverMode;
+                                mode = VCPSubFunction.PowerSaverMode;
                                 break;
                             case "PerformanceMode":
-                                mode = VCPSubFunction.VCPPowerManagementPerformanceMode;
+                                mode = VCPSubFunction.PerformanceMode;
                                 break;
                             default:
                                 WriteError(new ErrorRecord(new Exception($"Invalid Power Management value {PowerManagement}"), "InvalidPowerManagement", ErrorCategory.InvalidArgument, PowerManagement));
@@ -411,10 +411,10 @@ namespace IXVEVO.Displays
                 {
                     // Unlike most settings, mute is written without an IsFeatureSupported check,
                     // so an unsupported display surfaces as a failed write.
-                    var speakerMuteMode = VCPSubFunction.VCPSpeakerUnMute;
+                    var speakerMuteMode = VCPSubFunction.AudioMuteUnmuteAudio;
                     if (MuteSpeaker.Value == true)
                     {
-                        speakerMuteMode = VCPSubFunction.VCPSpeakerMute;
+                        speakerMuteMode = VCPSubFunction.AudioMuteMuteAudio;
                     }
 
                     if (displayControls.SetSpeakerMute(monitorInfo.SerialNumber, speakerMuteMode))
@@ -432,7 +432,7 @@ namespace IXVEVO.Displays
                 //set built in audio if specified
                 if (BuiltInAudio != null)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPBuiltInAudioPreset))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.AudioPreset))
                     {
                         VCPSubFunction preset;
                         // ValidateSet normally keeps the default branch unreachable; reaching it
@@ -440,13 +440,13 @@ namespace IXVEVO.Displays
                         switch (BuiltInAudio)
                         {
                             case "Music":
-                                preset = VCPSubFunction.VCPAudioPresetMusic;
+                                preset = VCPSubFunction.MusicAudioPreset;
                                 break;
                             case "Movie":
-                                preset = VCPSubFunction.VCPAudioPresetMovie;
+                                preset = VCPSubFunction.MovieAudioPreset;
                                 break;
                             case "Voice":
-                                preset = VCPSubFunction.VCPAudioPresetVoice;
+                                preset = VCPSubFunction.VoiceAudioPreset;
                                 break;
                             default:
                                 WriteError(new ErrorRecord(new Exception($"Invalid Built In Audio value {BuiltInAudio}"), "InvalidBuiltInAudio", ErrorCategory.InvalidArgument, BuiltInAudio));
@@ -473,59 +473,59 @@ namespace IXVEVO.Displays
                 //set USBC port if specified
                 if (USBCPort != null)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPUSBCPort))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.USBCConfigurationStatus))
                     {
                         VCPSubFunction portOption;
                         // Each accepted USB-C text maps to the VCPSubFunction member with the same
-                        // name prefixed by "VCP". A value added to the ValidateSet needs a
+                        // name (spelt USBCVIDEO for the USBCVideo ones). A value added to the ValidateSet needs a
                         // matching case here, or it falls into the default branch and ends the
                         // run.
                         switch (USBCPort)
                         {
                             case "USB3840216060HzUSB20":
-                                portOption = VCPSubFunction.VCPUSB3840216060HzUSB20;
+                                portOption = VCPSubFunction.USB3840216060HzUSB20;
                                 break;
                             case "USB3840216030HzUSB30":
-                                portOption = VCPSubFunction.VCPUSB3840216030HzUSB30;
+                                portOption = VCPSubFunction.USB3840216030HzUSB30;
                                 break;
                             case "USB2560144060HzUSB20":
-                                portOption = VCPSubFunction.VCPUSB2560144060HzUSB20;
+                                portOption = VCPSubFunction.USB2560144060HzUSB20;
                                 break;
                             case "USB2560144060HzUSB30":
-                                portOption = VCPSubFunction.VCPUSB2560144060HzUSB30;
+                                portOption = VCPSubFunction.USB2560144060HzUSB30;
                                 break;
                             case "USB34401440100HzUSB20":
-                                portOption = VCPSubFunction.VCPUSB34401440100HzUSB20;
+                                portOption = VCPSubFunction.USB34401440100HzUSB20;
                                 break;
                             case "USB3440144060HzUSB30":
-                                portOption = VCPSubFunction.VCPUSB3440144060HzUSB30;
+                                portOption = VCPSubFunction.USB3440144060HzUSB30;
                                 break;
                             case "USB1920120060HzUSB20":
-                                portOption = VCPSubFunction.VCPUSB1920120060HzUSB20;
+                                portOption = VCPSubFunction.USB1920120060HzUSB20;
                                 break;
                             case "USB1920120060HzUSB30":
-                                portOption = VCPSubFunction.VCPUSB1920120060HzUSB30;
+                                portOption = VCPSubFunction.USB1920120060HzUSB30;
                                 break;
                             case "USBCVideoUSB20":
-                                portOption = VCPSubFunction.VCPUSBCVideoUSB20;
+                                portOption = VCPSubFunction.USBCVIDEOUSB20;
                                 break;
                             case "USBCVideoUSB30":
-                                portOption = VCPSubFunction.VCPUSBCVideoUSB30;
+                                portOption = VCPSubFunction.USBCVIDEOUSB30;
                                 break;
                             case "USBCVideoUSB32":
-                                portOption = VCPSubFunction.VCPUSBCVideoUSB32;
+                                portOption = VCPSubFunction.USBCVIDEOUSB32;
                                 break;
                             case "USB5120216060HzUSB20":
-                                portOption = VCPSubFunction.VCPUSB5120216060HzUSB20;
+                                portOption = VCPSubFunction.USB5120216060HzUSB20;
                                 break;
                             case "USB5120216060HzUSB30":
-                                portOption = VCPSubFunction.VCPUSB5120216060HzUSB30;
+                                portOption = VCPSubFunction.USB5120216060HzUSB30;
                                 break;
                             case "USB3840216060HzUSB30":
-                                portOption = VCPSubFunction.VCPUSB3840216060HzUSB30;
+                                portOption = VCPSubFunction.USB3840216060HzUSB30;
                                 break;
                             case "USBCAUTO":
-                                portOption = VCPSubFunction.VCPUSBCAUTO;
+                                portOption = VCPSubFunction.USBCAUTO;
                                 break;
                             default:
                                 WriteError(new ErrorRecord(new Exception($"Invalid USBC Port value {USBCPort}"), "InvalidUSBCPort", ErrorCategory.InvalidArgument, USBCPort));
@@ -552,7 +552,7 @@ namespace IXVEVO.Displays
                 //set black stretch if specified
                 if (BlackStretch != null)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPBlackStretch))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.GrayScaleExpansion))
                     {
                         VCPSubFunction blackStretchOption;
                         // The default branch returns out of the whole run, as in the other
@@ -560,16 +560,16 @@ namespace IXVEVO.Displays
                         switch (BlackStretch)
                         {
                             case "Off":
-                                blackStretchOption = VCPSubFunction.VCPBlackStretchOff;
+                                blackStretchOption = VCPSubFunction.BlackStretchOff;
                                 break;
                             case "Low":
-                                blackStretchOption = VCPSubFunction.VCPBlackStretchLow;
+                                blackStretchOption = VCPSubFunction.BlackStretchLow;
                                 break;
                             case "Medium":
-                                blackStretchOption = VCPSubFunction.VCPBlackStretchMedium;
+                                blackStretchOption = VCPSubFunction.BlackStretchMedium;
                                 break;
                             case "High":
-                                blackStretchOption = VCPSubFunction.VCPBlackStretchHigh;
+                                blackStretchOption = VCPSubFunction.BlackStretchHigh;
                                 break;
                             default:
                                 WriteError(new ErrorRecord(new Exception($"Invalid Black Stretch value {BlackStretch}"), "InvalidBlackStretch", ErrorCategory.InvalidArgument, BlackStretch));
@@ -605,7 +605,7 @@ namespace IXVEVO.Displays
                         List<VCPSubFunction> supportedColorPresetValues = null;
                         // The display's own list decides support. Passing the ValidateSet and
                         // parsing as an enum does not mean this display accepts the preset.
-                        displayControls.ColorPreset.GetSupportedColorPresetValues(monitorInfo.SerialNumber, ref supportedColorPresetValues);
+                        displayControls.ColorPreset.GetSupportedColorPresetValues(monitorInfo.SerialNumber, out supportedColorPresetValues);
 
                         // supportedColorPresetValues is used without a null check, so the call
                         // above is relied on to fill it.
@@ -644,11 +644,11 @@ namespace IXVEVO.Displays
                     // The restrict flag is written through the device-bridge file transfer setter,
                     // using allow/restrict values rather than the admin enable/disable values used
                     // further down.
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPRestrictFileXfer))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.DeviceBridgeFileTransfer))
                     {
-                        var xfer = VCPSubFunction.VCPAllowFileXfer;
+                        var xfer = VCPSubFunction.DeviceBridgeFileTransferOn;
                         if (RestrictFileXfer.Value == true)
-                            xfer = VCPSubFunction.VCPRestrictFileXfer;
+                            xfer = VCPSubFunction.DeviceBridgeFileTransferOff;
 
                         if (displayControls.SetDeviceBridgeFileTransfer(monitorInfo.SerialNumber, xfer))
                         {
@@ -669,7 +669,7 @@ namespace IXVEVO.Displays
 
                 if (MaintainInputUntilUSBDisconnect != null)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPMaintainInputUntilUSBDisconnect))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.PersistentUSBCInputState))
                     {
                         // Unlike the other mappings, this uses OnOffStatus, which has a Default
                         // value alongside On and Off.
@@ -690,9 +690,9 @@ namespace IXVEVO.Displays
                                 return;
                         }
 
-                        // These setters report a VCPErrorCode instead of a bool; only NO_ERROR
+                        // These setters report a VCPErrorCode instead of a bool; only Success
                         // counts as success.
-                        if (displayControls.SetPersistentUSBCInputState(monitorInfo.SerialNumber, maintainInputUntilUSBDisconnectStatus) == VCPErrorCode.NO_ERROR)
+                        if (displayControls.SetPersistentUSBCInputState(monitorInfo.SerialNumber, maintainInputUntilUSBDisconnectStatus) == VCPErrorCode.Success)
                         {
                             Console.ForegroundColor = ConsoleColor.Cyan;
                             WriteObject($"MaintainInputUntilUSBDisconnect set to {MaintainInputUntilUSBDisconnect} for display with serial number {monitorInfo.SerialNumber}");
@@ -711,16 +711,16 @@ namespace IXVEVO.Displays
 
                 if (SinglePowerOnMessage != null)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPUserNotification))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.OSDMessagesPowerButtonSPOSyncMessageStatus))
                     {
                         VCPSubFunction singlePowerOnMessageStatus;
                         switch (SinglePowerOnMessage)
                         {
                             case "Off":
-                                singlePowerOnMessageStatus = VCPSubFunction.VCPOSDMessageOff;
+                                singlePowerOnMessageStatus = VCPSubFunction.OSDMessagesPowerButtonSPOSyncMessageOff;
                                 break;
                             case "On":
-                                singlePowerOnMessageStatus = VCPSubFunction.VCPOSDMessageOn;
+                                singlePowerOnMessageStatus = VCPSubFunction.OSDMessagesPowerButtonSPOSyncMessageOn;
                                 break;
                             default:
                                 WriteError(new ErrorRecord(new Exception($"Invalid SinglePowerOnMessage value {SinglePowerOnMessage}"), "SinglePowerOnMessage", ErrorCategory.InvalidArgument, SinglePowerOnMessage));
@@ -729,7 +729,7 @@ namespace IXVEVO.Displays
 
                         // The master function is passed again to the setter along with the on/off
                         // value.
-                        if (displayControls.SetOSDMessageStatus(monitorInfo.SerialNumber, VCPMasterFunction.VCPUserNotification, singlePowerOnMessageStatus) == VCPErrorCode.NO_ERROR)
+                        if (displayControls.SetOSDMessageStatus(monitorInfo.SerialNumber, VCPMasterFunction.OSDMessagesPowerButtonSPOSyncMessageStatus, singlePowerOnMessageStatus) == VCPErrorCode.Success)
                         {
                             Console.ForegroundColor = ConsoleColor.Cyan;
                             WriteObject($"SinglePowerOnMessage set to {SinglePowerOnMessage} for display with serial number {monitorInfo.SerialNumber}");
@@ -748,7 +748,7 @@ namespace IXVEVO.Displays
 
                 if (Language != null)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPOSDLanguage))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.OSDLanguage))
                     {
                         VCPSubFunction language;
                         
@@ -762,7 +762,7 @@ namespace IXVEVO.Displays
                                 // PortuguesePortugal has no enum member of that name, so it maps
                                 // to the plain Portuguese member. Any other ValidateSet name that
                                 // fails to parse ends the whole run below.
-                                language = VCPSubFunction.VCPOSDLanguagePortuguese;
+                                language = VCPSubFunction.Portuguese;
                             }
                             else
                             {
@@ -772,7 +772,7 @@ namespace IXVEVO.Displays
                             
                         }
 
-                        if (displayControls.SetOSDLanguage(monitorInfo.SerialNumber, language) == VCPErrorCode.NO_ERROR)
+                        if (displayControls.SetOSDLanguage(monitorInfo.SerialNumber, language) == VCPErrorCode.Success)
                         {
                             Console.ForegroundColor = ConsoleColor.Cyan;
                             WriteObject($"Language set to {Language} for display with serial number {monitorInfo.SerialNumber}");
@@ -799,7 +799,7 @@ namespace IXVEVO.Displays
 
                     int volume = 0;
 
-                    if (!displayControls.GetSystemVolume(ref volume))
+                    if (!displayControls.GetSystemVolume(out volume))
                     {
                         WriteError(new ErrorRecord(new Exception($"Failed to detect if system volume was set successfully."), "DetectSystemVolume", ErrorCategory.InvalidOperation, SystemVolume));
                     }
@@ -825,7 +825,7 @@ namespace IXVEVO.Displays
                     // The warning is written once per display, whether or not the display supports
                     // speaker volume.
                     WriteWarning("If connected via USBC, SpeakerVolume will follow SystemVolume despite value specified by SpeakerVolume parameter");
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPSpeakerVolume))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.AudioSpeakerVolume))
                     {
                         if (displayControls.SetDisplaySpeakerVolume(monitorInfo.SerialNumber, SpeakerVolume))
                         {
@@ -846,7 +846,7 @@ namespace IXVEVO.Displays
 
                 if (ActiveInput != null)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPInputSelect))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.InputSelect))
                     {
                         VCPSubFunction input;
                         // The ValidateSet and these cases must list the same names. A name in one
@@ -855,70 +855,70 @@ namespace IXVEVO.Displays
                         switch (ActiveInput)
                         {
                             case "VGA1":
-                                input = VCPSubFunction.VCPInputVGA1;
+                                input = VCPSubFunction.InputSelectAVone;
                                 break;
                             case "VGA2":
-                                input = VCPSubFunction.VCPInputVGA2;
+                                input = VCPSubFunction.InputSelectAVTwo;
                                 break;
                             case "DigitalDVI1":
-                                input = VCPSubFunction.VCPInputDigitalDVI1;
+                                input = VCPSubFunction.InputSelectDVIOne;
                                 break;
                             case "DigitalDVI2":
-                                input = VCPSubFunction.VCPInputDigitalDVI2;
+                                input = VCPSubFunction.InputSelectDVITwo;
                                 break;
                             case "CompositeVideo1":
-                                input = VCPSubFunction.VCPInputCompositeVideo1;
+                                input = VCPSubFunction.InputSelectCompositeVideoOne;
                                 break;
                             case "CompositeVideo2":
-                                input = VCPSubFunction.VCPInputCompositeVideo2;
+                                input = VCPSubFunction.InputSelectCompositeVideoTwo;
                                 break;
                             case "SVideo1":
-                                input = VCPSubFunction.VCPInputSVideo1;
+                                input = VCPSubFunction.InputSelectSVideoOne;
                                 break;
                             case "SVideo2":
-                                input = VCPSubFunction.VCPInputSVideo2;
+                                input = VCPSubFunction.InputSelectSVideoTwo;
                                 break;
                             case "Tuner1":
-                                input = VCPSubFunction.VCPInputTuner1;
+                                input = VCPSubFunction.InputSelectTunerOne;
                                 break;
                             case "Tuner2":
-                                input = VCPSubFunction.VCPInputTuner2;
+                                input = VCPSubFunction.InputSelectTunerTwo;
                                 break;
                             case "Tuner3":
-                                input = VCPSubFunction.VCPInputTuner3;
+                                input = VCPSubFunction.InputSelectTunerThree;
                                 break;
                             case "Component1":
-                                input = VCPSubFunction.VCPInputComponent1;
+                                input = VCPSubFunction.InputSelectComponentVideoOne;
                                 break;
                             case "Component2":
-                                input = VCPSubFunction.VCPInputComponent2;
+                                input = VCPSubFunction.InputSelectComponentVideoTwo;
                                 break;
                             case "Component3":
-                                input = VCPSubFunction.VCPInputComponent3;
+                                input = VCPSubFunction.InputSelectComponentVideoThree;
                                 break;
                             case "HDMI1":
-                                input = VCPSubFunction.VCPInputHDMI1;
+                                input = VCPSubFunction.InputSelectHDMIOne;
                                 break;
                             case "HDMI2":
-                                input = VCPSubFunction.VCPInputHDMI2;
+                                input = VCPSubFunction.InputSelectHDMITwo;
                                 break;
                             case "DP1":
-                                input = VCPSubFunction.VCPInputDP1;
+                                input = VCPSubFunction.InputSelectDisplayPortOne;
                                 break;
                             case "DP2":
-                                input = VCPSubFunction.VCPInputDP2;
+                                input = VCPSubFunction.InputSelectDisplayPortTwo;
                                 break;
                             case "USBCVideo1":
-                                input = VCPSubFunction.VCPInputUSBCVideo1;
+                                input = VCPSubFunction.InputSelectUSBC1;
                                 break;
                             case "USBCVideo2":
-                                input = VCPSubFunction.VCPInputUSBCVideo2;
+                                input = VCPSubFunction.InputSelectUSBC2;
                                 break;
                             case "USBCVideo1Thunderbolt4":
-                                input = VCPSubFunction.VCPInputUSBCVideo1Thunderbolt4;
+                                input = VCPSubFunction.InputSelectUSBC1VideoThunderbolt4;
                                 break;
                             case "USBCVideo2Thunderbolt4":
-                                input = VCPSubFunction.VCPInputUSBCVideo2Thunderbolt4;
+                                input = VCPSubFunction.InputSelectUSBC2VideoThunderbolt4;
                                 break;
                             default:
                                 WriteError(new ErrorRecord(new Exception($"Invalid Active Input value {ActiveInput}"), "InvalidActiveInput", ErrorCategory.InvalidArgument, ActiveInput));
@@ -944,7 +944,7 @@ namespace IXVEVO.Displays
 
                 if (ResponseTime != null)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPResponseTime))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.ResponseTimeCurrentSettingStatus))
                     {
                         VCPSubFunction responseTime;
                         // The default branch returns out of the whole run, as in the other
@@ -952,32 +952,32 @@ namespace IXVEVO.Displays
                         switch (ResponseTime)
                         {
                             case "Off":
-                                responseTime = VCPSubFunction.VCPResponseTimeOff;
+                                responseTime = VCPSubFunction.ResponseTimeOff;
                                 break;
                             case "Level1":
-                                responseTime = VCPSubFunction.VCPResponseTimeLevel1;
+                                responseTime = VCPSubFunction.ResponseLevel1;
                                 break;
                             case "Level2":
-                                responseTime = VCPSubFunction.VCPResponseTimeLevel2;
+                                responseTime = VCPSubFunction.ResponseLevel2;
                                 break;
                             case "Level3":
-                                responseTime = VCPSubFunction.VCPResponseTimeLevel3;
+                                responseTime = VCPSubFunction.ResponseLevel3;
                                 break;
                             case "Level4":
-                                responseTime = VCPSubFunction.VCPResponseTimeLevel4;
+                                responseTime = VCPSubFunction.ResponseLevel4;
                                 break;
                             case "Level5":
-                                responseTime = VCPSubFunction.VCPResponseTimeLevel5;
+                                responseTime = VCPSubFunction.ResponseLevel5;
                                 break;
                             case "Level6":
-                                responseTime = VCPSubFunction.VCPResponseTimeLevel6;
+                                responseTime = VCPSubFunction.ResponseLevel6;
                                 break;
                             default:
                                 WriteError(new ErrorRecord(new Exception($"Invalid ResponseTime value {ResponseTime}"), "ResponseTime", ErrorCategory.InvalidArgument, ResponseTime));
                                 return;
                         }
 
-                        if (displayControls.SetResponseTime(monitorInfo.SerialNumber, responseTime) == VCPErrorCode.NO_ERROR)
+                        if (displayControls.SetResponseTime(monitorInfo.SerialNumber, responseTime) == VCPErrorCode.Success)
                         {
                             Console.ForegroundColor = ConsoleColor.Cyan;
                             WriteObject($"ResponseTime set to {ResponseTime} for display with serial number {monitorInfo.SerialNumber}");
@@ -996,24 +996,24 @@ namespace IXVEVO.Displays
 
                 if (AutoSleepMode != null)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPAutoSleepMode))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.AutoSleepMode))
                     {
                         VCPSubFunction autoSleepMode;
-                        // "Off"/"On" map to the Disabled/Enabled members.
+                        // "Off"/"On" map to the AutoSleepModeOff/On members.
                         switch (AutoSleepMode)
                         {
                             case "Off":
-                                autoSleepMode = VCPSubFunction.VCPAutoSleepModeDisabled;
+                                autoSleepMode = VCPSubFunction.AutoSleepModeOff;
                                 break;
                             case "On":
-                                autoSleepMode = VCPSubFunction.VCPAutoSleepModeEnabled;
+                                autoSleepMode = VCPSubFunction.AutoSleepModeOn;
                                 break;
                             default:
                                 WriteError(new ErrorRecord(new Exception($"Invalid AutoSleepMode value {AutoSleepMode}"), "AutoSleepMode", ErrorCategory.InvalidArgument, AutoSleepMode));
                                 return;
                         }
 
-                        if (displayControls.SetAutoSleepModeStatus(monitorInfo.SerialNumber, autoSleepMode) == VCPErrorCode.NO_ERROR)
+                        if (displayControls.SetAutoSleepModeStatus(monitorInfo.SerialNumber, autoSleepMode) == VCPErrorCode.Success)
                         {
                             Console.ForegroundColor = ConsoleColor.Cyan;
                             WriteObject($"AutoSleepMode set to {AutoSleepMode} for display with serial number {monitorInfo.SerialNumber}");
@@ -1032,7 +1032,7 @@ namespace IXVEVO.Displays
 
                 if (VirtualMultipleDisplaysConfiguration != null)
                 {
-                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPSplitScreenMode))
+                    if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.SplitScreen))
                     {
                         VCPSubFunction splitScreenMode;
                         // The mode name must be an exact VCPSubFunction member name. A parse
@@ -1046,7 +1046,7 @@ namespace IXVEVO.Displays
                         List<VCPSubFunction> supportedSplitScreenModes = null;
                         // The display's own list decides support, as with colour presets. The list
                         // is used without a null check.
-                        displayControls.GetSupportedSplitScreenModes(monitorInfo.SerialNumber, ref supportedSplitScreenModes);
+                        displayControls.GetSupportedSplitScreenModes(monitorInfo.SerialNumber, out supportedSplitScreenModes);
 
                         if (!supportedSplitScreenModes.Contains(splitScreenMode))
                         {
@@ -1089,15 +1089,15 @@ namespace IXVEVO.Displays
 
                     if (PresenceDetection != null)
                     {
-                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPPresenceDetection))
+                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.PresenceDetection))
                         {
                             switch (PresenceDetection)
                             {
                                 case "Disable":
-                                    feature = VCPSubFunction.VCPAdminPresenceDetectionDisable;
+                                    feature = VCPSubFunction.ITAdminPresenceDetectionDisabled;
                                     break;
                                 case "Enable":
-                                    feature = VCPSubFunction.VCPAdminPresenceDetectionEnable;
+                                    feature = VCPSubFunction.ITAdminPresenceDetectionEnabled;
                                     break;
                                 default:
                                     WriteError(new ErrorRecord(new Exception($"Invalid Presence Detection value {PresenceDetection}"), "InvalidPresenceDetection", ErrorCategory.InvalidArgument, PresenceDetection));
@@ -1107,7 +1107,7 @@ namespace IXVEVO.Displays
                             // The admin handler returns a VCPErrorCode, which is included in the
                             // error text so the device's reason is visible.
                             ret = displayControls.ITAdminHandler.SetITAdminPresenceDetectionStatus(monitorInfo.SerialNumber, feature);
-                            if (ret == VCPErrorCode.NO_ERROR)
+                            if (ret == VCPErrorCode.Success)
                             {
                                 Console.ForegroundColor = ConsoleColor.Cyan;
                                 WriteObject($"Presence Detection set to {PresenceDetection} for display with serial number {monitorInfo.SerialNumber}");
@@ -1126,15 +1126,15 @@ namespace IXVEVO.Displays
 
                     if (EthernetPort != null)
                     {
-                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPEthernetPort))
+                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.ITAdminEthernetPortStatus))
                         {
                             switch (EthernetPort)
                             {
                                 case "Enable":
-                                    feature = VCPSubFunction.VCPAdminEthernetPortEnable;
+                                    feature = VCPSubFunction.ITAdminEthernetPortStatusEnabled;
                                     break;
                                 case "Disable":
-                                    feature = VCPSubFunction.VCPAdminEthernetPortDisable;
+                                    feature = VCPSubFunction.ITAdminEthernetPortStatusDisabled;
                                     break;
                                 default:
                                     WriteError(new ErrorRecord(new Exception($"Invalid Ethernet Port value {EthernetPort}"), "InvalidEthernetPort", ErrorCategory.InvalidArgument, EthernetPort));
@@ -1142,7 +1142,7 @@ namespace IXVEVO.Displays
                             }
 
                             ret = displayControls.ITAdminHandler.SetITAdminEthernetPortStatus(monitorInfo.SerialNumber, feature);
-                            if (ret == VCPErrorCode.NO_ERROR)
+                            if (ret == VCPErrorCode.Success)
                             {
                                 Console.ForegroundColor = ConsoleColor.Cyan;
                                 WriteObject($"Ethernet Port set to {EthernetPort} for display with serial number {monitorInfo.SerialNumber}");
@@ -1161,15 +1161,15 @@ namespace IXVEVO.Displays
 
                     if (USBHub != null)
                     {
-                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPUSBHub))
+                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.ITAdminUSBHubMenuStatus))
                         {
                             switch (USBHub)
                             {
                                 case "Enable":
-                                    feature = VCPSubFunction.VCPAdminUSBHubEnable;
+                                    feature = VCPSubFunction.ITAdminUSBHubMenuEnabled;
                                     break;
                                 case "Disable":
-                                    feature = VCPSubFunction.VCPAdminUSBHubDisable;
+                                    feature = VCPSubFunction.ITAdminUSBHubMenuDisabled;
                                     break;
                                 default:
                                     WriteError(new ErrorRecord(new Exception($"Invalid USB Hub value {USBHub}"), "InvalidUSBHub", ErrorCategory.InvalidArgument, USBHub));
@@ -1177,7 +1177,7 @@ namespace IXVEVO.Displays
                             }
 
                             ret = displayControls.ITAdminHandler.SetITAdminUSBHubMenuStatus(monitorInfo.SerialNumber, feature);
-                            if (ret == VCPErrorCode.NO_ERROR)
+                            if (ret == VCPErrorCode.Success)
                             {
                                 Console.ForegroundColor = ConsoleColor.Cyan;
                                 WriteObject($"USB Hub set to {USBHub} for display with serial number {monitorInfo.SerialNumber}");
@@ -1196,15 +1196,15 @@ namespace IXVEVO.Displays
 
                     if (AudioMenu != null)
                     {
-                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPAudio))
+                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.ITAdminAudioMenuStatus))
                         {
                             switch (AudioMenu)
                             {
                                 case "Enable":
-                                    feature = VCPSubFunction.VCPAdminAudioEnable;
+                                    feature = VCPSubFunction.ITAdminAudioMenuStatusEnabled;
                                     break;
                                 case "Disable":
-                                    feature = VCPSubFunction.VCPAdminAudioDisable;
+                                    feature = VCPSubFunction.ITAdminAudioMenuStatusDisabled;
                                     break;
                                 default:
                                     WriteError(new ErrorRecord(new Exception($"Invalid Audio Menu value {AudioMenu}"), "InvalidAudioMenu", ErrorCategory.InvalidArgument, AudioMenu));
@@ -1212,7 +1212,7 @@ namespace IXVEVO.Displays
                             }
 
                             ret = displayControls.ITAdminHandler.SetITAdminAudioMenuStatus(monitorInfo.SerialNumber, feature);
-                            if (ret == VCPErrorCode.NO_ERROR)
+                            if (ret == VCPErrorCode.Success)
                             {
                                 Console.ForegroundColor = ConsoleColor.Cyan;
                                 WriteObject($"Audio Menu set to {AudioMenu} for display with serial number {monitorInfo.SerialNumber}");
@@ -1231,15 +1231,15 @@ namespace IXVEVO.Displays
 
                     if (Speakers != null)
                     {
-                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPSpeaker))
+                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.ITAdminSpeakerStatus))
                         {
                             switch (Speakers)
                             {
                                 case "Enable":
-                                    feature = VCPSubFunction.VCPAdminSpeakerEnable;
+                                    feature = VCPSubFunction.ITAdminSpeakerEnabled;
                                     break;
                                 case "Disable":
-                                    feature = VCPSubFunction.VCPAdminSpeakerDisable;
+                                    feature = VCPSubFunction.ITAdminSpeakerDisabled;
                                     break;
                                 default:
                                     WriteError(new ErrorRecord(new Exception($"Invalid Speakers value {Speakers}"), "InvalidSpeakers", ErrorCategory.InvalidArgument, Speakers));
@@ -1247,7 +1247,7 @@ namespace IXVEVO.Displays
                             }
 
                             ret = displayControls.ITAdminHandler.SetITAdminSpeakerStatus(monitorInfo.SerialNumber, feature);
-                            if (ret == VCPErrorCode.NO_ERROR)
+                            if (ret == VCPErrorCode.Success)
                             {
                                 Console.ForegroundColor = ConsoleColor.Cyan;
                                 WriteObject($"Speakers set to {Speakers} for display with serial number {monitorInfo.SerialNumber}");
@@ -1266,15 +1266,15 @@ namespace IXVEVO.Displays
 
                     if (WebCam != null)
                     {
-                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPWebCam))
+                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.ITAdminWebCamStatus))
                         {
                             switch (WebCam)
                             {
                                 case "Enable":
-                                    feature = VCPSubFunction.VCPAdminWebCamEnable;
+                                    feature = VCPSubFunction.ITAdminWebCamEnabled;
                                     break;
                                 case "Disable":
-                                    feature = VCPSubFunction.VCPAdminWebCamDisable;
+                                    feature = VCPSubFunction.ITAdminWebCamDisabled;
                                     break;
                                 default:
                                     WriteError(new ErrorRecord(new Exception($"Invalid WebCam value {WebCam}"), "InvalidWebCam", ErrorCategory.InvalidArgument, WebCam));
@@ -1282,7 +1282,7 @@ namespace IXVEVO.Displays
                             }
 
                             ret = displayControls.ITAdminHandler.SetITAdminWebCamStatus(monitorInfo.SerialNumber, feature);
-                            if (ret == VCPErrorCode.NO_ERROR)
+                            if (ret == VCPErrorCode.Success)
                             {
                                 Console.ForegroundColor = ConsoleColor.Cyan;
                                 WriteObject($"WebCam set to {WebCam} for display with serial number {monitorInfo.SerialNumber}");
@@ -1301,15 +1301,15 @@ namespace IXVEVO.Displays
 
                     if (Microphone != null)
                     {
-                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPMicrophone))
+                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.ITAdminMicrophoneStatus))
                         {
                             switch (Microphone)
                             {
                                 case "Enable":
-                                    feature = VCPSubFunction.VCPAdminMicrophoneEnable;
+                                    feature = VCPSubFunction.ITAdminMicrophoneStatusEnabled;
                                     break;
                                 case "Disable":
-                                    feature = VCPSubFunction.VCPAdminMicrophoneDisable;
+                                    feature = VCPSubFunction.ITAdminMicrophoneStatusDisabled;
                                     break;
                                 default:
                                     WriteError(new ErrorRecord(new Exception($"Invalid Microphone value {Microphone}"), "InvalidMicrophone", ErrorCategory.InvalidArgument, Microphone));
@@ -1317,7 +1317,7 @@ namespace IXVEVO.Displays
                             }
 
                             ret = displayControls.ITAdminHandler.SetITAdminMicrophoneStatus(monitorInfo.SerialNumber, feature);
-                            if (ret == VCPErrorCode.NO_ERROR)
+                            if (ret == VCPErrorCode.Success)
                             {
                                 Console.ForegroundColor = ConsoleColor.Cyan;
                                 WriteObject($"Microphone set to {Microphone} for display with serial number {monitorInfo.SerialNumber}");
@@ -1336,15 +1336,15 @@ namespace IXVEVO.Displays
 
                     if (DeviceBridgeFileTransfer != null)
                     {
-                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.VCPDeviceBridgeFileTransfer))
+                        if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.ITAdminDeviceBridgeFileTransferStatus))
                         {
                             switch (DeviceBridgeFileTransfer)
                             {
                                 case "Enable":
-                                    feature = VCPSubFunction.VCPAdminDeviceBridgeFileTransferEnable;
+                                    feature = VCPSubFunction.ITAdminDeviceBridgeFileTransferEnabled;
                                     break;
                                 case "Disable":
-                                    feature = VCPSubFunction.VCPAdminDeviceBridgeFileTransferDisable;
+                                    feature = VCPSubFunction.ITAdminDeviceBridgeFileTransferDisabled;
                                     break;
                                 default:
                                     WriteError(new ErrorRecord(new Exception($"Invalid Device Bridge File Transfer value {DeviceBridgeFileTransfer}"), "InvalidDeviceBridgeFileTransfer", ErrorCategory.InvalidArgument, DeviceBridgeFileTransfer));
@@ -1352,7 +1352,7 @@ namespace IXVEVO.Displays
                             }
 
                             ret = displayControls.ITAdminHandler.SetITAdminDeviceBridgeFileTransferStatus(monitorInfo.SerialNumber, feature);
-                            if (ret == VCPErrorCode.NO_ERROR)
+                            if (ret == VCPErrorCode.Success)
                             {
                                 Console.ForegroundColor = ConsoleColor.Cyan;
                                 WriteObject($"Device Bridge File Transfer set to {DeviceBridgeFileTransfer} for display with serial number {monitorInfo.SerialNumber}");
@@ -1435,7 +1435,7 @@ namespace IXVEVO.Displays
         {
             // This setter reports an ErrorCode, a different type from the VCPErrorCode used by the
             // other setters.
-            if (displayControls.SetResolutionAndFrequency(serialNumber, resolution, frequency) != ErrorCode.NO_ERROR)
+            if (displayControls.SetResolutionAndFrequency(serialNumber, resolution, frequency) != ErrorCode.Success)
             {
                 // The error's target object is the CurrentResolution parameter, which is null when
                 // only a frequency was given; the resolution actually used appears in the message

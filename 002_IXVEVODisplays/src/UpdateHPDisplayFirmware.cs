@@ -158,7 +158,7 @@ namespace IXVEVO.Displays
 
                                 result = displayControls.DownloadAndSilentFlash();
 
-                                if (result == FirmwareFlashStatus.FIRMWARE_FLASH_SUCCESS)
+                                if (result == FirmwareFlashStatus.Success)
                                 {
                                     Console.ForegroundColor = ConsoleColor.Cyan;
                                     WriteObject("Finished silent firmware update");
@@ -166,7 +166,7 @@ namespace IXVEVO.Displays
                                 }
                                 else
                                 {
-                                    // Any status other than FIRMWARE_FLASH_SUCCESS is reported
+                                    // Any status other than Success is reported
                                     // with its enum name, and the loop goes on to the next
                                     // display.
                                     WriteError(new ErrorRecord(new Exception("Silent firmware update failed with return code: " + result.ToString()), "FirmwareUpdateFailed", ErrorCategory.InvalidResult, null));
@@ -186,7 +186,7 @@ namespace IXVEVO.Displays
 
                                 result = displayControls.DownloadAndFlash();
 
-                                if (result == FirmwareFlashStatus.FIRMWARE_FLASH_SUCCESS)
+                                if (result == FirmwareFlashStatus.Success)
                                 {
                                     Console.ForegroundColor = ConsoleColor.Cyan;
                                     WriteObject("Finished interactive firmware update");
