@@ -70,7 +70,7 @@ namespace IXVEVO.PlatformCertificate.Validation.PowerShell.Commands
                 // unexpected-error code with this message.
                 if (epscBootlogEvidence == null)
                 {
-                    throw new EpscBootlogEvidenceException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnexpectedError),"Failed to Load EpSC Bootlog Evidence data").ToString());
+                    throw new EpscBootlogEvidenceException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnknownError),"Failed to Load EpSC Bootlog Evidence data").ToString());
                 }
 
                 WriteObject(epscBootlogEvidence);

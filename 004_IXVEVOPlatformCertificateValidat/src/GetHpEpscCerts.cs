@@ -58,7 +58,7 @@ namespace IXVEVO.PlatformCertificate.Validation.PowerShell.Commands
                 // extracts this code and text instead of mapping by type.
                 if (epscCerts == null)
                 {
-                    throw new EpscCertificatesException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnexpectedError),"Failed to Load EpSC Certificate Chain data").ToString());
+                    throw new EpscCertificatesException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnknownError),"Failed to Load EpSC Certificate Chain data").ToString());
                 }
 
                 WriteObject(epscCerts);

@@ -90,7 +90,7 @@ namespace IXVEVO.PlatformCertificate.Validation.PowerShell.Commands
                 // unexpected-error code.
                 if (result == null)
                 {
-                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnexpectedError),"Failed to Load platform Certificate data").ToString());
+                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnknownError),"Failed to Load platform Certificate data").ToString());
                 }
 
                 WriteObject(result);

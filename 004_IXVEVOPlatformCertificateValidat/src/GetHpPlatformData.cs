@@ -1,5 +1,6 @@
 using IXVEVO.PlatformCertificate.Validation.Commons.Configuration;
 using IXVEVO.PlatformCertificate.Validation.Commons.Exceptions;
+using IXVEVO.PlatformCertificate.Validation.Commons.Models.Parameters;
 using IXVEVO.PlatformCertificate.Validation.PowerShell.Utilities;
 using IXVEVO.PlatformCertificate.Validation.Validator.Services;
 using Serilog;

@@ -17,5 +17,10 @@ namespace IXVEVO.PlatformCertificate.Validation.Commons.Constants
         /// Used to retrieve platform certificate information via POST requests.
         /// </summary>
         public const string OssPlatformCerts = "api/v1/platformCerts";
+
+        /// <summary>
+        /// IXVEVO Order Status Service (OSS) OAuth 2.0 token endpoint (client credentials grant).
+        /// </summary>
+        public const string OssToken = "oauth/v1/token";
     }
 }

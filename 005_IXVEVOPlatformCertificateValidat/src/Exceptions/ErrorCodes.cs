@@ -51,6 +51,8 @@ namespace IXVEVO.PlatformCertificate.Validation.Commons.Exceptions
         EpscBootlogDataProcessingError = 3008,
         [Description("Unsupported certificate format provided.")]
         UnsupportedCertificateFormat = 3009,
+        [Description("A call into a system library or API failed.")]
+        LibraryOrApiIntegrationError = 3010,
         [Description("Signature verification failed. The data may have been tampered with.")]
         FailedSignatureVerification = 4001,
         [Description("Proof of Possession failed.")]

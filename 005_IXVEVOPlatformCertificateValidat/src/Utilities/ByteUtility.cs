@@ -35,7 +35,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Commons.Utilities
             return result == 0;
         }
 
-        public static string ToHexString(byte[]? byteArray)
+        public static string ToHexString(this byte[]? byteArray)
         {
             if (byteArray == null)
             {

@@ -12,7 +12,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Commons.Utilities
         /// Empty strings and "Not Specified" compare as equal to each other, but null still differs
         /// from both.
         /// </summary>
-        public static bool IsEqual(string? expected, string? actual)
+        public static bool IsEqual(this string? expected, string? actual)
         {
             if (expected == actual)
             {

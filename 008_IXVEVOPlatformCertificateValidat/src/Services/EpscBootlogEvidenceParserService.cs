@@ -5,6 +5,7 @@ using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Services;
 using IXVEVO.PlatformCertificate.Validation.Commons.Exceptions;
 using IXVEVO.PlatformCertificate.Validation.Epsc.Models;
 using IXVEVO.PlatformCertificate.Validation.Epsc.Utilities;
+using IXVEVO.PlatformCertificate.Validation.Collector.WMI;
 using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models;
 using Serilog;
 

@@ -1,6 +1,7 @@
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.RegularExpressions;
+using IXVEVO.PlatformCertificate.Validation.Collector.WMI;
 using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models;
 using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Services;
 using IXVEVO.PlatformCertificate.Validation.Commons.Exceptions;

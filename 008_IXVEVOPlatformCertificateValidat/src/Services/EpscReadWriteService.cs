@@ -1,7 +1,6 @@
 using System.Security.Cryptography.X509Certificates;
 using IXVEVO.PlatformCertificate.Validation.Commons.Models.DataInputs;
 using IXVEVO.PlatformCertificate.Validation.Epsc.Models;
-using IXVEVO.PlatformCertificate.Validation.Parser.Services.Interfaces;
 
 namespace IXVEVO.PlatformCertificate.Validation.Epsc.Services
 {

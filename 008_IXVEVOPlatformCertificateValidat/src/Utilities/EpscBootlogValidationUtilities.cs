@@ -48,7 +48,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Utilities
         /// <summary>
         /// Adds a test failure and marks the report as failed.
         /// </summary>
-        internal static void AddFailure(EpscBootloaderEvidenceReport report, string failureName)
+        internal static void AddFailure(this EpscBootloaderEvidenceReport report, string failureName)
         {
             // Without a name there is nothing to record, so the report keeps its passed flag even
             // when the caller saw a mismatch.
@@ -71,7 +71,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Utilities
         /// <summary>
         /// Adds a skipped test name if it is not already present.
         /// </summary>
-        internal static void AddSkippedTest(ICollection<string> skippedTests, string testName)
+        internal static void AddSkippedTest(this ICollection<string> skippedTests, string testName)
         {
             // Empty names and duplicates are ignored, so the skipped list works like a set.
             if (!string.IsNullOrEmpty(testName) && !skippedTests.Contains(testName))

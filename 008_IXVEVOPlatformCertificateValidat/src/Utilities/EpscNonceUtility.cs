@@ -27,7 +27,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Utilities
                 // or truncated.
                 if (providedNonce.Length != 32)
                 {
-                    var error = new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterBindingException), "The Nonce parameter must be exactly 32 bytes. Please provide a valid 32-byte array and try again.");
+                    var error = new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterValue), "The Nonce parameter must be exactly 32 bytes. Please provide a valid 32-byte array and try again.");
                     throw new ParameterBindingException(error.ToString());
                 }
                 return providedNonce;

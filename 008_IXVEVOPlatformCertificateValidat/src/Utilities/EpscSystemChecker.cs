@@ -34,7 +34,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Utilities
             // collection also ends up here.
             if (epscGen5Setting == null)
             {
-                throw new ConfigurationErrorsException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.SystemNotCapable), "IXVEVO ESC Gen5 is required to run this command.").ToString());
+                throw new ConfigurationErrorsException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidConfigurationError), "IXVEVO ESC Gen5 is required to run this command.").ToString());
             }
 
             Log.Verbose("IXVEVO ESC Gen5 system detected: system is capable.");

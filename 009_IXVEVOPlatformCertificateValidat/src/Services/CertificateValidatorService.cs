@@ -160,7 +160,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             var tpmChainLength = tpmCertificateChain.Count();
             if (tpmChainLength < 1 || tpmChainLength > 3)
             {
-                throw new TpmCredentialValidationException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.INVALID_TPM_CHAIN), $"A minimum of 1 certificate with a maximum of 3 certificates must be provided.").ToString());
+                throw new TpmCredentialValidationException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterValue), $"A minimum of 1 certificate with a maximum of 3 certificates must be provided.").ToString());
             }
 
             // The endorsement certificate is read from the TPM before the supplied chain is
@@ -200,7 +200,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
 
             if (!tpmCertificates.IntermediateCertificates.Any() && !tpmCertificates.RootCertificates.Any())
             {
-                throw new TpmCredentialValidationException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.TPM_CAB_CERT_MISSING), $"Failed to load {cabFileLocation}").ToString());
+                throw new TpmCredentialValidationException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CabFileProcessingError), $"Failed to load {cabFileLocation}").ToString());
             }
 
             // The intermediate is the first cabinet certificate whose subject key identifier and
@@ -231,7 +231,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             }
             else
             {
-                throw new TpmCredentialValidationException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.INVALID_CAB_TPM_CHAIN), $"Failed to find an ICA or root CA that match the TPM's endorsement certificate. No results will be displayed.").ToString());
+                throw new TpmCredentialValidationException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.FailedTpmCredentialValidation), $"Failed to find an ICA or root CA that match the TPM's endorsement certificate. No results will be displayed.").ToString());
             }
 
             // True only when the root matched the endorsement certificate directly and nothing was
@@ -591,7 +591,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
                 IXVEVO.PlatformCertificate.Validation.Commons.Constants.RootCACertificates.ExpectedDevRootCaUrl.ToString(),
                 StringComparison.OrdinalIgnoreCase))
             {
-                throw new CryptographicException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.APP_CHAIN_CONNECTION_EXCEPTION), $"Certificate Chain validation failed due to invalid root URL {url}").ToString());
+                throw new CryptographicException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Certificate Chain validation failed due to invalid root URL {url}").ToString());
             }
 
             var devRootCertificate = await GetCachedOrDownloadCertificateAsync(url, isRootCa: true);

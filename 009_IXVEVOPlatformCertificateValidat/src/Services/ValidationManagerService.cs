@@ -26,9 +26,9 @@ using IXVEVO.PlatformCertificate.Validation.Epsc.Services;
 using IXVEVO.PlatformCertificate.Validation.Epsc.Utilities;
 using IXVEVO.PlatformCertificate.Validation.Epsc.Models.EpscReports;
 using IXVEVO.PlatformCertificate.Validation.Commons.Models;
-using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models.MicrosoftModels;
 using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Services;
 using System.Configuration;
+using CertificateChainValidationResult = IXVEVO.PlatformCertificate.Validation.Validator.Models.CertificateChainValidationResult;
 
 namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
 {
@@ -397,7 +397,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
                 // from OSS go straight to parsing.
                 if (inputs.UseLocal && !CertificateReadWriteService.IsPrecheckOfCertificateValid(loadedPlatformCertificateData.Certificate))
                 {
-                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UNABLE_TO_RETRIEVE_DATA_DUE_TO_INVALID_CERTIFICATE), ErrorCatalog.GetMessage(ErrorCodes.UNABLE_TO_RETRIEVE_DATA_DUE_TO_INVALID_CERTIFICATE)).ToString());
+                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.FailedPreCheckValidation), ErrorCatalog.GetMessage(ErrorCodes.FailedPreCheckValidation)).ToString());
                 }
 
                 var platformCertificateData = CertificateReadWriteService.CreatePlatformCertificateData(loadedPlatformCertificateData.Certificate);
@@ -430,7 +430,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
         {
             if (!_adminWrapperService.IsAdmin())
             {
-                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES), ErrorCatalog.GetMessage(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES)).ToString());
+                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnauthorizedAccess), ErrorCatalog.GetMessage(ErrorCodes.UnauthorizedAccess)).ToString());
             }
 
             // Check Attestation and Proof of Possession is valid and then Request platform certificate
@@ -454,14 +454,14 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
         {
             if (!_adminWrapperService.IsAdmin())
             {
-                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES), ErrorCatalog.GetMessage(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES)).ToString());
+                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnauthorizedAccess), ErrorCatalog.GetMessage(ErrorCodes.UnauthorizedAccess)).ToString());
             }
 
             // Reading from a file and writing to a file are mutually exclusive. If both are empty,
             // the certificates come from BIOS.
             if (!string.IsNullOrEmpty(inputs.InFile) && !string.IsNullOrEmpty(inputs.OutFile))
             {
-                throw new ParameterBindingException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.MULTIPLE_OPTIONS_NOT_ALLOWED), "Both 'InFile' and 'OutFile' parameters cannot be specified together. Please use only one option.").ToString());
+                throw new ParameterBindingException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterCombination), "Both 'InFile' and 'OutFile' parameters cannot be specified together. Please use only one option.").ToString());
             }
 
             try
@@ -487,7 +487,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             {
                 var source = string.IsNullOrEmpty(inputs.InFile) ? "BIOS" : $"file '{inputs.InFile}'";
                 throw new EpscCertificatesException(new ErrorInstance(
-                    ErrorCatalog.GetCode(ErrorCodes.UNABLE_TO_RETRIEVE_EPSC_CERTIFICATES),
+                    ErrorCatalog.GetCode(ErrorCodes.FailedEpscCertificatesOperation),
                     $"Failed to get EpSC certificates from {source} : reason {ex.Message}").ToString());
             }
         }
@@ -505,12 +505,12 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
         {
             if (!_adminWrapperService.IsAdmin())
             {
-                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES), ErrorCatalog.GetMessage(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES)).ToString());
+                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnauthorizedAccess), ErrorCatalog.GetMessage(ErrorCodes.UnauthorizedAccess)).ToString());
             }
 
             if (!string.IsNullOrEmpty(inputs.InFile) && !string.IsNullOrEmpty(inputs.OutFile))
             {
-                throw new ParameterBindingException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.MULTIPLE_OPTIONS_NOT_ALLOWED), "Both 'InFile' and 'OutFile' parameters cannot be specified together. Please use only one option.").ToString());
+                throw new ParameterBindingException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterCombination), "Both 'InFile' and 'OutFile' parameters cannot be specified together. Please use only one option.").ToString());
             }
 
             try
@@ -525,7 +525,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             {
                 var source = string.IsNullOrEmpty(inputs.InFile) ? "BIOS" : $"file '{inputs.InFile}'";
                 throw new EpscBootlogEvidenceException(new ErrorInstance(
-                    ErrorCatalog.GetCode(ErrorCodes.UNABLE_TO_RETRIEVE_EPSC_BOOTLOG_EVIDENCE),
+                    ErrorCatalog.GetCode(ErrorCodes.FailedEpscBootlogEvidenceOperation),
                     $"Failed to get EpSC bootlog evidence from {source} : reason {ex.Message}").ToString());
             }
         }
@@ -538,7 +538,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
         {
             if (!_adminWrapperService.IsAdmin())
             {
-                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES), ErrorCatalog.GetMessage(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES)).ToString());
+                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnauthorizedAccess), ErrorCatalog.GetMessage(ErrorCodes.UnauthorizedAccess)).ToString());
             }
 
             if (inputs.NoEpscCerts)
@@ -547,7 +547,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
                 // An empty array counts as not supplied.
                 if ((inputs.CertsObject?.Length ?? 0) > 0 || !string.IsNullOrEmpty(inputs.CertsFilepath))
                 {
-                    throw new ParameterBindingException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.MULTIPLE_OPTIONS_NOT_ALLOWED), "EpSC certificates cannot be provided when NoEpscCerts is specified. Please use only one option.").ToString());
+                    throw new ParameterBindingException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterCombination), "EpSC certificates cannot be provided when NoEpscCerts is specified. Please use only one option.").ToString());
                 }
             }
 
@@ -640,12 +640,12 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             // chain mode.
             if (!string.IsNullOrEmpty(inputs.Ica) && inputs.UseOnlineCertificateChain)
             {
-                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.MULTIPLE_OPTIONS_NOT_ALLOWED), "Both manual certificate path (ICA) and Online Certificate Chain Mode cannot be used together. Please use only one option.").ToString());
+                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterCombination), "Both manual certificate path (ICA) and Online Certificate Chain Mode cannot be used together. Please use only one option.").ToString());
             }
 
             if (string.IsNullOrEmpty(inputs.Ica) && !inputs.UseOnlineCertificateChain)
             {
-                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.NO_PARAMETER_PROVIDED), "Either ICA must be provided for Local Mode or UseOnlineCertificateChain must be true for Online Mode.").ToString());
+                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.MissingParameter), "Either ICA must be provided for Local Mode or UseOnlineCertificateChain must be true for Online Mode.").ToString());
             }
 
             return await CertificateValidatorService.ValidateCertificateChainAsync(inputs);
@@ -715,7 +715,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
         {
             if (!_adminWrapperService.IsAdmin())
             {
-                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES), ErrorCatalog.GetMessage(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES)).ToString());
+                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnauthorizedAccess), ErrorCatalog.GetMessage(ErrorCodes.UnauthorizedAccess)).ToString());
             }
 
             // IsValidTpmInputs either throws or returns true, so the null return below is never
@@ -745,12 +745,12 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             // ArgumentNullException here instead of the catalog error.
             if (!string.IsNullOrEmpty(cabFile) && tpmcertificateChain.Any())
             {
-                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.MULTIPLE_OPTIONS_NOT_ALLOWED), "Both CAB file and TPM certificate chain cannot be provided for TPM credential validation.Please provide only one option.").ToString());
+                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterCombination), "Both CAB file and TPM certificate chain cannot be provided for TPM credential validation.Please provide only one option.").ToString());
             }
 
             if (string.IsNullOrEmpty(cabFile) && !tpmcertificateChain.Any())
             {
-                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.NO_PARAMETER_PROVIDED), "A CAB file or TPM certificate chain must be provided for TPM credential validation.").ToString());
+                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.MissingParameter), "A CAB file or TPM certificate chain must be provided for TPM credential validation.").ToString());
             }
 
             return true;
@@ -768,7 +768,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             if (!inputs.UseOssIntegration)
             {
                 throw new ArgumentException(new ErrorInstance(
-                    ErrorCatalog.GetCode(ErrorCodes.NO_PARAMETER_PROVIDED),
+                    ErrorCatalog.GetCode(ErrorCodes.MissingParameter),
                     "UseOssIntegration must be set. This command requires OSS integration to download platform certificates.").ToString());
             }
 
@@ -781,7 +781,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             if (!hasPurchaseOrder && !hasListFile && !hasSerialNumberAndProduct)
             {
                 throw new ArgumentException(new ErrorInstance(
-                    ErrorCatalog.GetCode(ErrorCodes.NO_PARAMETER_PROVIDED),
+                    ErrorCatalog.GetCode(ErrorCodes.MissingParameter),
                     "No source provided. Please provide either a PurchaseOrder, a ListFile, or a SerialNumber and ProductNumber.").ToString());
             }
 
@@ -790,7 +790,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             if (providedSources > 1)
             {
                 throw new ArgumentException(new ErrorInstance(
-                    ErrorCatalog.GetCode(ErrorCodes.MULTIPLE_OPTIONS_NOT_ALLOWED),
+                    ErrorCatalog.GetCode(ErrorCodes.InvalidParameterCombination),
                     "Multiple sources cannot be provided. Please provide only one: PurchaseOrder, ListFile, or SerialNumber and ProductNumber.").ToString());
             }
 
@@ -801,8 +801,8 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             {
                 var result = OssDeviceUtility.BuildDeviceList(inputs.ListFile);
 
-                deviceList = result.DeviceList;
-                idTypePairs = result.IdTypePairs;
+                deviceList = result.ValidDevices;
+                idTypePairs = result.InvalidEntries;
             }
             else if (hasSerialNumberAndProduct)
             {
@@ -844,20 +844,20 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
         {
             if (!_adminWrapperService.IsAdmin())
             {
-                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES), ErrorCatalog.GetMessage(ErrorCodes.NO_ADMINISTRATOR_PRIVILEGES)).ToString());
+                throw new UnauthorizedAccessException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.UnauthorizedAccess), ErrorCatalog.GetMessage(ErrorCodes.UnauthorizedAccess)).ToString());
             }
 
             // Exactly one of three sources is required: a path, the local certificate, or OSS. An
             // empty path counts as not provided.
             if (string.IsNullOrEmpty(platCertPath) && !useLocal && !useOssIntegration)
             {
-                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.NO_PARAMETER_PROVIDED), "No parameters provided. Either provide a PlatformCertificate parameter, set UseLocalPlatformCertificate parameter, or set UseOssIntegration parameter.").ToString());
+                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.MissingParameter), "No parameters provided. Either provide a PlatformCertificate parameter, set UseLocalPlatformCertificate parameter, or set UseOssIntegration parameter.").ToString());
             }
 
             // Check if more than one is true/provided
             if (useLocal && useOssIntegration || (useLocal && !string.IsNullOrEmpty(platCertPath)) || (useOssIntegration && !string.IsNullOrEmpty(platCertPath)))
             {
-                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.MULTIPLE_OPTIONS_NOT_ALLOWED), "Multiple options cannot be provided. Please provide only one option: PlatformCertificate parameter, UseLocalPlatformCertificate parameter, or UseOssIntegration parameter.").ToString());
+                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterCombination), "Multiple options cannot be provided. Please provide only one option: PlatformCertificate parameter, UseLocalPlatformCertificate parameter, or UseOssIntegration parameter.").ToString());
             }
         }
     }

@@ -17,7 +17,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Utilities
             return false;
         }
 
-        public static bool HasMismatches(ICollection<FieldValidationResult> fieldValidationResults, string severity)
+        public static bool HasMismatches(this ICollection<FieldValidationResult> fieldValidationResults, string severity)
         {
             // An empty collection counts as having mismatches, so an empty comparison is never
             // treated as clean. Severity is matched with exact, case-sensitive string equality.

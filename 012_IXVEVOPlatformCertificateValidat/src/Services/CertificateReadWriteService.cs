@@ -12,7 +12,6 @@ using IXVEVO.PlatformCertificate.Commons.Models;
 using IXVEVO.PlatformCertificate.TCG.Commons.Constant;
 using IXVEVO.PlatformCertificate.TCG.Commons.Models.Attribute;
 using IXVEVO.PlatformCertificate.TCG.Commons.Models.Sequence;
-using IXVEVO.PlatformCertificate.Validation.Collector.Base;
 using IXVEVO.PlatformCertificate.Validation.Collector.Certificate.Models;
 using IXVEVO.PlatformCertificate.Validation.Collector.NativeMethods.Services;
 using IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services;
@@ -297,7 +296,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
             }
             catch (Exception ex)
             {
-                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Failed to load {certificate}. Reason: {ex.Message}").ToString(), ex);
+                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Failed to load {certificate}. Reason: {ex.Message}").ToString(), ex);
             }
         }
 
@@ -338,7 +337,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
                 if (_ossIntegrationService == null)
                 {
                     throw new CertificateParserException(
-                        new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), "OSS Integration Service not available.").ToString());
+                        new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), "OSS Integration Service not available.").ToString());
                 }
 
                 // The certificate fetched online is returned without the TPM holder pre-check that
@@ -350,7 +349,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
                 }
 
                 throw new CertificateParserException(
-                    new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), "Failed to download platform certificate from OSS API.").ToString());
+                    new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), "Failed to download platform certificate from OSS API.").ToString());
             }
 
             // Lookup order is the boot partition first, then the firmware variable. A certificate
@@ -364,7 +363,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
                 if (!IsPrecheckOfCertificateValid(espLoadedCertificateData.Certificate))
                 {
                     throw new CertificateParserException(
-                        new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.ByteParserError), "Pre-check validation failed for platform certificate loaded from ESP (EFI System Partition).").ToString());
+                        new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.FailedPreCheckValidation), "Pre-check validation failed for platform certificate loaded from ESP (EFI System Partition).").ToString());
                 }
 
                 Log.Information("Loaded certificate from ESP (EFI System Partition).");
@@ -381,7 +380,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
                 if (!IsPrecheckOfCertificateValid(uefiLoadedCertificateData.Certificate))
                 {
                     throw new CertificateParserException(
-                        new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.ByteParserError), "Pre-check validation failed for platform certificate loaded from UEFI variable.").ToString());
+                        new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.FailedPreCheckValidation), "Pre-check validation failed for platform certificate loaded from UEFI variable.").ToString());
                 }
 
                 Log.Information("Loaded certificate from UEFI variable.");
@@ -391,7 +390,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
             Log.Warning("Failed to load certificate from UEFI variable.");
 
             throw new CertificateParserException(
-                new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), "Failed to load certificate from both EFI partition and UEFI variable.").ToString());
+                new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), "Failed to load certificate from both EFI partition and UEFI variable.").ToString());
         }
 
         /// <inheritdoc />
@@ -403,7 +402,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
             }
             catch (Exception ex)
             {
-                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Failed to load {filename}. Reason: {ex.Message}").ToString(), ex);
+                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Failed to load {filename}. Reason: {ex.Message}").ToString(), ex);
             }
         }
 
@@ -416,7 +415,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
             }
             catch (Exception ex)
             {
-                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Failed to load certificate from base64 string. Reason: {ex.Message}").ToString(), ex);
+                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Failed to load certificate from base64 string. Reason: {ex.Message}").ToString(), ex);
             }
         }
 
@@ -436,7 +435,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
             }
             catch (Exception ex)
             {
-                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Failed to install platform certificate from {loadedCertificateData.Filename}. Reason: {ex.Message}").ToString(), ex);
+                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Failed to install platform certificate from {loadedCertificateData.Filename}. Reason: {ex.Message}").ToString(), ex);
             }
         }
 
@@ -458,7 +457,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
             // certificate belongs to other hardware and is rejected with an exception.
             if (!EndorsementCertificateService.IsCertificateHolderFromDevice(platformCertificate.Holder))
             {
-                throw new CryptographicException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.ByteParserError), "Invalid Platform Certificate - Certificate holder data (EK) does not match the data on the local device.").ToString());
+                throw new CryptographicException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.FailedPreCheckValidation), "Invalid Platform Certificate - Certificate holder data (EK) does not match the data on the local device.").ToString());
             }
 
             Log.Verbose("Successfully validated platform certificate EK");
@@ -754,7 +753,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
                     // Read immediately after the native call, before anything else can overwrite
                     // the last error.
                     lastError = Marshal.GetLastWin32Error();
-                    isErrorInsufficientBuffer = lastError == (int)SystemErrorCodes.ERROR_INSUFFICIENT_BUFFER && !result;
+                    isErrorInsufficientBuffer = lastError == (int)SystemErrorCodes.InsufficientBufferSize && !result;
 
                     if (isErrorInsufficientBuffer)
                     {
@@ -783,7 +782,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
                     {
                         // Parse failures are thrown as CertificateParserException, which the
                         // install path catches to treat the variable as missing.
-                        throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Failed to parse platform certificate from UEFI variable. Reason: {ex.Message}").ToString(), ex);
+                        throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Failed to parse platform certificate from UEFI variable. Reason: {ex.Message}").ToString(), ex);
                     }
                 }
                 else
@@ -807,7 +806,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
         private static void LogUefiReadFailure(int lastError, uint bufSize, int maxBufSize)
         {
             // Pure logging. Every branch leads the caller to continue without the variable.
-            if (lastError == (int)SystemErrorCodes.ERROR_ENVVAR_NOT_FOUND)
+            if (lastError == (int)SystemErrorCodes.UefiVariableNotFound)
             {
                 Log.Verbose("UEFI variable does not exist. Proceeding without reading it.");
             }
@@ -815,7 +814,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
             {
                 Log.Verbose("Buffer size exceeded maximum limit. Proceeding without reading it.");
             }
-            else if (lastError != (int)SystemErrorCodes.ERROR_INSUFFICIENT_BUFFER)
+            else if (lastError != (int)SystemErrorCodes.InsufficientBufferSize)
             {
                 Log.Verbose("Failed to get UEFI variable content. Error code: {LastError}.Proceeding without reading it.", lastError);
             }
@@ -833,11 +832,11 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
                 // exist, so the error says which.
                 if (_fileWrapperService.FileExists(source) || _fileWrapperService.DirectoryExists(source))
                 {
-                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Unsupported certificate input format for: {source}").ToString());
+                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Unsupported certificate input format for: {source}").ToString());
                 }
                 else
                 {
-                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Non-Existent Certificate source: {source}").ToString());
+                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Non-Existent Certificate source: {source}").ToString());
                 }
             }
             else if (certificateInputType == CertificateInputType.Directory)
@@ -856,11 +855,11 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
                 }
                 catch (IOException ex)
                 {
-                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.FileNotFound), $"Unsupported certificate input format for '{source}'. Reason: {ex.Message}").ToString(), ex);
+                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Unsupported certificate input format for '{source}'. Reason: {ex.Message}").ToString(), ex);
                 }
                 catch (Exception ex)
                 {
-                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Error while reading platform certificate: {source}. Reason: {ex.Message}").ToString(), ex);
+                    throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Error while reading platform certificate: {source}. Reason: {ex.Message}").ToString(), ex);
                 }
             }
         }
@@ -880,7 +879,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
             }
             catch (Exception ex)
             {
-                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Failed to load certificate {filenameToFind} from directory {directory}. Reason: {ex.Message}").ToString(), ex);
+                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Failed to load certificate {filenameToFind} from directory {directory}. Reason: {ex.Message}").ToString(), ex);
             }
         }
 
@@ -907,7 +906,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
             }
             catch (Exception ex)
             {
-                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Failed to load certificate {filenameToFind} from zip file {zipFile}. Reason: {ex.Message}").ToString(), ex);
+                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Failed to load certificate {filenameToFind} from zip file {zipFile}. Reason: {ex.Message}").ToString(), ex);
             }
         }
 
@@ -931,7 +930,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
                     }
                     catch (Exception ex)
                     {
-                        throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Failed to load {filename}. Reason: {ex.Message}").ToString(), ex);
+                        throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Failed to load {filename}. Reason: {ex.Message}").ToString(), ex);
                     }
                 }
             }
@@ -1179,7 +1178,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
                 {
                     throw; // Re-throw these as-is for prominent visibility
                 }
-                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.GeneralError), $"Failed to extract certificate from zip package in memory: {ex.Message}").ToString(), ex);
+                throw new CertificateParserException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.CertificateProcessingError), $"Failed to extract certificate from zip package in memory: {ex.Message}").ToString(), ex);
             }
         }
 

@@ -1,4 +1,5 @@
 using IXVEVO.PlatformCertificate.Validation.Collector.Utilities.Services;
+using IXVEVO.PlatformCertificate.Validation.Collector.WMI;
 using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models;
 using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Services;
 using IXVEVO.PlatformCertificate.Validation.Commons.Exceptions;
@@ -123,7 +124,7 @@ public class OssIntegrationService : IOssIntegrationService
     }
 
     /// <inheritdoc/>
-    public async Task<(string PlatformCertificatePackage, OssDeviceData DeviceData)?> GetPlatformCertificatePackageAsync(string? customUrl = null, string? clientId = null, string? clientSecret = null)
+    public async Task<(string certificatePackage, OssDeviceData deviceData)?> GetPlatformCertificatePackageAsync(string? customUrl = null, string? clientId = null, string? clientSecret = null)
     {
         Serilog.Log.Verbose("Starting OSS API certificate package retrieval");
 

@@ -24,7 +24,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Utilities
         {
             if (!File.Exists(filePath))
             {
-                throw new FileNotFoundException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.OssDeviceFileNotFound), $"The file '{filePath}' does not exist.").ToString(), filePath);
+                throw new FileNotFoundException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterValue), $"The file '{filePath}' does not exist.").ToString(), filePath);
             }
 
             var lines = File.ReadAllLines(filePath).Where(l => !string.IsNullOrWhiteSpace(l)).ToArray();
@@ -33,12 +33,12 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Utilities
             {
                 // The empty-file case and the too-many-lines case both report the same
                 // header-missing code.
-                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.OssTxtFileHeaderMissing), "The file is empty. At least one line with 'SerialNumber;ProductNumber' is required.").ToString());
+                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterFormat), "The file is empty. At least one line with 'SerialNumber;ProductNumber' is required.").ToString());
             }
 
             if (lines.Length > LineLimit)
             {
-                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.OssTxtFileHeaderMissing), $"File exceeds the maximum limit of {LineLimit} lines.").ToString());
+                throw new ArgumentException(new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterFormat), $"File exceeds the maximum limit of {LineLimit} lines.").ToString());
             }
 
             var validDevices = new List<OssDeviceData>();

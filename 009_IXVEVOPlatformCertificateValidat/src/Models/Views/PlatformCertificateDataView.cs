@@ -11,6 +11,16 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models.Views;
 /// </summary>
 public sealed class PlatformCertificateDataView
 {
+    /// <summary>
+    /// Takes the parsed certificate's parts; the system data is shown through its view.
+    /// </summary>
+    public PlatformCertificateDataView(IXVEVO.PlatformCertificate.Validation.Collector.Certificate.Models.PlatformCertificateData platformCertificateData)
+    {
+        PlatCertSystemData = platformCertificateData.PlatCertSystemData is null ? null : new PlatformCertificateSystemDataView(platformCertificateData.PlatCertSystemData);
+        PlatCertValidity = platformCertificateData.PlatCertValidity;
+        PlatformCertificateGeneralData = platformCertificateData.PlatformCertificateGeneralData;
+    }
+
     public override bool Equals(object obj)
         => obj is PlatformCertificateDataView other &&
            NonEnumerableUtility.IsEqual(PlatCertSystemData, other.PlatCertSystemData) &&

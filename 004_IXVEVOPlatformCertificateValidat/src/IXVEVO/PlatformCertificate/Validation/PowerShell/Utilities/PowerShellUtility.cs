@@ -31,8 +31,8 @@ namespace IXVEVO.PlatformCertificate.Validation.PowerShell.Utilities
         /// Used when an exception yields no code of its own; read once when the class is first
         /// touched.
         /// </summary>
-        private static readonly string FallbackCode = ErrorCatalog.GetCode(ErrorCodes.UnexpectedError);
-        private static readonly string FallbackMessage = ErrorCatalog.GetMessage(ErrorCodes.UnexpectedError);
+        private static readonly string FallbackCode = ErrorCatalog.GetCode(ErrorCodes.UnknownError);
+        private static readonly string FallbackMessage = ErrorCatalog.GetMessage(ErrorCodes.UnknownError);
 
         /// <summary>
         /// Static, so only the most recent cmdlet is kept; the AppDomain handler reports to
@@ -225,17 +225,17 @@ namespace IXVEVO.PlatformCertificate.Validation.PowerShell.Utilities
                 case TpmException e: return (ErrorCodes)e.ErrorCode;
                 case CertificateParserException e: return (ErrorCodes)e.ErrorCode;
                 case TpmCredentialValidationException e: return (ErrorCodes)e.ErrorCode;
-                case UnauthorizedAccessException: return ErrorCodes.AccessDenied;
+                case UnauthorizedAccessException: return ErrorCodes.UnauthorizedAccess;
                 case Win32Exception: return ErrorCodes.LibraryOrApiIntegrationError;
                 default:
                     // Checked by name so that the external library's TpmException is recognised
                     // without a compile-time reference to it.
                     if (ex.GetType().FullName == "Tpm2Lib.TpmException")
                     {
-                        return ErrorCodes.TpmError;
+                        return ErrorCodes.TpmOperationError;
                     }
 
-                    return ErrorCodes.UnexpectedError;
+                    return ErrorCodes.UnknownError;
             }
         }
 

@@ -1,0 +1,13 @@
+namespace IXVEVO.PlatformCertificate.Validation.Commons.Models.Parameters
+{
+    /// <summary>
+    /// Names used by the Invoke-HPCertificateChainValidation cmdlet.
+    /// </summary>
+    public static class HpCertificateValidationParameters
+    {
+        /// <summary>
+        /// The noun in the cmdlet's name and in its log lines.
+        /// </summary>
+        public const string CommandName = "HPCertificateChainValidation";
+    }
+}

@@ -1,0 +1,68 @@
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using IXVEVO.PlatformCertificate.TCG.Commons.Models.ObjectIdentifier;
+using IXVEVO.PlatformCertificate.TCG.Commons.Models.Sequence;
+using IXVEVO.PlatformCertificate.Validation.Commons.Models.DataInputs;
+using IXVEVO.PlatformCertificate.Validation.Commons.Models.Views;
+using IXVEVO.PlatformCertificate.Validation.Epsc.Services;
+using IXVEVO.PlatformCertificate.Validation.Validator.Constants;
+using IXVEVO.PlatformCertificate.Validation.Validator.Services;
+using Xunit;
+
+namespace IXVEVO.PlatformCertificate.Validation.Tests;
+
+/// <summary>
+/// The rules under the jobs: the EpSC chain, the component comparison and the command line.
+/// </summary>
+public class ValidationRulesTests
+{
+    [Fact]
+    public void AForeignAttestationCertificateFailsTheChainAndTheEvidence()
+    {
+        var data = Path.Combine(AppContext.BaseDirectory, "data");
+        var certs = new EpscCertificateParserService().ParseCertificatesFromFile(Path.Combine(data, "epsc-certs.pem"));
+        var evidence = Epsc.Utilities.EpscCommonUtility.FromParsedEvidence(new EpscBootlogEvidenceParserService().GetEvidenceFromFile(Path.Combine(data, "epsc-evidence.bin")));
+        using var key = ECDsa.Create(ECCurve.NamedCurves.nistP384);
+        var foreign = new CertificateRequest(certs[1].SubjectName, key, HashAlgorithmName.SHA384).CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1));
+
+        var report = new EpscCertificateChainValidationService().DoCertificateChainValidation(new EpscBootlogEvidenceValidationDataInputs
+        {
+            EvidenceObject = evidence,
+            CertsObject = [new() { Name = "IXVEVO EpSC Device ID Certificate", Certificate = certs[0] }, new() { Name = "IXVEVO EpSC Attestation Certificate", Certificate = foreign }],
+        }, null);
+
+        Assert.Equal(new[] { "AttestationCertDigestMatchesEvidence", "EpscAttestationCertIssuedByDeviceIdCert", "EpscAttestationCertSignatureValid", "EpscCertChainTests", "EvidenceSignatureValid" },
+            report.FailedTests.Order());
+        Assert.Equal(true, report.DeviceIdCertDigestMatchesEvidence);
+    }
+
+    [Fact]
+    public void ListedComponentsArePairedBySerialAndUnmatchedOnesAreNamed()
+    {
+        var registry = new ComponentClassRegistry(ComponentClassRegistry.Enumerated.TCGreg);
+        ComponentIdentifier Disk(string model, string serial) => new(new ComponentClass(registry, "00070002"), "Maker", model, serial, "1");
+        var inCertificate = new AllComponentIdentifiers { StorageComponentIdentifiers = [Disk("A", "S1"), Disk("B", "S2")] };
+        var onSystem = new AllComponentIdentifiers { StorageComponentIdentifiers = [Disk("B", "S2"), Disk("C", "S3")] };
+
+        var storage = new ComponentIdentifierValidatorService().ValidateAllComponents(onSystem, inCertificate).StorageComponentValidationResults.ToList();
+
+        Assert.Equal(3, storage.Count);
+        Assert.Equal(ErrorReasons.ComponentOnlyOnCertificate, storage[0].FieldValidationResults.First().ReasonMessage);
+        Assert.False(storage[1].HasCriticalMismatches);
+        Assert.Equal(ErrorReasons.ComponentOnlyOnSystem, storage[2].FieldValidationResults.First().ReasonMessage);
+    }
+
+    [Fact]
+    public void CommandLineOptionsAreReadAndUnknownOnesRejected()
+    {
+        var service = new CommandLineService();
+
+        var data = service.GetCommandLineData(["--ValidateTpmCredentials", "-TpmCertificateChain", "ica.cer", "root.cer", "-nonce", "00ff"]);
+
+        Assert.True(data.IsValidateTpmCredentialsPresent);
+        Assert.Equal(new[] { "ica.cer", "root.cer" }, data.TpmCertificateChain);
+        Assert.Equal(new byte[] { 0x00, 0xFF }, data.EpscNonce);
+        Assert.Throws<ArgumentException>(() => service.GetCommandLineData(["-InFile"]));
+        Assert.Throws<ArgumentException>(() => service.GetCommandLineData(["-Unknown"]));
+    }
+}
