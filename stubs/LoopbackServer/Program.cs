@@ -1,5 +1,6 @@
 // Stand-in for the vendor's web sites (dock firmware index, per-model XML, softpaqs, WMI provider
-// index): serves the files of a folder on 127.0.0.1, so the code's site URLs can be pointed here.
+// index, certificates and CRLs): serves the files of a folder on 127.0.0.1, so the code's site URLs
+// can be pointed here, and answers the OSS token and certificate calls (OssService.cs).
 // Usage: LoopbackServer <folder> [port]   (port 8080 by default)
 using Microsoft.Extensions.FileProviders;
 
@@ -15,6 +16,7 @@ var app = WebApplication.Create();
 app.Urls.Add($"http://127.0.0.1:{port}");
 
 // Routes of the stand-in services go here; everything else is a file under the folder.
+OssService.Map(app, root);
 
 app.UseStaticFiles(new StaticFileOptions { FileProvider = new PhysicalFileProvider(root), ServeUnknownFileTypes = true });
 app.Run();

@@ -33,8 +33,9 @@ namespace IXVEVO.PlatformCertificate.Validation.Commons.Constants
         /// <summary>
         /// URI for development environment Root CA certificate.
         /// This URI is specifically for development/test environments and should NOT be used in production.
+        /// IXVEVO_DEV_PKI_SITE, when set, takes the place of its scheme and host (for example http://127.0.0.1:8080).
         /// </summary>
         public static readonly Uri ExpectedDevRootCaUrl =
-            new Uri(@"http://dev.pki.example/info/root_ps1.cer");
+            new Uri((Environment.GetEnvironmentVariable("IXVEVO_DEV_PKI_SITE") is { Length: > 0 } site ? site.TrimEnd('/') : @"http://dev.pki.example") + "/info/root_ps1.cer");
     }
 }
