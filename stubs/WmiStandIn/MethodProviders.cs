@@ -23,6 +23,7 @@ internal static class MethodProviders
     private static readonly IMethodProvider[] All =
     [
         new Providers.HpDockAccessoryPut(),
+        new Providers.HpqBIntMHpqBiosInt1024(),
     ];
 
     /// <summary>The provider of a method; none fails as WMI does for a method that the class lacks.</summary>
