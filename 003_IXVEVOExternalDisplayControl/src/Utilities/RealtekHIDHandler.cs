@@ -1,4 +1,3 @@
-using IXVEVO.Displays.Common;
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Interop;
 using IXVEVO.ExternalDisplayControl.Enumerations;
@@ -96,7 +95,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 {
                     if (device != IntPtr.Zero)
                     {
-                        RealtekHidComandsApi.RH_CloseDev(device);
+                        RealtekHidComandsAPI.RH_CloseDev(device);
                     }
                 }
             }
@@ -106,7 +105,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
         {
             int count = 0;
             var devices = new Device_Info[1];
-            if (!RealtekHidComandsApi.RH_ListAllHidDev(ref devices, ref count))
+            if (!RealtekHidComandsAPI.RH_ListAllHidDev(ref devices, ref count))
             {
                 return IntPtr.Zero;
             }
@@ -114,7 +113,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
             {
                 if (device.dwInst != 0 && RealtekVendorId.Equals(device.VID, StringComparison.OrdinalIgnoreCase))
                 {
-                    return RealtekHidComandsApi.RH_OpenHid(device.dwInst);
+                    return RealtekHidComandsAPI.RH_OpenHid(device.dwInst);
                 }
             }
             return IntPtr.Zero;
@@ -123,7 +122,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
         private static bool ReadRegister(IntPtr device, HidCommand command, out byte value)
         {
             value = 0;
-            if (RealtekHidComandsApi.RH_HidI2CConfig(device, I2CSlaveAddress) != 0)
+            if (RealtekHidComandsAPI.RH_HidI2CConfig(device, I2CSlaveAddress) != 0)
             {
                 return false;
             }
@@ -131,7 +130,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
             GCHandle pinned = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             try
             {
-                if (RealtekHidComandsApi.RH_HidI2CRead(device, (uint)command, pinned.AddrOfPinnedObject(), 1) != 0)
+                if (RealtekHidComandsAPI.RH_HidI2CRead(device, (uint)command, pinned.AddrOfPinnedObject(), 1) != 0)
                 {
                     return false;
                 }
@@ -146,7 +145,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
 
         private static bool WriteRegister(IntPtr device, HidCommand command, byte value)
         {
-            if (RealtekHidComandsApi.RH_HidI2CConfig(device, I2CSlaveAddress) != 0)
+            if (RealtekHidComandsAPI.RH_HidI2CConfig(device, I2CSlaveAddress) != 0)
             {
                 return false;
             }
@@ -154,7 +153,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
             GCHandle pinned = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             try
             {
-                return RealtekHidComandsApi.RH_HidI2CWrite(device, (uint)command, pinned.AddrOfPinnedObject(), 1) == 0;
+                return RealtekHidComandsAPI.RH_HidI2CWrite(device, (uint)command, pinned.AddrOfPinnedObject(), 1) == 0;
             }
             finally
             {

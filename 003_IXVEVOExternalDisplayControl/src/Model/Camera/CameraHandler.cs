@@ -7,7 +7,6 @@ using IXVEVO.ExternalDisplayControl.MediaFoundation;
 using IXVEVO.ExternalDisplayControl.MediaFoundation.Enumerators;
 using IXVEVO.ExternalDisplayControl.MediaFoundation.Model;
 using IXVEVO.ExternalDisplayControl.Utilities;
-using IXVEVO.Displays.Common;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
