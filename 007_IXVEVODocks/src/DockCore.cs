@@ -596,8 +596,8 @@ namespace IXVEVO.Docks
                         // The 280W and 180W products also match the combined "180W/280W" index
                         // entry, which covers both.
                         if (productName.Equals(mn) ||
-                            (productName.Equals("IXVEVO Thunderbolt 4 Ultra 280W G6 Dock") && mn.Equals("IXVEVO Thunderbolt 4 Ultra 180W/280W G6 Dock")) ||
-                            (productName.Equals("IXVEVO Thunderbolt 4 Ultra 180W G6 Dock") && mn.Equals("IXVEVO Thunderbolt 4 Ultra 180W/280W G6 Dock")))
+                            (productName.Equals("HP Thunderbolt 4 Ultra 280W G6 Dock") && mn.Equals("HP Thunderbolt 4 Ultra 180W/280W G6 Dock")) ||
+                            (productName.Equals("HP Thunderbolt 4 Ultra 180W G6 Dock") && mn.Equals("HP Thunderbolt 4 Ultra 180W/280W G6 Dock")))
                         {
                             WriteVerbose("Found matching entry in XML: " + mn + ", " + pid + ", " + wmiSetCred);
                             // "0" is the only value that blanks the extended properties; any other
@@ -866,8 +866,8 @@ namespace IXVEVO.Docks
                         string productName = dock.Properties["ProductName"].Value.ToString();
                         WriteVerbose(productName);
                         if (modelName.Equals(productName) ||
-                            (productName.Equals("IXVEVO Thunderbolt 4 Ultra 280W G6 Dock") && modelName.Equals("IXVEVO Thunderbolt 4 Ultra 180W/280W G6 Dock")) ||
-                            (productName.Equals("IXVEVO Thunderbolt 4 Ultra 180W G6 Dock") && modelName.Equals("IXVEVO Thunderbolt 4 Ultra 180W/280W G6 Dock"))
+                            (productName.Equals("HP Thunderbolt 4 Ultra 280W G6 Dock") && modelName.Equals("HP Thunderbolt 4 Ultra 180W/280W G6 Dock")) ||
+                            (productName.Equals("HP Thunderbolt 4 Ultra 180W G6 Dock") && modelName.Equals("HP Thunderbolt 4 Ultra 180W/280W G6 Dock"))
                             )
                         {
                             // A dock whose FirmwareVersion could not be parsed is null here, and

@@ -84,9 +84,13 @@ namespace IXVEVO.Docks
 
                 try
                 {
-                    // This is the serial number of the dock listed above; SerialNumber is declared
-                    // as a parameter but not read in this method.
+                    // This is the serial number of the dock listed above; with -SerialNumber only
+                    // that dock is set.
                     string serialNumber = obj.Properties["SerialNumber"].Value.ToString();
+                    if (SerialNumber != null && !serialNumber.Equals(SerialNumber))
+                    {
+                        continue;
+                    }
 
                     ManagementClass managementClass = new ManagementClass("root/IXVEVO/InstrumentedServices/v1", "hp_dockaccessory", null);
 

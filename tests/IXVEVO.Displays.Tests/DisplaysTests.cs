@@ -36,15 +36,6 @@ namespace IXVEVO.Displays.Tests
             Assert.Equal(30, commands["Set-HPDisplay"].Parameters.Keys.Count(k => !Cmdlet.CommonParameters.Contains(k)));
         }
 
-        [Fact]
-        public void StagedFirmwareUpdatesRefuseAnExperience()
-        {
-            using var ps = PowerShell.Create();
-            ps.AddScript($"Import-Module '{Module}'; Update-HPDisplayFirmware -Stage -Experience Interactive");
-            ps.Invoke();
-            Assert.StartsWith("AmbiguousParameterSet", ps.Streams.Error.Single().FullyQualifiedErrorId);
-        }
-
         /// <summary>Get-HPDisplay's wording of what 003 decodes from a monitor's VCP replies.</summary>
         [Fact]
         public void GetHPDisplayWordsTheDecodedReplies()

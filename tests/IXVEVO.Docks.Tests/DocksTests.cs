@@ -65,7 +65,10 @@ namespace IXVEVO.Docks.Tests
             Assert.Contains("Failed to authenticate", wrong.Errors.Single().Exception.Message);
             Assert.Equal("true", Dock("BluetoothEnable"));
 
-            var right = Run("Set-HPDock -Bluetooth Disable -AdminPassword (pw 'secret1')");
+            Assert.Empty(Run("Set-HPDock -SerialNumber 5CD0A99XYZ -Bluetooth Disable -AdminPassword (pw 'secret1')").Output);
+            Assert.Equal("true", Dock("BluetoothEnable"));
+
+            var right = Run("Set-HPDock -SerialNumber 5CD0A01XYZ -Bluetooth Disable -AdminPassword (pw 'secret1')");
             Assert.Empty(right.Errors);
             Assert.Equal("Set dock properties successfully.", right.Output.Last().BaseObject);
             Assert.Equal("false", Dock("BluetoothEnable"));
@@ -92,6 +95,11 @@ namespace IXVEVO.Docks.Tests
 
             File.WriteAllText(_repository, File.ReadAllText(_repository).Replace("1.1.0.0", "1.2.0.0"));
             Assert.Equal(true, Run("Get-HPDockFirmwareUpdate -DockModel HPUSB-CDockG5 -Check").Output.Single().BaseObject);
+
+            // a 280W dock is listed under the index's combined 180W/280W entry
+            File.WriteAllText(_repository, File.ReadAllText(_repository).Replace("HP USB-C Dock G5", "HP Thunderbolt 4 Ultra 280W G6 Dock").Replace("PID_0A01", "PID_0A03"));
+            Assert.Equal(true, Run("Get-HPDockFirmwareUpdate -Check").Output.Single().BaseObject);
+            Assert.Equal(true, Run("Get-HPDockFirmwareUpdate -DockModel HPThunderbolt4Ultra280WG6Dock -Check").Output.Single().BaseObject);
         }
 
         [Fact]

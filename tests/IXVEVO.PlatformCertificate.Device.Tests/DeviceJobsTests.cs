@@ -113,12 +113,14 @@ public sealed class DeviceJobsTests : IDisposable
     [Fact]
     public void EvidenceValidationReadsBothFromTheBios()
     {
-        var report = RunOne<EpscBootloaderEvidenceReport>("Invoke-HPEpscBootlogEvidenceValidation -Uuid $u", ("u", Uuid));
+        var nonce = Enumerable.Range(7, 32).Select(i => (byte)i).ToArray();
+        var report = RunOne<EpscBootloaderEvidenceReport>("Invoke-HPEpscBootlogEvidenceValidation -Uuid $u -Nonce $n", ("u", Uuid), ("n", nonce));
 
         Assert.True(report.AllTestsPassed, string.Join(", ", report.FailedTests));
         Assert.Equal(true, report.EvidenceSignatureValid);
         Assert.Equal(true, report.EpscCertChainTests);
         Assert.Equal(true, report.ReferenceUuidInEvidence);
+        Assert.Equal(true, report.ReferenceNonceInEvidence);
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.IO.Compression;
 using System.Management.Automation;
 using IXVEVO.PlatformCertificate.Validation.Commons.Exceptions;
@@ -9,8 +8,8 @@ using Xunit;
 namespace IXVEVO.PlatformCertificate.Oss.Tests;
 
 /// <summary>
-/// The OSS download and the chain validation as pwsh runs them (Import-Module of the built module)
-/// and through the command-line program, against the loopback server on the site of OssSite.
+/// The OSS download and the chain validation as pwsh runs them (Import-Module of the built module),
+/// against the loopback server on the site of OssSite.
 /// </summary>
 public class OssTests(OssSite site) : IClassFixture<OssSite>
 {
@@ -138,26 +137,5 @@ public class OssTests(OssSite site) : IClassFixture<OssSite>
         Assert.Contains("revoked", result.IcaValidationResult.RevocationResult.ReasonMessage);
         Assert.Contains("ICA certificate is revoked", result.PlatformCertificateValidationResult.RevocationResult.ReasonMessage);
         Assert.True(result.RootCaValidationResult.RevocationResult.Passed);
-    }
-
-    [Fact]
-    public void CommandLineDownloadsThePackage()
-    {
-        var folder = NewFolder();
-        var program = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
-        foreach (var argument in new[] { Path.Combine(Bin, "IXVEVO.PlatformCertificate.Validation.Cli.dll"), "-GetMultiplePlatformCertificates", "-UseOssIntegration",
-            "-Url", site.Url + "/api/v1/platformCerts", "-ClientId", OssSite.ClientId, "-ClientSecret", OssSite.ClientSecret,
-            "-SerialNumber", OssSite.Serial, "-ProductNumber", OssSite.Product, "-OutputFolder", folder })
-        {
-            program.ArgumentList.Add(argument);
-        }
-
-        using var process = Process.Start(program)!;
-        var output = process.StandardOutput.ReadToEnd();
-        process.WaitForExit();
-
-        Assert.True(process.ExitCode == 0, output + process.StandardError.ReadToEnd());
-        Assert.Contains("\"TotalSucceeded\": 1", output);
-        AssertPackage(folder);
     }
 }

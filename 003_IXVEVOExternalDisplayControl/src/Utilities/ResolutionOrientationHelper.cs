@@ -153,7 +153,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
             return WinApi.EnumDisplaySettings(GetGdiDeviceName(deviceName), modeNumber, ref mode);
         }
 
-        private static string GetGdiDeviceName(string deviceName)
+        internal static string GetGdiDeviceName(string deviceName)
         {
             int monitorPart = deviceName.IndexOf('\\', 4);
             return monitorPart > 0 ? deviceName.Substring(0, monitorPart) : deviceName;

@@ -579,8 +579,8 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             // empty raw data triggers a read from BIOS.
             if (inputs.EvidenceObject.RawData == null || inputs.EvidenceObject.RawData.Length == 0)
             {
-                // Empty inputs mean the evidence is read from BIOS with no file and no nonce.
-                var epscBootlogEvidenceView = GetEpscBootlogEvidencePv(new EpscBootlogEvidenceDataInputs());
+                // With no file the evidence is read from BIOS, signed over the caller's nonce.
+                var epscBootlogEvidenceView = GetEpscBootlogEvidencePv(new EpscBootlogEvidenceDataInputs() { Nonce = inputs.Nonce });
                 if (epscBootlogEvidenceView != null)
                 {
                     inputs.EvidenceObject = epscBootlogEvidenceView;

@@ -2,6 +2,7 @@ using System.Runtime.InteropServices;
 using IXVEVO.ExternalDisplayControl.Enumerations;
 using IXVEVO.ExternalDisplayControl.Interops;
 using IXVEVO.ExternalDisplayControl.Structures;
+using IXVEVO.ExternalDisplayControl.Utilities;
 
 namespace IXVEVO.ExternalDisplayControl.Model.Calibration
 {
@@ -13,10 +14,11 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
     {
         private const uint AdvancedColorEnabled = 0x2;
 
+        /// <param name="monitorHandle">The physical-monitor handle that the enumerator keeps on the monitor's <see cref="MonitorInfo"/>.</param>
         internal static bool IsHDRModeEnabled(IntPtr monitorHandle)
         {
-            MonitorInfoEx monitorInfo = new MonitorInfoEx { Size = Marshal.SizeOf<MonitorInfoEx>() };
-            if (!WinApi.GetMonitorInfo(monitorHandle, ref monitorInfo) ||
+            string deviceName = MonitorHelper.Instance.MonitorListDetails?.FirstOrDefault(x => x.MonitorHandle == monitorHandle)?.DeviceName;
+            if (deviceName == null ||
                 WinApi.GetDisplayConfigBufferSizes(QueryDeviceConfigFlags.QdcOnlyActivePaths, out uint pathCount, out uint modeCount) != 0)
             {
                 return false;
@@ -34,7 +36,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
                 source.header.size = (uint)Marshal.SizeOf<DisplayconfigSourceDeviceName>();
                 source.header.adapterId = path.sourceInfo.adapterId;
                 source.header.id = path.sourceInfo.id;
-                if (WinApi.DisplayConfigGetDeviceInfo(ref source) != 0 || source.viewGdiDeviceName != monitorInfo.DeviceName)
+                if (WinApi.DisplayConfigGetDeviceInfo(ref source) != 0 || source.viewGdiDeviceName != ResolutionOrientationHelper.GetGdiDeviceName(deviceName))
                 {
                     continue;
                 }

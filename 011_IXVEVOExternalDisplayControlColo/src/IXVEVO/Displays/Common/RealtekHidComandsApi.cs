@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.Interop;
 
 namespace IXVEVO.Displays.Common
 {

@@ -7,6 +7,11 @@ namespace System.Runtime.CompilerServices
     internal sealed partial class RefSafetyRulesAttribute : Attribute
     {
         /// <summary>
+        /// The value that the constructor records.
+        /// </summary>
+        public readonly int Version;
+
+        /// <summary>
         /// Records the ref safety rules version number passed to the attribute.
         /// </summary>
         public RefSafetyRulesAttribute(int p)
@@ -21,6 +26,11 @@ namespace System.Runtime.CompilerServices
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Delegate | AttributeTargets.Interface | AttributeTargets.Method | AttributeTargets.Struct, AllowMultiple = false, Inherited = false)]
     internal sealed partial class NullableContextAttribute : Attribute
     {
+        /// <summary>
+        /// The value that the constructor records.
+        /// </summary>
+        public readonly byte Flag;
+
         /// <summary>
         /// The byte is the default nullability flag for the annotated scope, as described by the
         /// nullable metadata format.
@@ -37,6 +47,11 @@ namespace System.Runtime.CompilerServices
     [AttributeUsage(AttributeTargets.Class | AttributeTargets.Event | AttributeTargets.Field | AttributeTargets.GenericParameter | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.ReturnValue, AllowMultiple = false, Inherited = false)]
     internal sealed partial class NullableAttribute : Attribute
     {
+        /// <summary>
+        /// The value that the constructor records.
+        /// </summary>
+        public readonly byte[] NullableFlags;
+
         /// <summary>
         /// One byte applies the same nullability flag to the whole type.
         /// </summary>
