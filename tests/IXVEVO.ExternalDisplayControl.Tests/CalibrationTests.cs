@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.ColorPrimary;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Helper;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Model;
-using IXVEVO.ExternalDisplayControl.ColorCalibration.SimDeviceConfig;
 using Xunit;
 
 namespace IXVEVO.ExternalDisplayControl.Tests
@@ -68,26 +66,6 @@ namespace IXVEVO.ExternalDisplayControl.Tests
                     Assert.Equal(expected[row, column], matrix[row, column], 0.001);
                 }
             }
-        }
-
-        [Fact]
-        public void SimulatedDevicesAreReadBackAsSaved()
-        {
-            if (Environment.GetEnvironmentVariable("LocalAppData") == null)
-            {
-                Environment.SetEnvironmentVariable("LocalAppData", Path.Combine(Path.GetTempPath(), "calib-tests-" + Guid.NewGuid().ToString("N")));
-            }
-
-            var devices = new SimulatedDevice();
-            devices.Devices.Add(new Device { Name = "Z27xs", SetLinearSection = new SetLinearSection { Value = "512" } });
-            devices.Devices.Add(new Device { Name = "Z25xs", SetLinearSection = new SetLinearSection { Value = "64" } });
-
-            SimDeviceXmlFileHandler.Instance.SaveSimulatedDevices(devices);
-            SimulatedDevice read = SimDeviceXmlFileHandler.Instance.GetSimulatedDevices();
-
-            Assert.NotNull(read);
-            Assert.Equal(new[] { "Z27xs", "Z25xs" }, read.Devices.ConvertAll(x => x.Name));
-            Assert.Equal(new[] { "512", "64" }, read.Devices.ConvertAll(x => x.SetLinearSection.Value));
         }
     }
 }

@@ -1,6 +1,4 @@
-using System.Diagnostics.Tracing;
 using System.Reflection;
-using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.CapabilityString;
 using Xunit;
 
@@ -27,13 +25,6 @@ namespace IXVEVO.ExternalDisplayControl.Tests
 
             Assert.Equal("0204101214(05080B)60(0F1112)DC(07(0001))", GetVcpString(capabilities));
             Assert.Equal(string.Empty, GetVcpString("(prot(monitor)type(LCD)cmds(01 02))"));
-        }
-
-        private sealed class NullLogger : ILogger
-        {
-            public void WriteLog(EventLevel level, string message) { }
-            public void LogException(System.Exception exception) { }
-            public void LogException(string message, System.Exception exception) { }
         }
     }
 }

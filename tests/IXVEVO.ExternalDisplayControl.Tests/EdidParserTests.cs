@@ -1,6 +1,4 @@
-using System.Diagnostics.Tracing;
 using System.Reflection;
-using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.Edid;
 using IXVEVO.ExternalDisplayControl.Model;
 using Xunit;
@@ -51,13 +49,6 @@ namespace IXVEVO.ExternalDisplayControl.Tests
             Assert.True((bool)Invoke("DecodeHeader", edid));
             edid[7] = 0xFF;
             Assert.False((bool)Invoke("DecodeHeader", edid));
-        }
-
-        private sealed class NullLogger : ILogger
-        {
-            public void WriteLog(EventLevel level, string message) { }
-            public void LogException(System.Exception exception) { }
-            public void LogException(string message, System.Exception exception) { }
         }
     }
 }

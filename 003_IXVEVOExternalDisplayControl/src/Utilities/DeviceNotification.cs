@@ -10,8 +10,8 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
     /// </summary>
     public static class DeviceNotification
     {
-        public const int DBT_DEVICEARRIVAL = 0x8000;
-        public const int DBT_DEVICEREMOVECOMPLETE = 0x8004;
+        public const int DBT_DEVICEARRIVAL = Constants.DbtDeviceArrival;
+        public const int DBT_DEVICEREMOVECOMPLETE = Constants.DbtDeviceRemoveComplete;
 
         private const int DBT_DEVTYP_DEVICEINTERFACE = 5;
         private const uint DEVICE_NOTIFY_WINDOW_HANDLE = 0;

@@ -14,8 +14,6 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
     /// </summary>
     internal class RealtekHIDHandler
     {
-        private const string RealtekVendorId = "0BDA";
-
         /// <summary>
         /// The monitor's I2C address behind the hub, as the calibration helper's packets use it.
         /// </summary>
@@ -111,7 +109,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
             }
             foreach (var device in devices)
             {
-                if (device.dwInst != 0 && RealtekVendorId.Equals(device.VID, StringComparison.OrdinalIgnoreCase))
+                if (device.dwInst != 0 && ColorCalibration.Helper.Constants.RealtekHubVID.Equals(device.VID, StringComparison.OrdinalIgnoreCase))
                 {
                     return RealtekHidComandsAPI.RH_OpenHid(device.dwInst);
                 }

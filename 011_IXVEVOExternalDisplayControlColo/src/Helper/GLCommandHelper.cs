@@ -922,11 +922,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
         /// </summary>
         protected Byte[] CreateTxBuffer(Int32 Size)
         {
-            Byte[] txBuffer = new Byte[Size];
-            txBuffer[0] = 0x6E;
-            txBuffer[1] = 0x51;
-
-            return txBuffer;
+            return CreateTxBuffer(Size, 0);
         }
         #endregion gl_commands.c
 

@@ -111,8 +111,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.SimDeviceConfig
       public bool ValidateFilePath(string filePath)
       {
          Regex regex = new Regex(@"^[a-zA-Z]:\\(((?![<>:""/\\|?*]).)+((?<![.])\\)?)*$", RegexOptions.IgnoreCase);
-         // Off Windows the same question is asked of this machine's paths: an absolute path.
-         if (OperatingSystem.IsWindows() ? !regex.IsMatch(filePath) : !Path.IsPathFullyQualified(filePath))
+         if (!regex.IsMatch(filePath))
          {
             return false;
          }
