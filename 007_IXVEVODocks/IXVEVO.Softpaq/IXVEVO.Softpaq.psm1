@@ -26,7 +26,6 @@ function Get-HPSoftpaq {
     Invoke-WebRequest -Uri "$site/sp$n.exe" -OutFile $file -UserAgent 'CMSL' -ErrorAction Stop
 
     if ($Extract) {
-        if (-not $DestinationPath) { $DestinationPath = Join-Path $PWD.ProviderPath $n }
         Write-Verbose "Extracting $file to $DestinationPath"
         $output = & 7z x -y "-o$DestinationPath" $file 2>&1
         if ($LASTEXITCODE -ne 0) {

@@ -10,10 +10,8 @@ namespace IXVEVO.CMSLHelper
     {
         public HttpProxyMessageHandler()
         {
-            UseProxy = true;
             Proxy = WebRequest.GetSystemWebProxy();
             Proxy.Credentials = CredentialCache.DefaultCredentials;
-            DefaultProxyCredentials = CredentialCache.DefaultCredentials;
         }
     }
 }

@@ -6,8 +6,7 @@ namespace Tpm2Lib
     /// <summary>A password authorisation.</summary>
     public class Pwap : SessionBase
     {
-        public byte[] authValue;
-        public Pwap(byte[] authValue) { this.authValue = authValue; }
+        public Pwap(byte[] authValue) { }
     }
 
     /// <summary>An HMAC or policy session that the TPM started.</summary>
@@ -15,11 +14,10 @@ namespace Tpm2Lib
     {
         public readonly TpmHandle Handle;
         public readonly TpmSe SessionType;
-        public readonly TpmAlgId AuthHash;
 
-        internal AuthSession(TpmHandle handle, TpmSe sessionType, TpmAlgId authHash)
+        internal AuthSession(TpmHandle handle, TpmSe sessionType)
         {
-            Handle = handle; SessionType = sessionType; AuthHash = authHash;
+            Handle = handle; SessionType = sessionType;
         }
 
         public static implicit operator TpmHandle(AuthSession session) => session.Handle;
@@ -38,10 +36,9 @@ namespace Tpm2Lib
 
     public class PolicyTree
     {
-        public readonly TpmAlgId HashAlg;
         internal TpmPolicySecret Root;
 
-        public PolicyTree(TpmAlgId hashAlg) { HashAlg = hashAlg; }
+        public PolicyTree(TpmAlgId hashAlg) { }
 
         public void SetPolicyRoot(TpmPolicySecret root) => Root = root;
     }
@@ -50,17 +47,14 @@ namespace Tpm2Lib
     public class TpmPolicySecret
     {
         public readonly TpmHandle AuthorityHandle;
-        public readonly bool UseNonceTpm;
         public readonly int ExpirationTime;
         public readonly byte[] CpHash;
         public readonly byte[] PolicyRef;
-        public readonly string BranchId;
 
         public TpmPolicySecret(TpmHandle authorityHandle, bool useNonceTpm, int expirationTime, byte[] cpHash,
             byte[] policyRef, string branchId)
         {
-            AuthorityHandle = authorityHandle; UseNonceTpm = useNonceTpm; ExpirationTime = expirationTime;
-            CpHash = cpHash; PolicyRef = policyRef; BranchId = branchId;
+            AuthorityHandle = authorityHandle; ExpirationTime = expirationTime; CpHash = cpHash; PolicyRef = policyRef;
         }
     }
 }

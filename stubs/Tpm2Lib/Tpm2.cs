@@ -211,7 +211,7 @@ namespace Tpm2Lib
         {
             TpmCrypto.HashName(authHash);
             var handle = (sessionType == TpmSe.Hmac ? 0x02000000u : 0x03000000u) | ++_device.LastHandle;
-            var session = new AuthSession(new TpmHandle(handle), sessionType, authHash);
+            var session = new AuthSession(new TpmHandle(handle), sessionType);
             _device.Sessions[handle] = session;
             return session;
         }

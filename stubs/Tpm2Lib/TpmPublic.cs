@@ -51,11 +51,10 @@ namespace Tpm2Lib
 
     public class TpmHash
     {
-        public TpmAlgId HashAlg;
         public byte[] HashData;
 
         public static TpmHash FromData(TpmAlgId hashAlg, byte[] data) =>
-            new TpmHash { HashAlg = hashAlg, HashData = TpmCrypto.Hash(hashAlg, data) };
+            new TpmHash { HashData = TpmCrypto.Hash(hashAlg, data) };
 
         public static implicit operator byte[](TpmHash hash) => hash.HashData;
     }

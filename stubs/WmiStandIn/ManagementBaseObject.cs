@@ -56,19 +56,16 @@ public class PropertyDataCollection
 
     internal PropertyDataCollection(ManagementBaseObject owner) => _owner = owner;
 
-    public PropertyData this[string propertyName] => new(propertyName, _owner.GetPropertyValue(propertyName));
+    public PropertyData this[string propertyName] => new(_owner.GetPropertyValue(propertyName));
 }
 
-/// <summary>One property and its value.</summary>
+/// <summary>One property's value.</summary>
 public class PropertyData
 {
-    internal PropertyData(string name, object value)
+    internal PropertyData(object value)
     {
-        Name = name;
         Value = value;
     }
-
-    public string Name { get; }
 
     public object Value { get; }
 }

@@ -1,7 +1,7 @@
 // WMI stand-in: the WQL that the product sends, run on the repository:
 //   SELECT * | property, … FROM class [WHERE condition AND …]
-//   condition: property = | <> | != | LIKE literal, property IS [NOT] NULL
-// String literals take \ as escape; LIKE takes % (any text) and _ (one character); strings compare
+//   condition: property = | <> | LIKE 'text', property IS NOT NULL
+// Strings take \ as escape; LIKE takes % (any text) and _ (one character); strings compare
 // without regard to case, as in WMI.
 using System.Globalization;
 using System.Management;
@@ -12,11 +12,11 @@ namespace IXVEVO.WmiStandIn;
 internal sealed class WqlQuery
 {
     private static readonly Regex Tokens = new(
-        @"\s*(?:('(?:\\.|[^'\\])*'|""(?:\\.|[^""\\])*"")|(<>|!=|=|,|\*)|([^\s,=<>!'""*]+))\s*",
+        @"\s*(?:('(?:\\.|[^'\\])*')|(<>|=|,|\*)|([^\s,=<>'*]+))\s*",
         RegexOptions.Compiled);
 
     private readonly List<string> _properties = new();
-    private readonly List<(string Property, string Operator, object Literal)> _conditions = new();
+    private readonly List<(string Property, string Operator, string Literal)> _conditions = new();
     private string _className;
 
     internal static WqlQuery Parse(string text)
@@ -62,16 +62,15 @@ internal sealed class WqlQuery
                 var property = Next();
                 if (NextIs("IS"))
                 {
-                    var isNot = NextIs("NOT");
-                    if (!NextIs("NULL"))
+                    if (!NextIs("NOT") || !NextIs("NULL"))
                         throw Invalid(text);
-                    query._conditions.Add((property, isNot ? "IS NOT NULL" : "IS NULL", null));
+                    query._conditions.Add((property, "IS NOT NULL", null));
                     continue;
                 }
                 var comparison = Next().ToUpperInvariant();
-                if (comparison is not ("=" or "<>" or "!=" or "LIKE") || index >= tokens.Count)
+                if (comparison is not ("=" or "<>" or "LIKE") || index >= tokens.Count || !tokens[index].IsLiteral)
                     throw Invalid(text);
-                query._conditions.Add((property, comparison, ToLiteral(tokens[index++])));
+                query._conditions.Add((property, comparison, Regex.Replace(tokens[index++].Text[1..^1], @"\\(.)", "$1", RegexOptions.Singleline)));
             } while (NextIs("AND"));
         }
         if (index != tokens.Count)
@@ -92,37 +91,20 @@ internal sealed class WqlQuery
         }
     }
 
-    private static bool Holds(object value, string comparison, object literal)
+    private static bool Holds(object value, string comparison, string literal)
     {
-        if (comparison == "IS NULL" || comparison == "IS NOT NULL")
-            return (value == null) == (comparison == "IS NULL");
-        if (value == null || literal == null)
+        if (value == null)
             return false;
+        if (comparison == "IS NOT NULL")
+            return true;
+        var text = Convert.ToString(value, CultureInfo.InvariantCulture)!;
         if (comparison == "LIKE")
         {
-            var pattern = "^" + Regex.Escape(literal.ToString()!).Replace("%", ".*").Replace("_", ".") + "$";
-            return Regex.IsMatch(Convert.ToString(value, CultureInfo.InvariantCulture)!, pattern, RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            var pattern = "^" + Regex.Escape(literal).Replace("%", ".*").Replace("_", ".") + "$";
+            return Regex.IsMatch(text, pattern, RegexOptions.IgnoreCase | RegexOptions.Singleline);
         }
-        var equal = literal switch
-        {
-            string text => string.Equals(Convert.ToString(value, CultureInfo.InvariantCulture), text, StringComparison.OrdinalIgnoreCase),
-            bool flag => Convert.ToBoolean(value, CultureInfo.InvariantCulture) == flag,
-            _ => Convert.ToDecimal(value, CultureInfo.InvariantCulture) == (decimal)literal
-        };
+        var equal = string.Equals(text, literal, StringComparison.OrdinalIgnoreCase);
         return comparison == "=" ? equal : !equal;
-    }
-
-    private static object ToLiteral((string Text, bool IsLiteral) token)
-    {
-        if (token.IsLiteral)
-            return Regex.Replace(token.Text[1..^1], @"\\(.)", "$1", RegexOptions.Singleline);
-        if (bool.TryParse(token.Text, out var flag))
-            return flag;
-        if (string.Equals(token.Text, "NULL", StringComparison.OrdinalIgnoreCase))
-            return null;
-        return decimal.TryParse(token.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out var number)
-            ? number
-            : throw new ManagementException(ManagementStatus.InvalidQuery, $"Invalid query: {token.Text}");
     }
 
     private static ManagementException Invalid(string text) => new(ManagementStatus.InvalidQuery, $"Invalid query: {text}");

@@ -54,7 +54,7 @@ typedef struct {
 } surerun_state_t;
 typedef struct { uint32_t counter; uint16_t total_size; uint8_t hash[32]; } surerun_manifestinfo_payload_t;
 typedef struct { uint8_t status, visibility, capabilities; } sureview_state_t;
-typedef struct { uint8_t raw[4096]; } arr4k_t;
+typedef opaque4096_t arr4k_t;
 /* header of this stand-in's sure-recover provisioning and failover blobs; ANSI strings follow */
 typedef struct { uint32_t nonce; uint16_t version; uint8_t index; uint32_t ok_size; } osr_blob_t;
 #pragma pack(pop)
@@ -171,20 +171,25 @@ static void utf16_to_utf8(const char16 *w, char *out, size_t size)
     out[n] = 0;
 }
 
+/* how a call begins: its output and extended result must be given; that is cleared and the state loaded */
+static int begin(const void *out, int *extended_result)
+{
+    if (!out || !extended_result) return ERROR_INVALID_PARAMETER;
+    *extended_result = 0;
+    return load(extended_result);
+}
+
 /* the call's payload: data must hold at least `size` bytes */
 #define PAYLOAD(size) \
-    if (!data || !extended_result || data_size < (int)(size)) return ERROR_INVALID_PARAMETER; \
-    *extended_result = 0; \
-    int rc = load(extended_result); \
+    if (data_size < (int)(size)) return ERROR_INVALID_PARAMETER; \
+    int rc = begin(data, extended_result); \
     if (rc) return rc
 
 /* ---- secure platform ---- */
 
 EXPORT int sp_get_provisioning(provisioning_data_t *data, int *extended_result)
 {
-    if (!data || !extended_result) return ERROR_INVALID_PARAMETER;
-    *extended_result = 0;
-    int rc = load(extended_result);
+    int rc = begin(data, extended_result);
     if (!rc) *data = st.sp;
     return rc;
 }
@@ -223,18 +228,14 @@ EXPORT int sp_set_sk_opaque(const uint8_t *data, int data_size, int *extended_re
 
 EXPORT int sp_get_osr_state(surerecover_state_t *data, int *extended_result)
 {
-    if (!data || !extended_result) return ERROR_INVALID_PARAMETER;
-    *extended_result = 0;
-    int rc = load(extended_result);
+    int rc = begin(data, extended_result);
     if (!rc) *data = st.osr;
     return rc;
 }
 
 EXPORT int sp_get_osr_failover(int agent, uint8_t index, surerecover_failover_configuration_t *data, int *extended_result)
 {
-    if (!data || !extended_result) return ERROR_INVALID_PARAMETER;
-    *extended_result = 0;
-    int rc = load(extended_result);
+    int rc = begin(data, extended_result);
     if (rc) return rc;
     if (index >= (agent ? st.osr.agent_failover : st.osr.image_failover)) return ERROR_INVALID_PARAMETER;
     bstr_free(data->username);
@@ -266,10 +267,9 @@ static int osr_blob(uint32_t nonce, uint16_t version, uint8_t index, const uint8
     return 0;
 }
 
-/* reads a blob that osr_blob built; strings[] point into data */
+/* reads a blob that osr_blob built (its callers checked for the header); strings[] point into data */
 static int read_osr_blob(const uint8_t *data, int data_size, osr_blob_t *h, const char *strings[3])
 {
-    if ((size_t)data_size < sizeof *h) return ERROR_INVALID_PARAMETER;
     memcpy(h, data, sizeof *h);
     size_t at = sizeof *h + h->ok_size;
     for (int i = 0; i < 3; i++) {
@@ -378,9 +378,7 @@ EXPORT int sp_osr_raise_service_event_opaque(const uint8_t *data, int data_size,
 
 EXPORT int sp_get_sr_state(surerun_state_t *data, int *extended_result, int include_manifest)
 {
-    if (!data || !extended_result) return ERROR_INVALID_PARAMETER;
-    *extended_result = 0;
-    int rc = load(extended_result);
+    int rc = begin(data, extended_result);
     if (rc) return rc;
     bstr_free(data->manifest);
     memset(data, 0, sizeof *data);
@@ -413,9 +411,7 @@ EXPORT int sp_set_sr_manifest_opaque(const uint8_t *data, int data_size, int *ex
 
 EXPORT int get_sureview_state(sureview_state_t *data, int *extended_result)
 {
-    if (!data || !extended_result) return ERROR_INVALID_PARAMETER;
-    *extended_result = 0;
-    int rc = load(extended_result);
+    int rc = begin(data, extended_result);
     if (!rc) *data = st.sv;
     return rc;
 }
