@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Makes the EpSC test data: three P-384 keys, the Device ID (self-signed), Attestation and Device
+# Makes the EpSC test data: three P-384 keys (the Attestation key is kept, as epsc-attestation.key,
+# for make-device.sh), the Device ID (self-signed), Attestation and Device
 # Authentication certificates (epsc-certs.pem, in that order) and a 645-byte version 1 evidence
 # (epsc-evidence.bin) signed with the Attestation key, in the layout 008's parser reads and with
 # the values 008 expects. Run from anywhere; writes beside this script.
@@ -9,10 +10,11 @@ tmp=$(mktemp -d)
 trap 'rm -rf "$tmp"' EXIT
 
 for k in devid attestation authentication; do
-  openssl ecparam -name secp384r1 -genkey -noout -out "epsc-$k.key"
+  openssl ecparam -name secp384r1 -genkey -noout -out "$tmp/epsc-$k.key"
 done
+cp "$tmp/epsc-attestation.key" .
 
-openssl req -x509 -new -key epsc-devid.key -sha384 -days 7300 -set_serial 1 \
+openssl req -x509 -new -key "$tmp/epsc-devid.key" -sha384 -days 7300 -set_serial 1 \
   -subj "/O=IXVEVO/CN=IXVEVO EpSC Device ID Certificate" \
   -addext "basicConstraints=critical,CA:TRUE" -addext "subjectKeyIdentifier=hash" \
   -out "$tmp/devid.pem"
@@ -20,8 +22,8 @@ printf 'basicConstraints=critical,CA:FALSE\nsubjectKeyIdentifier=hash\nauthority
 serial=2
 for k in attestation authentication; do
   name=$([ $k = attestation ] && echo "Attestation" || echo "Device Authentication")
-  openssl req -new -key "epsc-$k.key" -subj "/O=IXVEVO/CN=IXVEVO EpSC $name Certificate" -out "$tmp/$k.csr"
-  openssl x509 -req -in "$tmp/$k.csr" -CA "$tmp/devid.pem" -CAkey epsc-devid.key -set_serial $serial \
+  openssl req -new -key "$tmp/epsc-$k.key" -subj "/O=IXVEVO/CN=IXVEVO EpSC $name Certificate" -out "$tmp/$k.csr"
+  openssl x509 -req -in "$tmp/$k.csr" -CA "$tmp/devid.pem" -CAkey "$tmp/epsc-devid.key" -set_serial $serial \
     -sha384 -days 7300 -extfile "$tmp/leaf.ext" -out "$tmp/$k.pem" 2>/dev/null
   serial=$((serial + 1))
 done
