@@ -107,13 +107,15 @@ public class EpscCertificateChainValidationService(ICertificateReadWriteService?
         var rootCertSignatureValid = IsSignedBy(deviceIdCert, deviceIdCert);
         var leafIssuedByDeviceIdCert = attestationCert.IssuerName.RawData.AsSpan().SequenceEqual(deviceIdCert.SubjectName.RawData) && IsKeyIdentifierMatch(attestationCert, deviceIdCert);
         var leafCertSignatureValid = IsSignedBy(attestationCert, deviceIdCert);
+        var rootValid = rootIssuerSameAsSubject && rootCertSignatureValid;
+        var leafValid = leafIssuedByDeviceIdCert && leafCertSignatureValid;
         var result = new CertificateChainValidationResult
         {
             RootIssuerSameAsSubject = rootIssuerSameAsSubject,
             RootCertSignatureValid = rootCertSignatureValid,
             LeafIssuedByDeviceIdCert = leafIssuedByDeviceIdCert,
             LeafCertSignatureValid = leafCertSignatureValid,
-            HasErrors = !(rootIssuerSameAsSubject && rootCertSignatureValid && leafIssuedByDeviceIdCert && leafCertSignatureValid)
+            HasErrors = !(rootValid && leafValid)
         };
 
         Check(report, Tests.CertificateChainTest.EpSCDeviceIdCertIssuerSameAsSubject, result.RootIssuerSameAsSubject);
@@ -121,8 +123,6 @@ public class EpscCertificateChainValidationService(ICertificateReadWriteService?
         Check(report, Tests.CertificateChainTest.EpscAttestationCertIssuedByDeviceIdCert, result.LeafIssuedByDeviceIdCert);
         Check(report, Tests.CertificateChainTest.EpscAttestationCertSignatureValid, result.LeafCertSignatureValid);
 
-        var rootValid = result.RootIssuerSameAsSubject && result.RootCertSignatureValid;
-        var leafValid = result.LeafIssuedByDeviceIdCert && result.LeafCertSignatureValid;
         report.EpscCertChainTests = Check(report, Tests.ValidationTests.EpscCertChainTests, !result.HasErrors);
         report.CertificateChainEvaluated.DeviceIdCert = ToCertificateInfo(EpscValidationConstants.ReportDefaults.HPEpscDeviceIdCertificate, deviceIdCert, rootValid);
         report.CertificateChainEvaluated.AttestationCert = ToCertificateInfo(EpscValidationConstants.ReportDefaults.HPEpscAttestationCertificate, attestationCert, rootValid && leafValid);

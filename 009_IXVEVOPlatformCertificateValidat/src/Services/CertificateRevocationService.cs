@@ -34,16 +34,7 @@ public class CertificateRevocationService(
 
     private RevocationResult Check(X509ExtensionBase certificate, BigInteger serialNumber, string name)
     {
-        List<string> distributionPoints;
-        try
-        {
-            distributionPoints = _certificateReadWriteService.GetCrlDistributionPoints(certificate) ?? [];
-        }
-        catch (Exception ex)
-        {
-            Log.Verbose("No CRL distribution points read from {Name}: {Message}", name, ex.Message);
-            distributionPoints = [];
-        }
+        List<string> distributionPoints = _certificateReadWriteService.GetCrlDistributionPoints(certificate);
 
         // A certificate that names no CRL, such as a root, cannot be revoked through one.
         if (distributionPoints.Count == 0)

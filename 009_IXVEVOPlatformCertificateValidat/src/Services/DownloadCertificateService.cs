@@ -47,14 +47,15 @@ public class DownloadCertificateService(IOssIntegrationService ossIntegrationSer
             _fileWrapperService.CreateDirectory(folder);
         }
 
-        foreach (var data in response?.Data ?? [])
+        var returned = response?.Data ?? [];
+        foreach (var data in returned)
         {
             results.Add(Save(data, folder, purchaseOrder));
         }
 
         // A requested device the answer leaves out has no package.
         results.AddRange(requested
-            .Where(d => !(response?.Data ?? []).Any(x => x.SerialNumber == d.SerialNumber && x.ProductNumber == d.ProductNumber))
+            .Where(d => !returned.Any(x => x.SerialNumber == d.SerialNumber && x.ProductNumber == d.ProductNumber))
             .Select(d => new DeviceDownloadResult(d.SerialNumber, d.ProductNumber, purchaseOrder, false, "No platform certificate returned for this device.")));
 
         return results;

@@ -10,7 +10,7 @@ public static class PnpDeviceIdConverter
 {
     public static PnpDeviceIdConversionData Convert(string pnpDeviceId)
     {
-        var parts = (pnpDeviceId ?? string.Empty).Split('\\', '&');
+        var parts = pnpDeviceId.Split('\\', '&');
         return new PnpDeviceIdConversionData
         {
             Manufacturer = Find(parts, "VEN_"),
