@@ -61,7 +61,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
             byte[] tpmEkCert = LoadEndorsementCertificateFromTpm();
 
             var certificate = new X509Certificate2(tpmEkCert);
-            var name      = new X509Name(certificate.IssuerName.Name);
+            var name      = new X509CertificateParser().ReadCertificate(tpmEkCert).IssuerDN;
             // SerialNumber is a hex string, so it is turned into bytes for BigInteger, which reads
             // them as big-endian and two's complement.
             var serial    = new BigInteger(StringUtility.FromHexString(certificate.SerialNumber));
