@@ -69,7 +69,23 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
         {
             // Any field added to Equals must also be added here, so that equal settings keep
             // producing equal hashes.
-            return HashCode.Combine(Name, Value, Path, IsReadOnly, DisplayInUi, RequiresPhysicalPresence, Sequence, Prerequisites);
+            return HashCode.Combine(Name, Value, Path, IsReadOnly, DisplayInUi, RequiresPhysicalPresence, Sequence, GetPrerequisitesHashCode(Prerequisites));
+        }
+
+        private static int GetPrerequisitesHashCode(string[] prerequisites)
+        {
+            if (prerequisites == null || prerequisites.Length == 0)
+            {
+                return 0;
+            }
+
+            var hash = new HashCode();
+            foreach (var prerequisite in prerequisites)
+            {
+                hash.Add(prerequisite);
+            }
+
+            return hash.ToHashCode();
         }
 
         /// <summary>
