@@ -230,7 +230,13 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
             hashCode.Add(LargestFreeExtent);
             hashCode.Add(NumberOfPartitions);
             hashCode.Add(ProvisioningType);
-            hashCode.Add(OperationalStatus);
+            if (OperationalStatus != null)
+            {
+                foreach (var status in OperationalStatus)
+                {
+                    hashCode.Add(status);
+                }
+            }
             hashCode.Add(HealthStatus);
             hashCode.Add(BusType);
             hashCode.Add(PartitionStyle);
