@@ -74,7 +74,13 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
             hashCode.Add(DmiRevision);
             hashCode.Add(InstanceName);
             hashCode.Add(Size);
-            hashCode.Add(SmBiosData);
+            if (SmBiosData != null)
+            {
+                foreach (var dataByte in SmBiosData)
+                {
+                    hashCode.Add(dataByte);
+                }
+            }
             hashCode.Add(SmBiosMajorVersion);
             hashCode.Add(SmBiosMinorVersion);
             hashCode.Add(Used20CallingMethod);
