@@ -213,7 +213,13 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
             // step with Equals when a property is added or removed.
             var hashCode = new HashCode();
             hashCode.Add(Caption);
-            hashCode.Add(ConfigOptions);
+            if (ConfigOptions != null)
+            {
+                foreach (var option in ConfigOptions)
+                {
+                    hashCode.Add(option);
+                }
+            }
             hashCode.Add(CreationClassName);
             hashCode.Add(Depth);
             hashCode.Add(Description);
