@@ -194,9 +194,9 @@ public class Win32ComputerSystem
         hash.Add(BootOptionOnWatchDog);
         hash.Add(BootRomSupported);
         hash.Add(BootupState);
-        // Arrays are passed straight to HashCode.Add. Contents and order in Equals must stay
+        // Arrays are hashed by length and elements in order. Contents and order in Equals must stay
         // consistent with how they are hashed here.
-        hash.Add(BootStatus);
+        AddSequence(ref hash, BootStatus);
         hash.Add(Caption);
         hash.Add(ChassisBootupState);
         hash.Add(ChassisSkuNumber);
@@ -211,7 +211,7 @@ public class Win32ComputerSystem
         hash.Add(FrontPanelResetStatus);
         hash.Add(HypervisorPresent);
         hash.Add(InfraredSupported);
-        hash.Add(InitialLoadInfo);
+        AddSequence(ref hash, InitialLoadInfo);
         hash.Add(InstallDate);
         hash.Add(KeyboardPasswordStatus);
         hash.Add(LastLoadInfo);
@@ -222,13 +222,13 @@ public class Win32ComputerSystem
         hash.Add(NetworkServerModeEnabled);
         hash.Add(NumberOfLogicalProcessors);
         hash.Add(NumberOfProcessors);
-        hash.Add(OemLogoBitmap);
-        hash.Add(OemStringArray);
+        AddSequence(ref hash, OemLogoBitmap);
+        AddSequence(ref hash, OemStringArray);
         hash.Add(PartOfDomain);
         hash.Add(PauseAfterReset);
         hash.Add(PcSystemType);
         hash.Add(PcSystemTypeEx);
-        hash.Add(PowerManagementCapabilities);
+        AddSequence(ref hash, PowerManagementCapabilities);
         hash.Add(PowerManagementSupported);
         hash.Add(PowerOnPasswordStatus);
         hash.Add(PowerState);
@@ -238,13 +238,13 @@ public class Win32ComputerSystem
         hash.Add(ResetCapability);
         hash.Add(ResetCount);
         hash.Add(ResetLimit);
-        hash.Add(Roles);
+        AddSequence(ref hash, Roles);
         hash.Add(Status);
-        hash.Add(SupportContactDescription);
+        AddSequence(ref hash, SupportContactDescription);
         hash.Add(SystemFamily);
         hash.Add(SystemSkuNumber);
         hash.Add(SystemStartupDelay);
-        hash.Add(SystemStartupOptions);
+        AddSequence(ref hash, SystemStartupOptions);
         hash.Add(SystemStartupSetting);
         hash.Add(SystemType);
         hash.Add(ThermalState);
@@ -255,5 +255,19 @@ public class Win32ComputerSystem
         // HashCode uses a random per-process seed, so this value must not be saved or sent between
         // processes.
         return hash.ToHashCode();
+    }
+
+    private static void AddSequence<T>(ref HashCode hash, T[]? values)
+    {
+        hash.Add(values?.Length ?? 0);
+        if (values is null)
+        {
+            return;
+        }
+
+        foreach (T value in values)
+        {
+            hash.Add(value);
+        }
     }
 }
