@@ -64,25 +64,33 @@ public class Win32Data
     /// <inheritdoc/>
     public override int GetHashCode()
     {
-        // Collections are passed to HashCode.Add as whole objects, and nested models contribute
+        // Collections contribute each of their items in order, and nested models contribute
         // their own GetHashCode. The order of the Add calls must match the order of the
         // comparisons in Equals.
         HashCode hash = new();
-        hash.Add(HpBiosSettings);
+        AddItems(ref hash, HpBiosSettings);
         hash.Add(Win32BaseBoard);
         hash.Add(Win32Bios);
         hash.Add(Win32ComputerSystem);
         hash.Add(Win32ComputerSystemProduct);
-        hash.Add(MicrosoftDisks);
-        hash.Add(MicrosoftNetworkAdapters);
-        hash.Add(Win32PhysicalMemories);
+        AddItems(ref hash, MicrosoftDisks);
+        AddItems(ref hash, MicrosoftNetworkAdapters);
+        AddItems(ref hash, Win32PhysicalMemories);
         hash.Add(Win32Processor);
         hash.Add(Win32SystemEnclosure);
-        hash.Add(Win32VideoControllers);
+        AddItems(ref hash, Win32VideoControllers);
         hash.Add(MicrosoftSmBiosRawTables);
         hash.Add(MbnDeviceId);
         // The random per-process seed of HashCode means this value is only meaningful within the
         // current process.
         return hash.ToHashCode();
+    }
+
+    private static void AddItems<T>(ref HashCode hash, IEnumerable<T> items)
+    {
+        foreach (T item in items)
+        {
+            hash.Add(item);
+        }
     }
 }
