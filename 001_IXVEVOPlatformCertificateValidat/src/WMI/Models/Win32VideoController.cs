@@ -221,15 +221,14 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
             // field that Equals compares is included.
             HashCode hash = default;
 
-            // HashCode.Add on an array uses its reference hash, not its contents. Two records with
-            // equal but distinct arrays therefore usually land in different buckets, even though
-            // Equals calls them equal.
-            hash.Add(this.AcceleratorCapabilities);
+            // Arrays are hashed by their elements rather than their reference, so records with
+            // equal but distinct arrays land in the same bucket, as Equals requires.
+            AddSequence(ref hash, this.AcceleratorCapabilities);
             hash.Add(this.AdapterCompatibility);
             hash.Add(this.AdapterDacType);
             hash.Add(this.AdapterRam);
             hash.Add(this.Availability);
-            hash.Add(this.CapabilityDescriptions);
+            AddSequence(ref hash, this.CapabilityDescriptions);
             hash.Add(this.Caption);
             hash.Add(this.ColorTableEntries);
             hash.Add(this.ConfigManagerErrorCode);
@@ -267,7 +266,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
             hash.Add(this.NumberOfColorPlanes);
             hash.Add(this.NumberOfVideoPages);
             hash.Add(this.PnpDeviceId);
-            hash.Add(this.PowerManagementCapabilities);
+            AddSequence(ref hash, this.PowerManagementCapabilities);
             hash.Add(this.PowerManagementSupported);
             hash.Add(this.ProtocolSupported);
             hash.Add(this.ReservedSystemPaletteEntries);
@@ -287,6 +286,20 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
             // The result is randomized per process by HashCode, so it must never be persisted or
             // compared across runs.
             return hash.ToHashCode();
+        }
+
+        private static void AddSequence<T>(ref HashCode hash, T[]? values)
+        {
+            // Null and empty arrays both add nothing, so either choice in Equals stays consistent.
+            if (values is null)
+            {
+                return;
+            }
+
+            foreach (T value in values)
+            {
+                hash.Add(value);
+            }
         }
     }
 }
