@@ -88,7 +88,7 @@ namespace IXVEVO.Displays
             {
                 // The preset is the same for every display, so a parse failure ends the whole
                 // command rather than skipping one display.
-                if (!Enum.TryParse(CalibrationPreset, out Presets preset))
+                if (!Enum.TryParse(CalibrationPreset, true, out Presets preset))
                 {
                     WriteError(new ErrorRecord(new Exception("Invalid Calibration Preset value " + CalibrationPreset), "InvalidCalibrationPreset", ErrorCategory.InvalidArgument, CalibrationPreset));
                     return;
