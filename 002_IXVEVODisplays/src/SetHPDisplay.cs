@@ -1372,55 +1372,55 @@ namespace IXVEVO.Displays
                 else
                 {
                     // Without administrator rights, all lock settings are skipped. The first one
-                    // supplied produces an error, and its return ends the run, so later displays
-                    // get no settings and only one lock error is reported.
+                    // supplied produces an error, and processing moves on to the next display, so
+                    // only one lock error is reported per display.
                     WriteVerbose("Running as non-admin. Certain features cannot be set.");
                     if (PresenceDetection != null)
                     {
                         WriteError(new ErrorRecord(new Exception($"Presence Detection can only be set in admin mode"), "PresenceDetectionNotAdmin", ErrorCategory.InvalidOperation, PresenceDetection));
-                        return;
+                        continue;
                     }
 
                     if (EthernetPort != null)
                     {
                         WriteError(new ErrorRecord(new Exception($"Ethernet Port can only be set in admin mode"), "EthernetPortNotAdmin", ErrorCategory.InvalidOperation, EthernetPort));
-                        return;
+                        continue;
                     }
 
                     if (USBHub != null)
                     {
                         WriteError(new ErrorRecord(new Exception($"USB Hub can only be set in admin mode"), "USBHubNotAdmin", ErrorCategory.InvalidOperation, USBHub));
-                        return;
+                        continue;
                     }
 
                     if (AudioMenu != null)
                     {
                         WriteError(new ErrorRecord(new Exception($"Audio Menu can only be set in admin mode"), "AudioMenuNotAdmin", ErrorCategory.InvalidOperation, AudioMenu));
-                        return;
+                        continue;
                     }
 
                     if (Speakers != null)
                     {
                         WriteError(new ErrorRecord(new Exception($"Speakers can only be set in admin mode"), "SpeakersNotAdmin", ErrorCategory.InvalidOperation, Speakers));
-                        return;
+                        continue;
                     }
 
                     if (WebCam != null)
                     {
                         WriteError(new ErrorRecord(new Exception($"WebCam can only be set in admin mode"), "WebCamNotAdmin", ErrorCategory.InvalidOperation, WebCam));
-                        return;
+                        continue;
                     }
 
                     if (Microphone != null)
                     {
                         WriteError(new ErrorRecord(new Exception($"Microphone can only be set in admin mode"), "MicrophoneNotAdmin", ErrorCategory.InvalidOperation, Microphone));
-                        return;
+                        continue;
                     }
 
                     if (DeviceBridgeFileTransfer != null)
                     {
                         WriteError(new ErrorRecord(new Exception($"Device Bridge File Transfer can only be set in admin mode"), "DeviceBridgeFileTransferNotAdmin", ErrorCategory.InvalidOperation, DeviceBridgeFileTransfer));
-                        return;
+                        continue;
                     }
                 }
             }
