@@ -308,12 +308,12 @@ namespace IXVEVO.ExternalDisplayControl.CapabilityString
                     var key = vcp[i].ToString() + vcp[i + 1].ToString();
 
 
-                    if (!string.IsNullOrEmpty(key) && i + 2 < vcp.Length)
+                    if (!string.IsNullOrEmpty(key) && i + 1 < vcp.Length)
                     {
                         var channel = '\0';
                         try
                         {
-                            channel = vcp[i + 2];
+                            channel = i + 2 < vcp.Length ? vcp[i + 2] : '\0';
                         }
                         catch (Exception exception)
                         {
