@@ -250,7 +250,7 @@ namespace IXVEVO.ExternalDisplayControl
                     string presetName = preset.GetDescription();
                     // Preset names from the monitor may contain NUL characters, so each NUL is
                     // replaced by a space before comparing with the enum description.
-                    int presetIndex = presets.FirstOrDefault(x => x.Value.Replace("\0", " ").Equals(presetName)).Key;
+                    int presetIndex = presets.Where(x => x.Value.Replace("\0", " ").Equals(presetName)).Select(x => x.Key).DefaultIfEmpty(-1).First();
                     // The cast to byte keeps only the low 8 bits of the dictionary key.
                     if (presetIndex >= 0 && Calibration.GetCalibrationReportData(serialNumber, (byte)presetIndex, out IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces.ICalibrationReportData data))
                     {
@@ -293,7 +293,7 @@ namespace IXVEVO.ExternalDisplayControl
                 if (GetColorPresets(serialNumber, out Dictionary<int, string> presets))
                 {
                     string presetName = preset.GetDescription();
-                    int presetIndex = presets.FirstOrDefault(x => x.Value.Replace("\0", " ").Equals(presetName)).Key;
+                    int presetIndex = presets.Where(x => x.Value.Replace("\0", " ").Equals(presetName)).Select(x => x.Key).DefaultIfEmpty(-1).First();
                     if (presetIndex >= 0 && Calibration.GetCalibrationReportData(serialNumber, (byte)presetIndex, out IXVEVO.ExternalDisplayControl.ColorCalibration.Interfaces.ICalibrationReportData data))
                     {
                         data.PresetName = preset.ToString();
