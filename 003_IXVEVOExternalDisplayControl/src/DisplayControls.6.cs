@@ -643,9 +643,10 @@ namespace IXVEVO.ExternalDisplayControl
             catch (Exception ex)
             {
                 _logger.LogException("DisplayControls : GetPbPOrPIPInputSourceSettings", ex);
+                return VCPErrorCode.Failure;
             }
-            // An exception from a read is logged, and this line is still reached, so the result is
-            // Success even though the list may be partly filled or empty.
+            // An exception from a read is logged and reported as Failure, so this line is reached
+            // only when both readings succeeded.
             return VCPErrorCode.Success;
         }
 
