@@ -507,6 +507,7 @@ namespace IXVEVO.ExternalDisplayControl
                 else if (subfeatureInfo?.SubFeature == VCPSubFunction.AudioRealtek && RealtekHIDHandler.GetNoiseCancellation(out var isEnabled))
                 {
                     vcpSubFunction = isEnabled ? VCPSubFunction.MicrophoneNoiseCancellationOn : VCPSubFunction.MicrophoneNoiseCancellationOff;
+                    bStatus = VCPErrorCode.Success;
                 }
             }
             else
@@ -589,6 +590,7 @@ namespace IXVEVO.ExternalDisplayControl
                             vcpSubFunction = VCPSubFunction.MovieAudioPreset;
                             break;
                     }
+                    bStatus = VCPErrorCode.Success;
                 }
             }
             else
@@ -946,11 +948,10 @@ namespace IXVEVO.ExternalDisplayControl
                 }
                 if (monitor != null && monitor.PowerConsumptionCollection != null && eStatus == VCPErrorCode.Success)
                 {
-                    // Scale factor from the device brightness to a 0..100 scale, using integer
-                    // division. For example, a BrightnessMaxValue of 100 gives 1, so brightness 60
-                    // gives 60.
-                    int maxBrightness = MonitorHelper.Instance.BrightnessMaxValue / 100;
-                    int brightessValueAt100 = brightness * maxBrightness;
+                    // Converts the device brightness to a 0..100 scale. For example, a
+                    // BrightnessMaxValue of 100 with brightness 60 gives 60.
+                    int maxBrightness = MonitorHelper.Instance.BrightnessMaxValue;
+                    double brightessValueAt100 = brightness * 100.0 / maxBrightness;
                     // Piecewise linear interpolation over the table entries: key 2 at brightness
                     // 0, key 3 at 50, key 4 at 90, key 5 at 100. For example, with key 2 = 10 and
                     // key 3 = 20, brightness 25 gives 10 + 25 × 0.2 = 15 W.
@@ -959,7 +960,7 @@ namespace IXVEVO.ExternalDisplayControl
                         monitor.PowerConsumptionCollection.TryGetValue(2, out double minValue);
                         monitor.PowerConsumptionCollection.TryGetValue(3, out double middleValue);
                         double slope = ((middleValue - minValue) / 50.0);
-                        powerConsumption = minValue + ((brightness) * slope);
+                        powerConsumption = minValue + ((brightessValueAt100) * slope);
                         // The invariant culture keeps the dot as the decimal separator, for
                         // example "15.3 W", whatever the system locale.
                         powerConsumptionValue = Math.Round(powerConsumption, 1).ToString(CultureInfo.InvariantCulture) + " W";
@@ -971,7 +972,7 @@ namespace IXVEVO.ExternalDisplayControl
                         double slope = ((maxValue - middleValue) / 40.0);
                         // Middle segment: 40 steps from key 3 to key 4. With key 3 = 20 and key 4
                         // = 40, brightness 70 gives 20 + 0.5 × 20 = 30 W.
-                        powerConsumption = middleValue + (slope * (brightness - 50));
+                        powerConsumption = middleValue + (slope * (brightessValueAt100 - 50));
                         powerConsumptionValue = Math.Round(powerConsumption, 1).ToString(CultureInfo.InvariantCulture) + " W";
                     }
                     else
@@ -981,7 +982,7 @@ namespace IXVEVO.ExternalDisplayControl
                         double slope = ((maxValue - minValue) / 10.0);
                         // Top segment: 10 steps from key 4 to key 5. With key 4 = 40 and key 5 =
                         // 50, brightness 95 gives 40 + 1 × 5 = 45 W.
-                        powerConsumption = minValue + (slope * (brightness - 90));
+                        powerConsumption = minValue + (slope * (brightessValueAt100 - 90));
                         powerConsumptionValue = Math.Round(powerConsumption, 1).ToString(CultureInfo.InvariantCulture) + " W";
                     }
                     bStatus = VCPErrorCode.Success;
