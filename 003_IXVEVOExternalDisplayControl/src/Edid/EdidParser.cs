@@ -233,7 +233,7 @@ namespace IXVEVO.ExternalDisplayControl.Edid
             // Offsets are relative to index. The high bits of the 12-bit fields are packed into
             // the nibbles of bytes 4, 7 and 14, and the porch and sync high bits into byte 11.
             DetailedTiming detailed_timing = new DetailedTiming();
-            string[] stereo_heights = { "NO_STEREO", "NO_STEREO, FIELD_RIGHT", "FIELD_LEFT", "TWO_WAY_RIGHT_ON_EVEN",
+            string[] stereo_heights = { "NO_STEREO", "NO_STEREO", "FIELD_RIGHT", "TWO_WAY_RIGHT_ON_EVEN", "FIELD_LEFT",
                                         "TWO_WAY_LEFT_ON_EVEN", "FOUR_WAY_INTERLEAVED", "SIDE_BY_SIDE" };
             /* 18 byte descriptors start at 54 and end at 125. */
 
@@ -260,7 +260,7 @@ namespace IXVEVO.ExternalDisplayControl.Edid
             detailed_timing.Topborder = timing[16 + index];
             detailed_timing.Interlaced = GetBit(timing[17 + index], 7);
             // Bits 6–5 form the upper part of the index and bit 0 the lowest bit. Bits 6–5 = 01
-            // with bit 0 = 0 gives index 2, "FIELD_LEFT".
+            // with bit 0 = 0 gives index 2, "FIELD_RIGHT".
             int stereo = (GetBits(timing[17 + index], 5, 6) << 1) | GetBit(timing[17 + index], 0);
             detailed_timing.Stereo = stereo_heights[stereo];
             // The variable is reused to hold the whole flags byte for the sync bits that follow.
@@ -269,7 +269,7 @@ namespace IXVEVO.ExternalDisplayControl.Edid
             detailed_timing.DigitalSync = GetBit(stereo, 4);
             if (Convert.ToBoolean(detailed_timing.DigitalSync))
             {
-                detailed_timing.AdDigitalComposite = ~GetBit(stereo, 3);
+                detailed_timing.AdDigitalComposite = 1 - GetBit(stereo, 3);
                 if (Convert.ToBoolean(detailed_timing.AdDigitalComposite))
                 {
                     detailed_timing.AdDigitalSerrations = GetBit(stereo, 2);
@@ -278,15 +278,15 @@ namespace IXVEVO.ExternalDisplayControl.Edid
                 else
                 {
                     detailed_timing.AdDigitalSerrations = 0;
-                    detailed_timing.AdDigitalNegativeVsync = ~GetBit(stereo, 2);
+                    detailed_timing.AdDigitalNegativeVsync = 1 - GetBit(stereo, 2);
                 }
-                detailed_timing.AdDigitalNegativeVsync = ~GetBit(stereo, 0);
+                detailed_timing.AdDigitalNegativeVsync = 1 - GetBit(stereo, 0);
             }
             else
             {
                 detailed_timing.AdAnalogBipolar = GetBit(stereo, 3);
                 detailed_timing.AdAnalogserrations = GetBit(stereo, 2);
-                detailed_timing.AdAnalogsyncOnGreen = ~GetBit(stereo, 1);
+                detailed_timing.AdAnalogsyncOnGreen = 1 - GetBit(stereo, 1);
             }
             return detailed_timing;
         }
