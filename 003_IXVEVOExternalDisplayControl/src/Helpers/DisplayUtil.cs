@@ -68,7 +68,8 @@ namespace IXVEVO.ExternalDisplayControl.Helpers
                 WinApi.GetDpiForMonitor(handleToPrimary, MonitorDPIType.MdtEffectiveDpi, out x, out y);
 
                 // If the call throws, CurrentDPI keeps its previous value.
-                CurrentDPI = (Int32)x;
+                if (x != 0)
+                    CurrentDPI = (Int32)x;
             }
             catch (Exception)
             {
