@@ -17,11 +17,14 @@ namespace IXVEVO.ExternalDisplayControl.MediaFoundation.Interfaces
         /// Each call returns an HRESULT as an int; zero means success, and the ref values are
         /// filled only when it succeeds.
         /// </summary>
+        [PreserveSig]
         int GetRange([In] CameraControlProperty Property, [In, Out] ref int pMin, [In, Out] ref int pMax,
             [In, Out] ref int pSteppingDelta, [In, Out] ref int pDefault, [In, Out] ref CameraControlFlags pCapsFlag);
 
+        [PreserveSig]
         int Set([In] CameraControlProperty Property, [In] int lValue, [In] CameraControlFlags Flags);
 
+        [PreserveSig]
         int Get([In] CameraControlProperty Property, [In, Out] ref int lValue, [In, Out] ref CameraControlFlags Flags);
 
     }
