@@ -17,14 +17,17 @@ namespace IXVEVO.ExternalDisplayControl.MediaFoundation.Interfaces
         /// Declaration order is the vtable order, so GetRange, Set and Get must not be reordered or
         /// given new members between them.
         /// </summary>
+        [PreserveSig]
         int GetRange([In] VideoProcAmpProperty Property, [In, Out] ref int pMin, [In, Out] ref int pMax,
             [In, Out] ref int pSteppingDelta, [In, Out] ref int pDefault, [In, Out] ref VideoProcAmpFlags pCapsFlag);
 
         /// <summary>
         /// Pass Manual to apply lValue, or Auto to hand the property back to the hardware.
         /// </summary>
+        [PreserveSig]
         int Set([In] VideoProcAmpProperty Property, [In] int lValue, [In] VideoProcAmpFlags Flags);
 
+        [PreserveSig]
         int Get([In] VideoProcAmpProperty Property, [In, Out] ref int lValue, [In, Out] ref VideoProcAmpFlags Flags);
 #pragma warning restore 1591
     }
