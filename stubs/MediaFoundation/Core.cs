@@ -95,6 +95,7 @@ namespace MediaFoundation
     public interface IMFSample : IMFAttributes
     {
         HResult AddBuffer(IMFMediaBuffer pBuffer);
+        HResult ConvertToContiguousBuffer(out IMFMediaBuffer ppBuffer);
     }
 
     public interface IMFMediaTypeHandler

@@ -115,6 +115,20 @@ namespace MediaFoundation
             Buffers.Add(buffer);
             return HResult.S_OK;
         }
+
+        public HResult ConvertToContiguousBuffer(out IMFMediaBuffer ppBuffer)
+        {
+            var contiguous = new MFMemoryBuffer(Buffers.Sum(b => b.CurrentLength));
+            foreach (MFMemoryBuffer part in Buffers)
+            {
+                var bytes = new byte[part.CurrentLength];
+                Marshal.Copy(part.Data, bytes, 0, bytes.Length);
+                Marshal.Copy(bytes, 0, contiguous.Data + contiguous.CurrentLength, bytes.Length);
+                contiguous.CurrentLength += bytes.Length;
+            }
+            ppBuffer = contiguous;
+            return HResult.S_OK;
+        }
     }
 
     public static class MF

@@ -300,6 +300,7 @@ namespace IXVEVO.ExternalDisplayControl.MediaFoundation
                 byte[] bytes = new byte[maxLength];
                 Marshal.Copy(data, bytes, 0, bytes.Length);
                 wirteableBitmap.WritePixels(new System.Windows.Int32Rect(0, 0, frameWidth, frameHeight), bytes, 3 * frameWidth, 0);
+                wirteableBitmap.Freeze();
                 FrameCaptured(wirteableBitmap);
             }
             catch (ObjectDisposedException ex)
@@ -354,8 +355,8 @@ namespace IXVEVO.ExternalDisplayControl.MediaFoundation
                         return hrStatus;
                     }
 
-                    // When the camera already delivers RGB24 no transform exists, and samples are
-                    // released without raising any frame.
+                    // When the camera already delivers RGB24 no transform exists, and the sample
+                    // buffer is consumed directly.
                     if ((pSample != null) && (_transform != null))
                     {
                         //get output from transform
@@ -367,6 +368,12 @@ namespace IXVEVO.ExternalDisplayControl.MediaFoundation
 
                         //now input the sample into the transform
                         _transform.ProcessInput(0, pSample, 0);
+                    }
+                    else if (pSample != null)
+                    {
+                        pSample.ConvertToContiguousBuffer(out var sampleBuffer);
+                        try { ConsumeBuffer(sampleBuffer, _frameWidth, _frameHeight); }
+                        finally { Marshal.ReleaseComObject(sampleBuffer); }
                     }
                 }
                 catch (Exception ex)
@@ -422,9 +429,13 @@ namespace IXVEVO.ExternalDisplayControl.MediaFoundation
             {
                 if (disposing)
                 {
-                    _releaser?.Dispose();
-                    _source?.Stop();
-                    _source = null;
+                    lock (_lockObj)
+                    {
+                        _stopRequested = true;
+                        _releaser?.Dispose();
+                        _source?.Stop();
+                        _source = null;
+                    }
                 }
             }
             catch (Exception ex)
