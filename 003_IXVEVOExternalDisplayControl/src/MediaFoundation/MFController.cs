@@ -50,6 +50,7 @@ namespace IXVEVO.ExternalDisplayControl.MediaFoundation
                     }
 
                 }
+                _source.Shutdown();
             }
             return returnValue;
            
