@@ -111,13 +111,12 @@ namespace IXVEVO.ExternalDisplayControl.MediaFoundation
 
                     try
                     {
-                        // GetRange writes its flags into this copy, so the flags stored in the
-                        // result are always the None value set above, not the flags the device
-                        // reports.
+                        // GetRange writes the flags the device reports into this copy, and those
+                        // are the flags stored in the result.
                         CameraControlFlags rangeFlags = cameraControlFlags;
                         if (_iAMCameraControl.GetRange(cameraControlProperty, ref minValue, ref maxValue, ref steppingDelta, ref defaultValue, ref rangeFlags) == 0)
                         {
-                            propertyValue = new PropertyValue(minValue, maxValue, steppingDelta, defaultValue, cameraControlFlags);
+                            propertyValue = new PropertyValue(minValue, maxValue, steppingDelta, defaultValue, rangeFlags);
                         }
                     }
                     catch (Exception)
@@ -233,13 +232,13 @@ namespace IXVEVO.ExternalDisplayControl.MediaFoundation
                     try
                     {
                         // As with camera controls, the reported range flags land in this copy and
-                        // the stored flags stay at their initial value.
+                        // are the flags stored in the result.
                         VideoProcAmpFlags rangeFlags = cameraControlFlags;
                         if (_iAMVideoProcAmp.GetRange(videoProcAmpProperty, ref minValue, ref maxValue, ref steppingDelta, ref defaultValue, ref rangeFlags) == 0)
                         {
                             // The proc amp flags are cast to the camera control flag type so both
                             // ranges fit in one PropertyValue.
-                            propertyValue = new PropertyValue(minValue, maxValue, steppingDelta, defaultValue, (CameraControlFlags)cameraControlFlags);
+                            propertyValue = new PropertyValue(minValue, maxValue, steppingDelta, defaultValue, (CameraControlFlags)rangeFlags);
                         }
                     }
                     catch (Exception ex)
