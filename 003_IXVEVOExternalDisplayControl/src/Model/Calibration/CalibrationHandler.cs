@@ -1402,7 +1402,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
                         if (File.Exists(path))
                         {
                             CalibReminderDatas = CalibrationReminder.CalibrationReminderHandler.ReadSavedData();
-                            fileStream = new FileStream(path, FileMode.Open);
+                            fileStream = new FileStream(path, FileMode.Create);
                         }
                         else
                         {
@@ -1623,6 +1623,12 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
 
             LoadCalibratedData();
 
+            if (_calibrationValidationData == null)
+            {
+                e.Result = Status.FAIL;
+                return;
+            }
+
             if (CalibrationOptions.ScalerType == MonitorScalarTypes.REALTEK_SCALAR)
             {
                 var calibrationRtk = new RealtekScalarCalibration();
@@ -1653,8 +1659,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
                 }
                 else
                 {
-                    e.Result = Status.FAIL;
-                    ValidationFailed?.Invoke(status);
+                    e.Result = status;
                 }
             }
             else
