@@ -157,15 +157,16 @@ namespace IXVEVO.ExternalDisplayControl.Model.Camera
             {
                 _logger.WriteLog(EventLevel.Informational, "CameraHandler : Inside StartCamera");
                 
-                // Frame and initialization events are wired only when the shared handler is
-                // created here. A handler created first by a property getter or setter never gets
-                // these subscriptions.
+                // Frame and initialization events are wired here, also when the shared handler was
+                // created first by a property getter or setter.
                 if (_cameraHandler == null)
                 {
                     _cameraHandler = new MFCameraHandler(_logger);
-                    _cameraHandler.OnNewFrameArrived += OnCameraFrameReceived;
-                    _cameraHandler.OnCameraInitialized += CameraHandler_OnCameraInitialized;
                 }
+                _cameraHandler.OnNewFrameArrived -= OnCameraFrameReceived;
+                _cameraHandler.OnCameraInitialized -= CameraHandler_OnCameraInitialized;
+                _cameraHandler.OnNewFrameArrived += OnCameraFrameReceived;
+                _cameraHandler.OnCameraInitialized += CameraHandler_OnCameraInitialized;
 
                 // A second start while the thread runs keeps the current stream and returns true,
                 // even if a different camera is passed.
@@ -181,11 +182,12 @@ namespace IXVEVO.ExternalDisplayControl.Model.Camera
                 // The thread owns the stream for its whole life. It starts streaming at 640x360,
                 // blocks until StopCamera signals, then asks the handler to stop on this same
                 // thread.
+                MFCameraHandler handler = _cameraHandler;
                 _cameraStreamingThread = new Thread(() =>
                 {
-                    _cameraHandler.SetStreaming(camera, 640, 360);
+                    handler.SetStreaming(camera, 640, 360);
                     _streamingStopEvent.WaitOne();
-                    _cameraHandler.RequestStop();
+                    handler.RequestStop();
                 });
                 // The streaming thread runs in the multithreaded apartment, not a single-threaded
                 // one.
@@ -573,6 +575,10 @@ namespace IXVEVO.ExternalDisplayControl.Model.Camera
 
             VideoProcAmpFlags flags = VideoProcAmpFlags.Manual;
 
+            if (_cameraHandler == null)
+            {
+                _cameraHandler = new MFCameraHandler(_logger);
+            }
             result = _cameraHandler.SetVideoProperty(VideoProcAmpProperty.BacklightCompensation, value, flags, deviceID);
 
             _logger.WriteLog(EventLevel.Informational, $"CameraHandler::SetAwbStatus AutoWhite balance with value {value} and status is {result}");
@@ -658,7 +664,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Camera
                 // per device instance.
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\IXVEVO\ExternalDisplayControl\vid_0408&pid_5455", true);
                 // The value is stored as the enum's name, so it is parsed back by name.
-                Enum.TryParse(key?.GetValue("FOVValue").ToString(), out fovType);
+                retValue = Enum.TryParse(key?.GetValue("FOVValue").ToString(), out fovType);
                 key?.Close();
             }
             return retValue;
@@ -1249,7 +1255,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Camera
         /// <summary>
         /// To check whether IXVEVO.Display.Smartcam.UI.exe is open or not
         /// </summary>
-        public bool IsSmartCamOpen { get => _cameraHandler.IsSmartCamOpen; set => _cameraHandler.IsSmartCamOpen = value; }
+        public bool IsSmartCamOpen { get => (_cameraHandler ??= new MFCameraHandler(_logger)).IsSmartCamOpen; set => (_cameraHandler ??= new MFCameraHandler(_logger)).IsSmartCamOpen = value; }
 
         /// <summary>
         /// Reads only the flags of a video property. They stay None when the camera reports no
