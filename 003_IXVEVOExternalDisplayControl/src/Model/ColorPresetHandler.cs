@@ -499,8 +499,8 @@ namespace IXVEVO.ExternalDisplayControl.Model
         /// <summary>
         /// Returns the first available preset in a fixed priority order. For legacy monitors the
         /// order is LegacyLowBlueLight, LegacyReading, LegacyNight, ColorPresetLowBlueLight,
-        /// Reading, TrNight. For other monitors it is LowBlueLight, Reading, Night. Returns Default
-        /// when none is available.
+        /// Reading, TrNight. For other monitors it is LowBlueLight, SDRLowBlueLight, Reading,
+        /// ReadingMode, Night. Returns Default when none is available.
         /// </summary>
         private VCPSubFunction GetLBLPreset(MonitorInfo monitorInfo)
         {
@@ -544,7 +544,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
             }
             else
             {
-                retColor = curVCPSubFunctionlist.Contains(VCPSubFunction.LowBlueLight) ? VCPSubFunction.LowBlueLight : curVCPSubFunctionlist.Contains(VCPSubFunction.Reading) ? VCPSubFunction.Reading : curVCPSubFunctionlist.Contains(VCPSubFunction.Night) ? VCPSubFunction.Night : VCPSubFunction.Default;
+                retColor = curVCPSubFunctionlist.Contains(VCPSubFunction.LowBlueLight) ? VCPSubFunction.LowBlueLight : curVCPSubFunctionlist.Contains(VCPSubFunction.SDRLowBlueLight) ? VCPSubFunction.SDRLowBlueLight : curVCPSubFunctionlist.Contains(VCPSubFunction.Reading) ? VCPSubFunction.Reading : curVCPSubFunctionlist.Contains(VCPSubFunction.ReadingMode) ? VCPSubFunction.ReadingMode : curVCPSubFunctionlist.Contains(VCPSubFunction.Night) ? VCPSubFunction.Night : VCPSubFunction.Default;
             }
 
             _logger.WriteLog(EventLevel.Informational, $"Inside ColorPresetHandler : GetLBLPreset : LBLValue - {retColor}");
