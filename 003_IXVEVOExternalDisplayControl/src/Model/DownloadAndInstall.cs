@@ -83,6 +83,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
                 string baseURLpath = url ?? $"{MonitorHelper.Instance.BaseFtpUrl}{_deviceBridge}{Path.DirectorySeparatorChar}{_windows}{Path.DirectorySeparatorChar}{_dbZipName}";
                 string downloadFolder = tempFolder ?? Path.Combine(Path.GetTempPath(), _hpdc, _deviceBridge);
 
+                _downloadFolder = downloadFolder;
                 var varSucess = StartDownloadThread(baseURLpath, downloadFolder);
                 if (varSucess == FirmwareFlashStatus.Success)
                 {
@@ -127,6 +128,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
                     return FirmwareFlashStatus.InvalidParameters;
                 }
 
+                _downloadFolder = downloadFolder;
                 firmwareFlashStatus = StartDownloadThread(baseURLpath, downloadFolder);
                 if (firmwareFlashStatus == FirmwareFlashStatus.Success)
                 {
@@ -164,7 +166,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
             _logger.WriteLog(EventLevel.Informational, "Inside DownloadAndInstall : DownloadCompleted");
             try
             {
-                _downloadFolder = Path.Combine(Path.GetTempPath(), _hpdc, _deviceBridge);
+                _downloadFolder = _downloadFolder ?? Path.Combine(Path.GetTempPath(), _hpdc, _deviceBridge);
                 string dbFullPath = Path.Combine(_downloadFolder, _dbZipName);
                 if (_installerHandler.FolderExtractor(dbFullPath, _downloadFolder))
                 {
@@ -203,7 +205,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
             {
                 arguments = @"/s /f1""" + issFilePath + @"""";
             }
-            _downloadFolder = Path.Combine(Path.GetTempPath(), _hpdc, _deviceBridge);
+            _downloadFolder = _downloadFolder ?? Path.Combine(Path.GetTempPath(), _hpdc, _deviceBridge);
             var isSuccessful = Task.Run(() => _installerHandler.StartInstallThread(_downloadFolder, "HPDeviceBridge_ForWin.exe", arguments)).Result;
 
 
