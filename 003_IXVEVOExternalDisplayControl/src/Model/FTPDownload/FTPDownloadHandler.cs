@@ -147,7 +147,16 @@ namespace IXVEVO.ExternalDisplayControl.Model.FTPDownload
             try
             {
                 Thread thread = new Thread(new ThreadStart(() => {
-                    result = DownloadFile(downloadUrl, downloadFolder).Result;
+                    try
+                    {
+                        result = DownloadFile(downloadUrl, downloadFolder).Result;
+                    }
+                    catch (Exception ex)
+                    {
+                        _logger.WriteLog(EventLevel.Error, "FTPDownloadHandler : DownloadFileFromFtp : Downloading with exception: " + ex.Message
+                            + ", inner exception: " + ex.InnerException?.Message);
+                        result = (null, FirmwareFlashStatus.DownloadFailure);
+                    }
                 }));
                 thread.Start();
                 thread.Join(); 
@@ -266,6 +275,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.FTPDownload
                         _logger.WriteLog(EventLevel.Error, string.Format("FTPDownloadHandler: ReadFromFTP : Response is not successful for {0}, the status code is: {1}-{2}, reason: {3}",
                             url, response.StatusCode, response.StatusCode.ToString(), response.ReasonPhrase));
                         data = null;
+                        return data;
                     }
                     data = await response.Content.ReadAsStringAsync();
                 }
