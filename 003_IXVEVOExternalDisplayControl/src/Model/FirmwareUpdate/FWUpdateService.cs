@@ -232,14 +232,14 @@ namespace IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate
             // Deletes the whole ExternalDisplayControl temp folder, including other versions,
             // after every module has run.
             ClearTempFolder();
-            // Only the last module's status is returned; earlier results are just logged, and an
-            // empty module list gives Failure.
+            // The first failing module's status is returned, otherwise the last module's; every
+            // result is logged, and an empty module list gives Failure.
             foreach (var fw in extractStatus)
             {
                 _logger.WriteLog(EventLevel.Informational, $"FW update result : {fw}");
                 FwUpdateStatus = fw;
             }
-            return FwUpdateStatus;
+            return extractStatus.FirstOrDefault(fw => fw != FirmwareFlashStatus.Success, FwUpdateStatus);
         }
 
         public List<FirmwareFlashStatus> ValidateAndExecuteFWModules(FlashingModes mode, string[] arguments = null)
