@@ -411,7 +411,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate
                     {
                         binaryPath = Path.Combine(extactToPath, recipeModule.Folder, recipeModule.Executable);
                         binaryArguments = "";
-                        modifiedSilentCommnad = true;
+                        modifiedSilentCommnad = false;
                     }
                     _logger?.WriteLog(EventLevel.Informational, "RecipeLoader:ValidateExecuteModule - Silent flashing mode, Binary info : " + binaryPath + " and arguments : " + binaryArguments);
                 }
