@@ -156,8 +156,11 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                         };
                     // Entries are merged by UID, so re-enumerating into an existing list keeps the
                     // objects already there and adds only monitors not seen before.
-                    if (!monitorInfoSet.Any(montr => montr.UID == info.UID))
+                    var existing = monitorInfoSet.FirstOrDefault(montr => montr.UID == info.UID);
+                    if (existing == null)
                             monitorInfoSet.Add(info);
+                    else
+                            existing.MonitorHandle = info.MonitorHandle;
                     }
                 }
             catch (Exception ex)
@@ -363,7 +366,7 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                         }
                     // A monitor counts as external only when WMI reported a kept video-output
                     // entry for its UID.
-                    if (_videoOutput != null && _videoOutput.ContainsKey(monitor.UID) && _physicalMonitorArray.Length >= physicalMonitorIndex)
+                    if (_videoOutput != null && _videoOutput.ContainsKey(monitor.UID) && _physicalMonitorArray.Length > physicalMonitorIndex)
                         {
                         var monitorHandle = monitorsWithHandle.FirstOrDefault(x => x.MonitorHandle == monitor.MonitorHandle);
                         if (monitorHandle != null)
@@ -506,10 +509,11 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
 
                             monitor.UserFriendlyName = targetName.monitorFriendlyDeviceName;
                             }
-                        // Every enumerated monitor is marked external and connected here.
-                        // FillHandleDeviceCollection runs earlier in EnumerateDisplays, so this
-                        // overwrites the Internal type it set for an included internal display.
-                        monitor.MonitorType = MonitorConnectionType.External; // default to External.
+                        // Every enumerated monitor is marked connected here, and external unless
+                        // FillHandleDeviceCollection, which runs earlier in EnumerateDisplays,
+                        // marked it Internal.
+                        if (monitor.MonitorType != MonitorConnectionType.Internal)
+                            monitor.MonitorType = MonitorConnectionType.External; // default to External.
                         monitor.MonitorConnectionState = MonitorState.Connected;
                         }
                     }
