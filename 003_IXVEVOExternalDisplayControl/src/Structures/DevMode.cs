@@ -99,7 +99,7 @@ namespace IXVEVO.ExternalDisplayControl.Structures
         /// eight bytes as two 4-byte values.
         /// </summary>
         [FieldOffset( 44 )]
-        internal PointF dmPosition;
+        internal Point dmPosition;
 
         /// <summary>
         /// Offsets 52 and 56 overlay dmScale through dmPrintQuality, so writing one view changes
