@@ -883,11 +883,10 @@ namespace IXVEVO.ExternalDisplayControl.VCPManager
                         case 0x40:
                             vcpSubFunction = VCPSubFunction.InputSelectSecondaryUSBC2VideoThunderbolt4;
                             break;
-                        // 0x50 maps to a value named for pixel refresh, not to an input. The same
-                        // enum value is also produced under PixelRefresh for 0x0A, so callers
-                        // cannot use it to identify the master.
+                        // 0x50 is the first entry of the third-input run that continues up to
+                        // 0x57.
                         case 0x50:
-                            vcpSubFunction = VCPSubFunction.PixelRefreshDemoMode;
+                            vcpSubFunction = VCPSubFunction.InputSelectThirdDisplayPortOne;
                             break;
                         case 0x51:
                             vcpSubFunction = VCPSubFunction.InputSelectThirdDisplayPortTwo;
