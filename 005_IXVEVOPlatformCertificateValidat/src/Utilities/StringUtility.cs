@@ -50,10 +50,17 @@ namespace IXVEVO.PlatformCertificate.Validation.Commons.Utilities
             // BigInteger hex parsing treats a leading digit of 8 to F as a sign, so such input
             // becomes negative and gains sign bytes.
             BigInteger value = BigInteger.Parse(hexString, NumberStyles.HexNumber);
+            int length = (hexString.Trim().Length + 1) / 2;
             var byteList = new List<byte>();
             // ToByteArray is little-endian; reversing gives big-endian, e.g. "0102" becomes
-            // 0x01,0x02. Leading zero bytes in the input are lost.
-            byteList.AddRange(value.ToByteArray().Reverse());
+            // 0x01,0x02. Padding to the input length keeps leading zero and FF bytes.
+            byteList.AddRange(value.ToByteArray());
+            byte pad = value.Sign < 0 ? (byte)0xFF : (byte)0x00;
+            while (byteList.Count < length)
+            {
+                byteList.Add(pad);
+            }
+            byteList.Reverse();
 
             return byteList.ToArray();
         }
