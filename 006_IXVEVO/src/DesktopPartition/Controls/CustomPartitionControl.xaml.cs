@@ -41,7 +41,7 @@ namespace IXVEVO.DesktopPartition.Controls
 
         /// <summary>
         /// One splitter instance is reused. GridMouseEnter adds it to the hovered grid, and
-        /// GridMouseLeave removes it again by clearing that grid's children.
+        /// GridMouseLeave removes it again from that grid's children.
         /// </summary>
         private readonly PartitionSplitterControl _partitionSplitter = new PartitionSplitterControl();
         private readonly List<IPartition> _partitions = new List<IPartition>();
@@ -639,10 +639,9 @@ namespace IXVEVO.DesktopPartition.Controls
                 // toggle selection.
                 _mouseDown = false;
 
-                // This removes every child of the grid set in GridMouseEnter, not only the
-                // splitter.
+                // This removes only the splitter from the grid set in GridMouseEnter.
                 if (this.IsEditable)
-                    _grid.Children.Clear();
+                    _grid.Children.Remove(_partitionSplitter);
             }
             catch (Exception ex)
             {
@@ -770,7 +769,7 @@ namespace IXVEVO.DesktopPartition.Controls
         }
 
         /// <summary>
-        /// The partitions are compared pairwise until a full pass finds no overlap. Each partition
+        /// The partitions are compared pairwise until a full pass trims nothing. Each partition
         /// i is shrunk to end where a later partition j begins, on whichever side j covers i's
         /// top-right or bottom-left corner. Each partition is also clipped to the app size.
         /// </summary>
@@ -797,18 +796,18 @@ namespace IXVEVO.DesktopPartition.Controls
                             double height1 = _partitions[i].Rect.Height;
 
                             // If the two intersect but j covers neither corner of i, no size
-                            // changes, overlap stays true, and the while loop does not end.
+                            // changes and that pair is left as it is.
                             if(rectangle1.IntersectsWith(_partitions[j].Rect))
                             {
-                                overlap = true;
-
                                 if (_partitions[j].Rect.Contains(_partitions[i].Rect.TopRight))
                                 {
+                                    overlap = true;
                                     width1 = _partitions[j].Rect.Left - _partitions[i].Rect.Left;
                                 }
                                 
                                 if(_partitions[j].Rect.Contains(_partitions[i].Rect.BottomLeft))
                                 {
+                                    overlap = true;
                                     height1 = _partitions[j].Rect.Top - _partitions[i].Rect.Top;
                                 }
                             }
