@@ -216,9 +216,11 @@ namespace IXVEVO.DesktopPartition.Controls
                     offset += sizeof(int);
                     partitions.Add(new Partition(index, row, column, rowspan, colspan, categoryId, tileId, partitionId));
                 }
-                // The old list is cleared before the Partitions setter runs because that setter
-                // appends; _rows and _columns are not reset here, so they can only grow.
+                // The old list and grid size are reset before the Partitions setter runs because
+                // that setter appends and only grows _rows and _columns.
                 _partitions.Clear();
+                _rows = 0;
+                _columns = 0;
                 Partitions = partitions;
             }
             catch (Exception e)
@@ -383,6 +385,7 @@ namespace IXVEVO.DesktopPartition.Controls
         private void ShowPartitions()
         {
             _grid.Children.Clear();
+            _rectangles.Clear();
             _grid.RowDefinitions.Clear();
             _grid.ColumnDefinitions.Clear();
             for (int row = 0; row < _rows; row++)
