@@ -937,6 +937,12 @@ namespace IXVEVO.Docks
                             // Relative paths resolve against the shell's current location, not the
                             // process working directory, because the two can differ in PowerShell.
                             saveAsPath = Path.Combine(currentPath.Path, saveAsPath);
+                            if (string.IsNullOrEmpty(Path.GetExtension(Path.GetFileName(saveAsPath))))
+                            {
+                                // It's just a directory path, no file name
+                                WriteVerbose("Directory path detected. File name will be " + fileName);
+                                saveAsPath = Path.Combine(saveAsPath, fileName);
+                            }
                             // Ensure the parent directory exists
                             string parentDir = Path.GetDirectoryName(saveAsPath);
                             if (!string.IsNullOrEmpty(parentDir) && !Directory.Exists(parentDir))
