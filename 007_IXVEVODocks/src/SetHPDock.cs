@@ -112,7 +112,7 @@ namespace IXVEVO.Docks
                                 WriteVerbose("Admin password provided, attempting to authenticate");
 
                                 // Authentication is its own put request, sent before any setting.
-                                xml += "\r\n\r\n    <si:put_value name=\"Authenticate\">" + Core.SecureStringToString(AdminPassword) + "</si:put_value>";
+                                xml += "\r\n\r\n    <si:put_value name=\"Authenticate\">" + SecurityElement.Escape(Core.SecureStringToString(AdminPassword)) + "</si:put_value>";
 
                                 xml += "\r\n\r\n</si:values></si:put>";
 
@@ -245,9 +245,9 @@ namespace IXVEVO.Docks
                                 else
                                 {
                                     WriteVerbose("Setting WifiSSID");
-                                    // The SSID goes into the XML unescaped, so characters such as
-                                    // '<' or '&' alter the document.
-                                    xml += "\r\n\r\n    <si:put_value name=\"Router SSID\">" + single + ", " + WifiSSID + "</si:put_value>";
+                                    // Characters such as '<' or '&' in the SSID are escaped so
+                                    // they stay text in the document.
+                                    xml += "\r\n\r\n    <si:put_value name=\"Router SSID\">" + single + ", " + SecurityElement.Escape(WifiSSID) + "</si:put_value>";
                                 }
                             }
 
@@ -274,7 +274,7 @@ namespace IXVEVO.Docks
                                         // remains.
                                         valuePtr = Marshal.SecureStringToGlobalAllocUnicode(WifiPassword);
                                         value = Marshal.PtrToStringUni(valuePtr);
-                                        xml += "\r\n\r\n    <si:put_value name=\"Router Password\">" + single + ", " + value + "</si:put_value>";
+                                        xml += "\r\n\r\n    <si:put_value name=\"Router Password\">" + single + ", " + SecurityElement.Escape(value) + "</si:put_value>";
                                     }
                                     catch (Exception ex)
                                     {
