@@ -45,14 +45,14 @@ namespace IXVEVO.Docks
                 // "current,new" joined by a comma.
                 if (CurrentPassword == null)
                 {
-                    xml += "\r\n\r\n    <si:put_value name=\"SetCredentials\">" + Core.SecureStringToString(AdminPassword) + "</si:put_value>";
+                    xml += "\r\n\r\n    <si:put_value name=\"SetCredentials\">" + SecurityElement.Escape(Core.SecureStringToString(AdminPassword)) + "</si:put_value>";
                 }
                 else
                 {
                     WriteVerbose("Current password provided, attempting to change password.");
                     // A comma inside either password would leave the "current,new" pair ambiguous
                     // to the receiver.
-                    xml += "\r\n\r\n    <si:put_value name=\"ChangeCredentials\">" + Core.SecureStringToString(CurrentPassword) + "," + Core.SecureStringToString(AdminPassword) + "</si:put_value>";
+                    xml += "\r\n\r\n    <si:put_value name=\"ChangeCredentials\">" + SecurityElement.Escape(Core.SecureStringToString(CurrentPassword)) + "," + SecurityElement.Escape(Core.SecureStringToString(AdminPassword)) + "</si:put_value>";
                 }
 
                 xml += "\r\n\r\n</si:values></si:put>";
