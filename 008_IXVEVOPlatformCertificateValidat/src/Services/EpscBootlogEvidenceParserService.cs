@@ -138,9 +138,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Services
                 // exact challenge.
                 var serviceToUse = _epscBootlogEvidenceService ?? new HpEpscBootlogEvidenceService(_wmiHelper, _wmiManagementObjectService, finalNonce);
                 var evidenceData = serviceToUse.GetData();
-                // The nonce sent to the firmware is passed along so it replaces the nonce read
-                // from the evidence bytes.
-                var parsedEvidence = ParseEvidenceData(evidenceData.EvidenceData, finalNonce);
+                var parsedEvidence = ParseEvidenceData(evidenceData.EvidenceData);
 
                 Log.Verbose("Successfully parsed EpSC evidence from BIOS");
                 return parsedEvidence;
@@ -196,27 +194,10 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Services
         /// <returns>Parsed EpSC evidence with validation results.</returns>
         private static ParsedEpscBootlogEvidence ParseEvidenceData(byte[] rawEvidenceData)
         {
-            return ParseEvidenceData(rawEvidenceData, null);
-        }
-
-        /// <summary>
-        /// Parses raw evidence data and performs comprehensive validation.
-        /// </summary>
-        /// <param name="rawEvidenceData">Raw evidence data bytes.</param>
-        /// <param name="providedNonce">Optional nonce to use instead of extraction.</param>
-        /// <returns>Parsed EpSC evidence with validation results.</returns>
-        private static ParsedEpscBootlogEvidence ParseEvidenceData(byte[] rawEvidenceData, byte[] providedNonce)
-        {
             Log.Verbose("Starting to parse {ByteCount} bytes of EpSC evidence data", rawEvidenceData.Length);
 
             // Check minimum size requirement for EpSC evidence (V1 = 645 bytes)
             var parsedEvidence = ParseEvidenceBytesWithSizeValidation(rawEvidenceData);
-
-            // Override the extracted nonce with the provided one if available
-            if (providedNonce != null)
-            {
-                parsedEvidence.Nonce = providedNonce;
-            }
 
             // ESC Evidence Sanity Checks
             EpscBootlogEvidenceSanityChecker.ValidateParsedEvidence(parsedEvidence);
