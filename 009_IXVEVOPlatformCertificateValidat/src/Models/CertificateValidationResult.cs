@@ -45,8 +45,11 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models
             hash.Add(Type);
             hash.Add(HasCriticalMismatches);
             hash.Add(HasWarningMismatches);
-            // The field collection is hashed by reference, not by its contents.
-            hash.Add(FieldValidationResults);
+            // The field collection is hashed by its contents, in order.
+            foreach (var fieldValidationResult in FieldValidationResults)
+            {
+                hash.Add(fieldValidationResult);
+            }
             hash.Add(RevocationResult);
 
             return hash.ToHashCode();
