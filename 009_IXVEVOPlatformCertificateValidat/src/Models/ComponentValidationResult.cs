@@ -44,8 +44,11 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models
             hash.Add(Type);
             hash.Add(HasCriticalMismatches);
             hash.Add(HasWarningMismatches);
-            // Hashed by collection reference, so equal results can hash differently.
-            hash.Add(FieldValidationResults);
+            // Hashed element by element, in order, to match the sequence comparison in Equals.
+            foreach (var fieldValidationResult in FieldValidationResults)
+            {
+                hash.Add(fieldValidationResult);
+            }
 
             return hash.ToHashCode();
         }
