@@ -47,7 +47,13 @@ public class TpmCredentialsValidationResult
         hashCode.Add(HasCriticalMismatches);
         hashCode.Add(HasWarningMismatches);
         hashCode.Add(RootCaValidationResult);
-        hashCode.Add(IcaValidationResults);
+        if (IcaValidationResults is not null)
+        {
+            foreach (var icaValidationResult in IcaValidationResults)
+            {
+                hashCode.Add(icaValidationResult);
+            }
+        }
         hashCode.Add(EndorsementCertificateValidationResult);
         return hashCode.ToHashCode();
     }
