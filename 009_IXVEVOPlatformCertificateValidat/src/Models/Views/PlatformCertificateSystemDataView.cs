@@ -55,8 +55,20 @@ public class PlatformCertificateSystemDataView
         hashCode.Add(PlatformModel);
         hashCode.Add(PlatformVersion);
         hashCode.Add(PlatformSerial);
-        hashCode.Add(Components);
-        hashCode.Add(PlatformProperties);
+        AddSequence(ref hashCode, Components);
+        AddSequence(ref hashCode, PlatformProperties);
         return hashCode.ToHashCode();
+    }
+
+    private static void AddSequence<T>(ref HashCode hashCode, IEnumerable<T> items)
+    {
+        if (items is null)
+        {
+            return;
+        }
+        foreach (var item in items)
+        {
+            hashCode.Add(item);
+        }
     }
 }
