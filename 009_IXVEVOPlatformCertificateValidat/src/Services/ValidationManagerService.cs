@@ -291,9 +291,9 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
         {
             // The certificate and evidence objects are loaded from the given paths before
             // validation, so the file inputs overwrite any objects already set on inputs. An empty
-            // path makes the getters read from BIOS instead. This path does not flush TPM
-            // sessions.
-            inputs.CertsObject = GetEpscCertificatesPv(new EpscCertsDataInputs() { InFile = inputs.CertsFilepath });
+            // path makes the getters read from BIOS instead. Certificates are not loaded when
+            // NoEpscCerts is set. This path does not flush TPM sessions.
+            inputs.CertsObject = inputs.NoEpscCerts ? inputs.CertsObject : GetEpscCertificatesPv(new EpscCertsDataInputs() { InFile = inputs.CertsFilepath });
             inputs.EvidenceObject = GetEpscBootlogEvidencePv(new EpscBootlogEvidenceDataInputs() { InFile = inputs.EvidenceFilepath, Nonce = inputs.Nonce });
             return ValidateEpscBootlogEvidencePv(inputs);
         }
