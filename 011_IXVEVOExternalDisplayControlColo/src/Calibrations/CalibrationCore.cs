@@ -243,7 +243,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
 
             preLut = CalculatePreLut(gamma, measurements.ColorMeas, out gamutArray);
 
-            if (preLut == null)
+            if (preLut == null || preLut.Length == 0)
             {
                 return Status.ErrorInvalidParam;
             }
@@ -255,6 +255,11 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
             else
             {
                 postLuts = this.CalculateAdjustedPostLuts(preLut, gamutArray, measurements);
+            }
+
+            if (postLuts == null)
+            {
+                return Status.Failure;
             }
 
             matrix = new ushort[3, 3];
@@ -309,7 +314,11 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
             try
             {
                 XYZ blackColorValue;
-                this.GetXYZValue(0, 0, 0, bt, out blackColorValue, matrix, isPuckLess);
+                status = this.GetXYZValue(0, 0, 0, bt, out blackColorValue, matrix, isPuckLess);
+                if (status != Status.Success)
+                {
+                    return status;
+                }
 
                 for (int i = 0; i <= 2; i++)
                 {
@@ -326,15 +335,15 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
 
                         if (i == 0)
                         {
-                            this.GetXYZValue(color, 0, 0, bt, out xyzValues[colorIndex], matrix, isPuckLess);
+                            status = this.GetXYZValue(color, 0, 0, bt, out xyzValues[colorIndex], matrix, isPuckLess);
                         }
                         else if (i == 1)
                         {
-                            this.GetXYZValue(0, color, 0, bt, out xyzValues[colorIndex], matrix, isPuckLess);
+                            status = this.GetXYZValue(0, color, 0, bt, out xyzValues[colorIndex], matrix, isPuckLess);
                         }
                         else if (i == 2)
                         {
-                            this.GetXYZValue(0, 0, color, bt, out xyzValues[colorIndex], matrix, isPuckLess);
+                            status = this.GetXYZValue(0, 0, color, bt, out xyzValues[colorIndex], matrix, isPuckLess);
                         }
                         else
                         {
@@ -354,7 +363,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
                     // full-channel reading.
                     BasicColors[i] = xyzValues[IccArrayLength - 1];
 
-                    for (int index = 0; index < xyzValues.Length; index++)
+                    for (int index = xyzValues.Length - 1; index >= 0; index--)
                     {
                         xyzValues[index].Y -= xyzValues[0].Y;
                     }
@@ -383,7 +392,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
                     }
                 }
 
-                this.GetXYZValue((byte)MaxCalibRGBValues, (byte)MaxCalibRGBValues, (byte)MaxCalibRGBValues, bt, out BasicColors[3], matrix, isPuckLess);
+                status = this.GetXYZValue((byte)MaxCalibRGBValues, (byte)MaxCalibRGBValues, (byte)MaxCalibRGBValues, bt, out BasicColors[3], matrix, isPuckLess);
             }
             catch (IndexOutOfRangeException e)
             {
@@ -859,9 +868,8 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
 
         /// <summary>
         /// Builds the per-channel output LUTs. Entry i holds the drive level that gives linear
-        /// output i/1023 on that channel, scaled to 0..MaxLutVal. After the arrays are allocated,
-        /// an exception is only logged, and the caller gets the arrays as filled so far rather than
-        /// null.
+        /// output i/1023 on that channel, scaled to 0..MaxLutVal. An exception is logged
+        /// and null is returned.
         /// </summary>
         private ushort[][] CalculatePostLuts(Measurements measurements)
         {
@@ -939,18 +947,22 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
             catch (IndexOutOfRangeException e)
             {
                 logger.LogException(e);
+                return null;
             }
             catch (InvalidOperationException e)
             {
                 logger.LogException(e);
+                return null;
             }
             catch (ArgumentException e)
             {
                 logger.LogException(e);
+                return null;
             }
             catch (Exception e)
             {
                 logger.LogException(e);
+                return null;
             }
 
             return postLuts;
@@ -1083,18 +1095,22 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
             catch (IndexOutOfRangeException e)
             {
                 logger.LogException(e);
+                return null;
             }
             catch (InvalidOperationException e)
             {
                 logger.LogException(e);
+                return null;
             }
             catch (ArgumentNullException e)
             {
                 logger.LogException(e);
+                return null;
             }
             catch (Exception e)
             {
                 logger.LogException(e);
+                return null;
             }
 
             return postLuts;
