@@ -195,9 +195,19 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
                 // The second pass re-measures black and white after the first panel-info upload
                 // has taken effect. The values here overwrite minLum and maxLum from the first
                 // pass before they are scaled again.
-                GetMinLuminance(out minLum);
+                status = GetMinLuminance(out minLum);
+                if (status != Common.Status.Success)
+                {
+                    logger.WriteLog(EventLevel.Error, "HDRCalibration: GetMinLuminance failed ");
+                    return status;
+                }
 
-                GetMaxLuminance(out maxLum);
+                status = GetMaxLuminance(out maxLum);
+                if (status != Common.Status.Success)
+                {
+                    logger.WriteLog(EventLevel.Error, "HDRCalibration: GetMaxLuminance failed ");
+                    return status;
+                }
                 logger.WriteLog(System.Diagnostics.Tracing.EventLevel.Informational, $"HDRCalibration: upload panel info 2: Max luminance {maxLum} Min Luminance {minLum} ");
                 //Scale up the luminance values by the same amount to take care of finer granularity
                 minLum = minLum * scaleValue;
