@@ -197,17 +197,21 @@ public class UprTekColorimeter : Colorimeter
     {
         float data = 0;
 
-        // Capture and reads use DATA_CLR_BASE (0) as the device id rather than the opened Id, and
-        // no results are checked, so this always returns true.
-        NativeUprTekApi.mk_senr_Msr_Capture(DATA_CLR_BASE, 1, ExposureTimeMicrosec);
-        NativeUprTekApi.MkGetData(DATA_CLR_BASE, DATA_LUX, ref data);
+        // Capture and reads use the opened Id; a failed capture returns false.
+        if (!NativeUprTekApi.mk_senr_Msr_Capture(this.Id, 1, ExposureTimeMicrosec))
+        {
+            this.logger?.WriteLog(EventLevel.Error, "mk_senr_Msr_Capture() failed");
+            return false;
+        }
+
+        NativeUprTekApi.MkGetData(this.Id, DATA_LUX, ref data);
         meas.Lv = data;
 
         // The same float is reused, so a read that writes nothing keeps the previous value.
-        NativeUprTekApi.MkGetData(DATA_CLR_BASE, DATA_CIE1931_x, ref data);
+        NativeUprTekApi.MkGetData(this.Id, DATA_CIE1931_x, ref data);
         meas.x = data;
 
-        NativeUprTekApi.MkGetData(DATA_CLR_BASE, DATA_CIE1931_y, ref data);
+        NativeUprTekApi.MkGetData(this.Id, DATA_CIE1931_y, ref data);
         meas.y = data;
         return true;
     }
