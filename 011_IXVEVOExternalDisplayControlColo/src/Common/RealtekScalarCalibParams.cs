@@ -157,7 +157,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Common
                 default:
                     // For example index 6 gives 1019 and index 7 gives 1015. The highest index
                     // that is filled is grayPattern.Length + 3.
-                    if (index - 6 < grayPattern.Length - 2)
+                    if (index >= 6 && index - 6 < grayPattern.Length - 2)
                     {
                         RGBColor[0] = grayPattern[grayPattern.Length - 2 - (index - 6)];
                         RGBColor[1] = grayPattern[grayPattern.Length - 2 - (index - 6)];
