@@ -422,6 +422,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             var rxSize = 40;
             var verifyRetryCount = 0;
             var verifyDelay = CommandDelayMs;
+            var readStatus = GLHubAPICommandResult.ErrorCodeFunctionFailed;
             readData = new byte[rxSize];
 
             try
@@ -442,6 +443,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
                     do
                     {
                         var status = ReadCommand(rxSize, out readData);
+                        readStatus = status;
 
                         // Callers that cannot expect a status byte take the first read as it is.
                         // DllAuthorization uses this for the key response.
@@ -460,7 +462,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
 
                     // After the polls, a non-zero status leads to a log of its meaning and a
                     // resend of the same framed packet.
-                    if (readData[3] == 0)
+                    if (readStatus == GLHubAPICommandResult.ErrorCodeOk && readData[3] == 0)
                     {
                         break;
                     }
@@ -482,9 +484,8 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
                     }
                     sendAndReadRetryCount++;
                 }
-                // Success depends only on the last reply's status byte, whatever the result of the
-                // USB read.
-                if (readData[3] != 0)
+                // Success needs the last USB read to succeed and its reply status byte to be zero.
+                if (readStatus != GLHubAPICommandResult.ErrorCodeOk || readData[3] != 0)
                 {
                     return Common.Status.Failure;
                 }
@@ -944,10 +945,9 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             // The expected checksum for this table type comes from the native library. The
             // firmware answers with status 0 when its own table matches.
             buffer[index++] = RealtekCalibrationApi.rtdCalculateTotalCheckSum(tableTypeIndex);
-            SendAndRead(buffer, out var data);// 03F9 7E 00 d0 
-            // The status byte is read even when SendAndRead failed. In that case it is the last
-            // reply or zero.
-            if (data[3] == 0)
+            var sendResult = SendAndRead(buffer, out var data);// 03F9 7E 00 d0 
+            // The status byte counts only when SendAndRead succeeded.
+            if (sendResult == Common.Status.Success && data[3] == 0)
             {
                 Logger.WriteLog(EventLevel.Informational, "RealtekGLHubCommandHelper:TableChecksumCheck Comapre Checksum success ");
                 return true;
@@ -1204,7 +1204,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             {
                 Logger.LogException(ex);
             }
-            return Common.Status.Success;
+            return Common.Status.Failure;
         }
 
         public Common.Status SaveTime()
@@ -1310,6 +1310,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             float maxLuminance = 0.0f;
             float actualLuminance = 0.0f;
             int guessedBacklight = 0;
+            int adjustCount = backLightAdjustCount;
 
             byte[] backlightData = new byte[2];
 
@@ -1413,7 +1414,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
 
                     backlightData[0] = backlightData[1];
                     backlightData[1] = backlight;
-                } while (--backLightAdjustCount > 0);
+                } while (--adjustCount > 0);
 
             }
             catch (Exception e)
@@ -1901,11 +1902,11 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
 
                 if (SendAndRead(buffer, out var data) == Common.Status.Success)
                 {
-                    // A colorimeter failure is only logged, and Success is returned with the
-                    // default XYZ.
+                    // A colorimeter failure is logged and the pattern step reports failure.
                     if (!CalibrationOptions.colorimeterHandler.MeasureXYZ(ref measurement))
                     {
                         Logger.WriteLog(EventLevel.Warning, $"RealtekGLHubCommandHelper:DisplayPatternAndMeasure:Meaurement Failed R{R} G {G} B {B} ");
+                        return Common.Status.Failure;
                     }
 
                     return Common.Status.Success;
@@ -2224,11 +2225,11 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
                 {
                     var measurement = new XYZ();
 
-                    // A colorimeter failure is only logged. The pattern step still reports success
-                    // with a default measurement.
+                    // A colorimeter failure is logged and the pattern step reports failure.
                     if (!CalibrationOptions.colorimeterHandler.MeasureXYZ(ref measurement))
                     {
                         Logger.WriteLog(EventLevel.Warning, $"RealtekGLHubCommandHelper:DisplayPatternAndMeasure:Measurement Failed R{R} G {G} B {B} ");
+                        return false;
                     }
 
                     xyYMeasurement = RealtekScalarCalibParams.XYZtoLxy(measurement);
