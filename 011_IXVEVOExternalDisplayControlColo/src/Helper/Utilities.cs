@@ -230,10 +230,9 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             }
 
             // Send notification if configuration is successful or not
-            if ((ColoriMeterTypes)e.Result == ColoriMeterTypes.None)
+            if ((ColoriMeterTypes)e.Result == ColoriMeterTypes.None || (ColoriMeterTypes)e.Result == ColoriMeterTypes.MultipleMeterError)
             {
-                // Failure is raised only for None, so MultipleMeterError is raised through
-                // MeterDetectionSucceeded with code 1.
+                // Failure is raised for None and for MultipleMeterError, each with its own code.
                 MeterDetectionFailed?.Invoke((int)e.Result);
             }
             else
