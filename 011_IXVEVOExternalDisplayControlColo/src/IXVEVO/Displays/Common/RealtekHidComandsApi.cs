@@ -24,7 +24,7 @@ namespace IXVEVO.Displays.Common
         /// the count.
         /// </summary>
         [DllImport(DllPath, CallingConvention = CallingConvention.Cdecl)]
-        public static extern bool RH_ListAllHidDev(ref Device_Info[] devicePtr, ref int dwCount);
+        public static extern bool RH_ListAllHidDev([MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] ref Device_Info[] devicePtr, ref int dwCount);
 
         /// <summary>
         /// Returns a device handle that the I2C config, read and write calls expect as pDev.
