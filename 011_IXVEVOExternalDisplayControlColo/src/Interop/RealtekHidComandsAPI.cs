@@ -24,7 +24,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Interop
         /// in and out.
         /// </summary>
         [DllImport(DllPath, CallingConvention = CallingConvention.Cdecl)]
-        public static extern bool RH_ListAllHidDev(ref Device_Info[] devicePtr, ref int dwCount);
+        public static extern bool RH_ListAllHidDev([MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] ref Device_Info[] devicePtr, ref int dwCount);
 
         [DllImport(DllPath, CallingConvention = CallingConvention.Cdecl)]
         public static extern IntPtr RH_OpenHid(UInt32 dwDevInst);
