@@ -669,16 +669,18 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Monitor
             {
                 // Every command is one Send followed by one Receive on the same socket, so
                 // commands must not overlap on one instance. Each reply overwrites what the parser
-                // held from the previous reply.
+                // held from the previous reply. Until a reply arrives, the parser holds only a
+                // failed status.
+                parser_.Parse("STATUS=Failure");
                 _ = socket_.Send(System.Text.Encoding.Default.GetBytes(commandString));
                 int count = socket_.Receive(response_);
                 // Only the first count bytes of the receive buffer belong to this reply, since the
                 // buffer is reused across commands. A reply longer than the buffer arrives over
                 // more than one Receive, and here only the first part is parsed.
                 string parseString = System.Text.Encoding.Default.GetString(response_, index: 0, count);
-                // Socket errors are logged and swallowed below, so the parser keeps the previous
-                // reply's values. Callers that read keys after a failed exchange can see stale
-                // data.
+                // Socket errors are logged and swallowed below. The parser was reset before the
+                // send, so after a failed exchange GetResult gives Failure and other keys their
+                // defaults.
                 parser_.Parse(parseString);
             }
             catch (ArgumentNullException ex)
