@@ -473,9 +473,10 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Monitor
             }
             catch (Exception ex)
             {
-                // Exceptions are logged and swallowed, so this method returns Success even when a
-                // step threw part way through the sequence.
+                // Exceptions are logged, and a step that threw part way through the sequence
+                // ends it with ErrorMonitorComm.
                 logger.LogException(ex);
+                return Status.ErrorMonitorComm;
             }
             return Status.Success;
         }
