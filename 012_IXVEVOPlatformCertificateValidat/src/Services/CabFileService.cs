@@ -148,12 +148,12 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
         }
 
         /// <summary>
-        /// Looks for 7z.dll in the current directory, then the executing assembly's directory, then
+        /// Looks for 7z.dll in the application base directory, then the executing assembly's directory, then
         /// the entry assembly's directory. The first hit wins.
         /// </summary>
         private static string Find7zDllPath()
         {
-            var current = Path.Combine(Directory.GetCurrentDirectory(), "7z.dll");
+            var current = Path.Combine(AppContext.BaseDirectory, "7z.dll");
 
             if (File.Exists(current))
             {
@@ -187,7 +187,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
                 }
             }
 
-            throw new FileNotFoundException("Could not find 7z.dll in any expected location. Searched: current directory, executing assembly directory, and entry assembly directory.");
+            throw new FileNotFoundException("Could not find 7z.dll in any expected location. Searched: application base directory, executing assembly directory, and entry assembly directory.");
         }
     }
 }
