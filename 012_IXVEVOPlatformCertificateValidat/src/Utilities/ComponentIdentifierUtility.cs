@@ -113,8 +113,8 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Utilities
 
         /// <summary>
         /// Expects the piece to start with the class marker "#value], " plus one leading character.
-        /// The code throws when ", [CONTEXT" is missing or when the manufacturer and model text has
-        /// no comma.
+        /// When ", [CONTEXT" is missing, the trailing brackets and commas are dropped and the rest is
+        /// read as manufacturer and model. The code throws when that text has no comma.
         /// </summary>
         private static ComponentIdentifier ExtractComponentData(string asn1String, string componentClassValue, bool isNicComponent = false)
         {
@@ -124,12 +124,17 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Utilities
             // characters long, so the text from index 13 onward is kept.
             var asn1TrimParts = asn1String.Substring(noSerialMarker.Length + 1, asn1String.Length - noSerialMarker.Length - 1);
             var indexOfComponentAdditionalParams = asn1TrimParts.IndexOf(", [CONTEXT", StringComparison.OrdinalIgnoreCase);
+            if (indexOfComponentAdditionalParams < 0)
+            {
+                asn1TrimParts = asn1TrimParts.TrimEnd(']', ',', ' ', '\t', '\n');
+                indexOfComponentAdditionalParams = asn1TrimParts.Length;
+            }
             string asn1TrimPartsMfrAndModel = asn1TrimParts.Substring(0, indexOfComponentAdditionalParams);
             //extracting model and manufacturer
             componentData.Manufacturer = asn1TrimPartsMfrAndModel.Substring(0, asn1TrimPartsMfrAndModel.LastIndexOf(',')).Trim();
             componentData.Model = asn1TrimPartsMfrAndModel.Substring(asn1TrimPartsMfrAndModel.LastIndexOf(',') + 1, asn1TrimPartsMfrAndModel.Length - asn1TrimPartsMfrAndModel.LastIndexOf(',') - 1).Trim();
             //extracting remaining additonal params
-            string remainingParts = asn1TrimParts.Substring(indexOfComponentAdditionalParams + 1, asn1TrimParts.Length - indexOfComponentAdditionalParams - 1);
+            string remainingParts = indexOfComponentAdditionalParams < asn1TrimParts.Length ? asn1TrimParts.Substring(indexOfComponentAdditionalParams + 1, asn1TrimParts.Length - indexOfComponentAdditionalParams - 1) : string.Empty;
             List<string> parts = new List<string>(remainingParts.Split(','));
             for (int index = 0; index < parts.Count; index++)
             {
