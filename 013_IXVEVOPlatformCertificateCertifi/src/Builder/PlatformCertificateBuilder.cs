@@ -7,6 +7,7 @@ using IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.PlatformConfi
 using IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.TbbSecurityAssertion;
 using IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Extension;
 using IXVEVO.PlatformCertificate.Certificate.Creator.Utility;
+using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Operators;
@@ -95,7 +96,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.Builder
             // February.
             var end = start.AddYears(CertificateValidityYears);
 
-            var holderIssuerName = new X509Name(ekCert.IssuerName.Name);
+            var holderIssuerName = X509Name.GetInstance(Asn1Object.FromByteArray(ekCert.IssuerName.RawData));
             var issuerName = new X509Name(caIssuer);
             // The serial string is parsed as hexadecimal, so "1A" gives 26. Non-hex input throws.
             var serialNo = new BigInteger(certificateSerialNo, 16);
