@@ -154,13 +154,8 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
                 if (epscEvidenceObject.Ecr0.Lifecycle != 102 && epscEvidenceObject.Ecr1.AuthConfig != 3)
                 {
                     log.Information("Sure Start Production mode is Locked, but ROM bootlogs lifecycle and authConfig don't match. EC Reset Required");
-                    epscEvidenceObject.Ecr0.Lifecycle = 102;
-                    epscEvidenceObject.Ecr1.AuthConfig = 3;
-
-                    if (epscEvidenceObject.Ecr0.Acr0L0bypass != 0xf0)
-                    {
-                        epscEvidenceObject.Ecr0.Acr0L0bypass = 0xf0;
-                    }
+                    log.Error("Failed to add EpSC information: {Error}", "Ecr lifecycle and authConfig do not match production mode");
+                    return false;
                 }
             }
             else
