@@ -150,12 +150,12 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC.Models
             hashCode.Add(Acr0UdvValid);
             hashCode.Add(Acr0L0hmacValid);
             hashCode.Add(Acr0TestInterface);
-            hashCode.Add(Tag);
-            hashCode.Add(Size);
-            hashCode.Add(RomHash);
-            hashCode.Add(L0Hash);
-            hashCode.Add(Acr0Tag);
-            hashCode.Add(Acr0Size);
+            hashCode.AddBytes(Tag);
+            hashCode.AddBytes(Size);
+            hashCode.AddBytes(RomHash);
+            hashCode.AddBytes(L0Hash);
+            hashCode.AddBytes(Acr0Tag);
+            hashCode.AddBytes(Acr0Size);
             return hashCode.ToHashCode();
         }
     }
