@@ -143,7 +143,8 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC.Models
                    && Tag.SequenceEqual(x.Tag)
                    && Size.SequenceEqual(x.Size)
                    && Reserved.SequenceEqual(x.Reserved)
-                   && DevIdCertHash.SequenceEqual(x.DevIdCertHash);
+                   && DevIdCertHash.SequenceEqual(x.DevIdCertHash)
+                   && L1Hash.SequenceEqual(x.L1Hash);
         }
 
         /// <summary>
@@ -152,21 +153,21 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC.Models
         /// <returns></returns>
         public override int GetHashCode()
         {
-            // HashCode.Add on a byte[] hashes the array reference, not its contents. Equal-content
-            // arrays held in different instances can therefore give different codes.
+            // Arrays are hashed by their contents, so equal-content arrays held in different
+            // instances give the same code.
             var hash = new HashCode();
             hash.Add(Version);
             hash.Add(AuthConfig);
             hash.Add(HeaderVersion);
-            hash.Add(Tag);
-            hash.Add(Size);
-            hash.Add(Reserved);
-            hash.Add(DevIdCertHash);
-            hash.Add(L1Hash);
-            hash.Add(RsaPubKey1Hash);
-            hash.Add(RsaPubKey2Hash);
-            hash.Add(HssPubKey1Hash);
-            hash.Add(HssPubKey2Hash);
+            hash.AddBytes(Tag);
+            hash.AddBytes(Size);
+            hash.AddBytes(Reserved);
+            hash.AddBytes(DevIdCertHash);
+            hash.AddBytes(L1Hash);
+            hash.AddBytes(RsaPubKey1Hash);
+            hash.AddBytes(RsaPubKey2Hash);
+            hash.AddBytes(HssPubKey1Hash);
+            hash.AddBytes(HssPubKey2Hash);
             return hash.ToHashCode();
         }
     }
