@@ -73,12 +73,12 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC.Models
         {
             var hashCode = new HashCode();
             hashCode.Add(Version.GetHashCode());
-            hashCode.Add(Ecr0Raw.GetHashCode());
-            hashCode.Add(Ecr1Raw.GetHashCode());
-            hashCode.Add(Nonce.GetHashCode());
-            hashCode.Add(AttestationCertDigest.GetHashCode());
-            hashCode.Add(Uuid.GetHashCode());
-            hashCode.Add(Signature.GetHashCode());
+            hashCode.AddBytes(Ecr0Raw);
+            hashCode.AddBytes(Ecr1Raw);
+            hashCode.AddBytes(Nonce);
+            hashCode.AddBytes(AttestationCertDigest);
+            hashCode.AddBytes(Uuid);
+            hashCode.AddBytes(Signature);
             return hashCode.ToHashCode();
         }
     }
