@@ -33,6 +33,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator
         private static bool _hasExternalDmaSupport = false;
         private static bool _isProductionMode = false;
         private static bool _isDevLabMode = false;
+        private static readonly object _generateLock = new object();
         private readonly ILoggerAdapter _logger;
 
         /// <summary>
@@ -62,19 +63,22 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator
         {
             // Order matters: the BCU parse sets the static BIOS version and mode flags that the
             // EpSC check reads next, and the tamper and DMA flags used by the builder.
-            var platformConfig = PlatformConfigurationAttribute.FromDeviceComponent(deviceComponents);
-            platformConfig.AddRamInformationFromSmbios(smbiosData);
-            AddInformationFromBcuString(platformConfig, bcuString);
-            AddInformationFromEpSC(platformConfig, epscFiles, isProdEnv, _logger);
-            var result = PlatformCertificateBuilder.CreateInstance(certificateSerialNo, ekCert, caIssuer)
-                .AddAttributes(platformConfig,
-                    new TbbSecurityAssertionValues(_isRtmTypeHybrid, _hasPhysicalTamperProtection,
-                        _hasPhysicalTamperDetection, _hasExternalDmaSupport), 
-                        includeRimUrl, _systemBoardId, _systemBiosVersion)
-                .AddExtensions(deviceComponents.Platform)
-                .Generate();
+            lock (_generateLock)
+            {
+                var platformConfig = PlatformConfigurationAttribute.FromDeviceComponent(deviceComponents);
+                platformConfig.AddRamInformationFromSmbios(smbiosData);
+                AddInformationFromBcuString(platformConfig, bcuString);
+                AddInformationFromEpSC(platformConfig, epscFiles, isProdEnv, _logger);
+                var result = PlatformCertificateBuilder.CreateInstance(certificateSerialNo, ekCert, caIssuer)
+                    .AddAttributes(platformConfig,
+                        new TbbSecurityAssertionValues(_isRtmTypeHybrid, _hasPhysicalTamperProtection,
+                            _hasPhysicalTamperDetection, _hasExternalDmaSupport), 
+                            includeRimUrl, _systemBoardId, _systemBiosVersion)
+                    .AddExtensions(deviceComponents.Platform)
+                    .Generate();
 
-            return result;
+                return result;
+            }
         }
 
         /// <summary>
@@ -112,10 +116,14 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator
             var uuid = string.Empty;
             var imei = string.Empty;
 
-            // Only the two SureStart mode flags are reset here; the tamper, DMA and hybrid flags
-            // are only ever set to true, never cleared.
+            // The SureStart mode flags and the tamper, DMA and hybrid flags are reset here
+            // before each report is read.
             _isProductionMode = false;
             _isDevLabMode = false;
+            _isRtmTypeHybrid = false;
+            _hasPhysicalTamperProtection = false;
+            _hasPhysicalTamperDetection = false;
+            _hasExternalDmaSupport = false;
             using (var stringReader = new StringReader(bcuString))
             {
 
