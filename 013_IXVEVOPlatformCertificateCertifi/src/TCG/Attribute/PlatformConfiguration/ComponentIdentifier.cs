@@ -90,11 +90,13 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.PlatformC
             asn1EncodableVector.Add(new DerTaggedObject
                 (false, 3, FieldReplaceable ? DerBoolean.True : DerBoolean.False));
          
-            if (ComponentPlatformCert != null)
-                asn1EncodableVector.Add(new DerTaggedObject(false, 5, ComponentPlatformCert));
-
             // A null or empty list leaves out tag [4].
-            if (ComponentAddresses is null || ComponentAddresses.Count <= 0) return new DerSequence(asn1EncodableVector);
+            if (ComponentAddresses is null || ComponentAddresses.Count <= 0)
+            {
+                if (ComponentPlatformCert != null)
+                    asn1EncodableVector.Add(new DerTaggedObject(false, 5, ComponentPlatformCert));
+                return new DerSequence(asn1EncodableVector);
+            }
             
             var addressSequenceVector = new Asn1EncodableVector();
             foreach (var address in ComponentAddresses)
@@ -109,6 +111,9 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.PlatformC
             }
 
             asn1EncodableVector.Add(new DerTaggedObject(false, 4, new DerSequence(addressSequenceVector)));
+
+            if (ComponentPlatformCert != null)
+                asn1EncodableVector.Add(new DerTaggedObject(false, 5, ComponentPlatformCert));
 
             return new DerSequence(asn1EncodableVector);
         }
