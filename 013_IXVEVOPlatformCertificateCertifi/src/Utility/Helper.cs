@@ -155,9 +155,15 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.Utility
 
         public static byte[] FromHexString(this string hexString)
         {
-            // BigInteger.ToByteArray is little-endian and may add a 0x00 sign byte, so after
-            // reversing, a value whose top bit is set gains a leading zero byte.
-            return System.Numerics.BigInteger.Parse(hexString, System.Globalization.NumberStyles.HexNumber).ToByteArray().Reverse().ToArray();
+            // BigInteger hex parsing reads a leading digit of 8 to F as a sign, as DER does, and
+            // ToByteArray is little-endian and minimal; padding with the sign byte to the input
+            // length keeps leading 00 and FF bytes.
+            var value = System.Numerics.BigInteger.Parse(hexString, System.Globalization.NumberStyles.HexNumber);
+            var bytes = value.ToByteArray().ToList();
+            while (bytes.Count < (hexString.Trim().Length + 1) / 2)
+                bytes.Add(value.Sign < 0 ? (byte)0xFF : (byte)0x00);
+            bytes.Reverse();
+            return bytes.ToArray();
         }
     }
 }
