@@ -9,7 +9,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.Utility
     {
         [Description("tcg-at-tpmVersion")]
         [Category("Attribute")]
-        public const string Version = "2.23.133.2.4";
+        public const string Version = "2.23.133.2.3";
 
         [Description("tcg-at-tcgCredentialType")]
         [Category("Attribute")]
