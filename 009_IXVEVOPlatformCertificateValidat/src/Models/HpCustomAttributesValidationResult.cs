@@ -40,8 +40,11 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models
             hash.Add(Type);
             hash.Add(HasCriticalMismatches);
             hash.Add(HasWarningMismatches);
-            // The collection is hashed by reference.
-            hash.Add(HPCustomAttributeFieldsValidationResults);
+            // The collection is hashed by its contents, in order, to match Equals.
+            foreach (var fieldValidationResult in HPCustomAttributeFieldsValidationResults)
+            {
+                hash.Add(fieldValidationResult);
+            }
 
             return hash.ToHashCode();
         }
