@@ -39,8 +39,11 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models
             hash.Add(Type);
             hash.Add(HasCriticalMismatches);
             hash.Add(HasWarningMismatches);
-            // The collection is hashed by reference, so equal results may hash differently.
-            hash.Add(AttributeFieldsValidationResults);
+            // The collection is hashed by its contents, in order, to match Equals.
+            foreach (var fieldValidationResult in AttributeFieldsValidationResults)
+            {
+                hash.Add(fieldValidationResult);
+            }
 
             return hash.ToHashCode();
         }
