@@ -99,8 +99,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models
         }
 
         /// <summary>
-        /// The collections are hashed as objects, not by their contents. Two equal results holding
-        /// different collection instances can therefore hash differently.
+        /// The collections are hashed by their contents, in order, so equal results hash alike.
         /// </summary>
         public override int GetHashCode()
         {
@@ -113,12 +112,20 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models
             hash.Add(BiosComponentValidationResult);
             hash.Add(ChassisComponentValidationResult);
             hash.Add(CpuComponentValidationResult);
-            hash.Add(GfxComponentValidationResults);
-            hash.Add(StorageComponentValidationResults);
-            hash.Add(NicComponentValidationResults);
-            hash.Add(RamComponentValidationResults);
+            AddItems(ref hash, GfxComponentValidationResults);
+            AddItems(ref hash, StorageComponentValidationResults);
+            AddItems(ref hash, NicComponentValidationResults);
+            AddItems(ref hash, RamComponentValidationResults);
 
             return hash.ToHashCode();
+        }
+
+        private static void AddItems(ref HashCode hash, IEnumerable<ComponentValidationResult> items)
+        {
+            foreach (var item in items)
+            {
+                hash.Add(item);
+            }
         }
 
         private static void AddAll(
