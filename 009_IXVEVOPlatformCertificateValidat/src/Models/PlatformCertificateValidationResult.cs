@@ -45,7 +45,10 @@ public class PlatformCertificateValidationResult
         hashCode.Add(HasWarningMismatches);
         hashCode.Add(PlatformAttributesValidationResult);
         hashCode.Add(HPCustomAttributesValidationResult);
-        hashCode.Add(ComponentValidationResults);
+        foreach (var componentValidationResult in ComponentValidationResults)
+        {
+            hashCode.Add(componentValidationResult);
+        }
         return hashCode.ToHashCode();
     }
 
