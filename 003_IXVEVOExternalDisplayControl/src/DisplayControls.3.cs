@@ -94,11 +94,9 @@ namespace IXVEVO.ExternalDisplayControl
 
                 if (retrievedMonitor != null && retrievedMonitor.PowerConsumptionCollection != null && this.GetBrightness(serialNumber, out int Brightness))
                 {
-                    // Brightness is scaled by BrightnessMaxValue / 100 in integer arithmetic, so
-                    // any maximum below 100 makes the factor 0 and actualBrightness 0, which
-                    // always selects the lowest band. For example, with a maximum of 100 the
-                    // factor is 1 and a brightness of 70 stays 70.
-                    int actualBrightness = Brightness * (MonitorHelper.Instance.BrightnessMaxValue / 100);
+                    // Brightness is converted from the device range to a 0..100 scale. For
+                    // example, with a maximum of 100 a brightness of 70 stays 70.
+                    double actualBrightness = Brightness * 100.0 / MonitorHelper.Instance.BrightnessMaxValue;
 
                     // Power draw is estimated by linear interpolation between measured points held
                     // in PowerConsumptionCollection under keys 2 to 5. Keys 2 and 3 bound 0 to 50,
@@ -114,9 +112,7 @@ namespace IXVEVO.ExternalDisplayControl
                         // key 2 and 20 W at key 3 give 0.2 W per step, so brightness 25 gives 15
                         // W.
                         double increment = (miniumBrightnessWatt - lowestBrightnessWatt) / 50;
-                        // Interpolates on the raw Brightness, while the band is chosen from the
-                        // scaled actualBrightness.
-                        wattValue = lowestBrightnessWatt + (Brightness * increment);
+                        wattValue = lowestBrightnessWatt + (actualBrightness * increment);
                         // InvariantCulture keeps a dot as the decimal separator on every locale,
                         // so 15.0 is shown as "15 W" and 12.34 as "12.3 W".
                         powerConsumptionValue = Math.Round(wattValue, 1).ToString(CultureInfo.InvariantCulture) + " W";
@@ -129,7 +125,7 @@ namespace IXVEVO.ExternalDisplayControl
                         // The 50 to 90 band is 40 steps wide. For example, 20 W at key 3 and 28 W
                         // at key 4 give 0.2 W per step, so brightness 70 gives 24 W.
                         double increment = (midBrightnessWatt - miniumBrightnessWatt) / 40;
-                        wattValue = miniumBrightnessWatt + (increment * (Brightness - 50));
+                        wattValue = miniumBrightnessWatt + (increment * (actualBrightness - 50));
                         powerConsumptionValue = Math.Round(wattValue, 1).ToString(CultureInfo.InvariantCulture) + " W";
                     }
                     else
@@ -140,7 +136,7 @@ namespace IXVEVO.ExternalDisplayControl
                         // The 90 to 100 band is 10 steps wide. For example, 28 W at key 4 and 33 W
                         // at key 5 give 0.5 W per step, so brightness 96 gives 31 W.
                         double increment = (maximumBrightnessWatt - midBrightnessWatt) / 10;
-                        wattValue = midBrightnessWatt + (increment * (Brightness - 90));
+                        wattValue = midBrightnessWatt + (increment * (actualBrightness - 90));
                         powerConsumptionValue = Math.Round(wattValue, 1).ToString(CultureInfo.InvariantCulture) + " W";
                     }
 
