@@ -26,5 +26,16 @@ namespace IXVEVO.ExternalDisplayControl.Tests
             Assert.Equal("0204101214(05080B)60(0F1112)DC(07(0001))", GetVcpString(capabilities));
             Assert.Equal(string.Empty, GetVcpString("(prot(monitor)type(LCD)cmds(01 02))"));
         }
+
+        [Fact]
+        public void LastPlainCodeOfTheVcpSectionIsKept()
+        {
+            var parser = new CapabilityParser(new NullLogger());
+            MethodInfo method = typeof(CapabilityParser).GetMethod("MakeVCPData", BindingFlags.NonPublic | BindingFlags.Instance);
+            var codes = (Dictionary<string, Dictionary<string, List<string>>>)method.Invoke(parser,
+                new object[] { "021060", new Dictionary<string, string>(), new Dictionary<string, Dictionary<string, string>>() });
+
+            Assert.Equal(new[] { "02", "10", "60" }, codes.Keys);
+        }
     }
 }
