@@ -42,6 +42,21 @@ namespace IXVEVO.ExternalDisplayControl.Tests
             Assert.Equal(1, timing.DigitalSync);
         }
 
+        /// <summary>Byte 17 of a descriptor: bits 6-5 and 0 give the stereo mode, bit 3 set is separate digital sync.</summary>
+        [Theory]
+        [InlineData(0x3E, "FIELD_RIGHT")]
+        [InlineData(0x5F, "TWO_WAY_LEFT_ON_EVEN")]
+        [InlineData(0x7F, "SIDE_BY_SIDE")]
+        public void FlagsByteGivesStereoModeAndSyncType(byte flags, string stereo)
+        {
+            byte[] edid = CreateEdid();
+            edid[54 + 17] = flags;
+            var timing = (DetailedTiming)Invoke("DecodeDetailedTiming", edid, 54);
+
+            Assert.Equal(stereo, timing.Stereo);
+            Assert.Equal(0, timing.AdDigitalComposite);
+        }
+
         [Fact]
         public void HeaderMustBeTheFixedPattern()
         {
