@@ -278,9 +278,12 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
                 return Status.ErrorInvalidParam;
             }
 
-            // CalculateAdjustedPostLuts returns null when it catches an exception, but Success is
-            // still returned in that case.
+            // CalculateAdjustedPostLuts returns null when it catches an exception.
             postLuts = this.CalculateAdjustedPostLuts(preLut, orgPreLut, measurements);
+            if (postLuts == null)
+            {
+                return Status.Failure;
+            }
             matrix = new ushort[3, 3];
             ScaleMatrix(matImage, matrix);
             return Status.Success;
@@ -508,14 +511,17 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
             catch (IndexOutOfRangeException e)
             {
                 logger.LogException(e);
+                return null;
             }
             catch (InvalidOperationException e)
             {
                 logger.LogException(e);
+                return null;
             }
             catch (ArgumentNullException e)
             {
                 logger.LogException(e);
+                return null;
             }
             catch (Exception)
             {
