@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.ColorPrimary;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Helper;
@@ -66,6 +67,20 @@ namespace IXVEVO.ExternalDisplayControl.Tests
                     Assert.Equal(expected[row, column], matrix[row, column], 0.001);
                 }
             }
+        }
+
+        [Fact]
+        public void GrayPatternIndexZeroLeavesTheColourUntouched()
+        {
+            // RealtekScalarCalibParams is internal to the library.
+            MethodInfo getRgbColor = typeof(CalibrationCore).Assembly
+                .GetType("IXVEVO.ExternalDisplayControl.ColorCalibration.Common.RealtekScalarCalibParams")
+                .GetMethod("GetRGBColor", BindingFlags.NonPublic | BindingFlags.Static);
+            int[] rgb = { 1, 2, 3 };
+
+            getRgbColor.Invoke(null, new object[] { 0, rgb });
+
+            Assert.Equal(new[] { 1, 2, 3 }, rgb);
         }
     }
 }
