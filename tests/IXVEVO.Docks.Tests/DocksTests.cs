@@ -89,6 +89,16 @@ namespace IXVEVO.Docks.Tests
         }
 
         [Fact]
+        public void PasswordsAndSsidWithXmlCharactersReachTheDockAsTyped()
+        {
+            Assert.Empty(Run("Set-HPDockAdminPassword -AdminPassword (pw 'a&b<c1')").Errors);
+            Assert.Equal("a&b<c1", Dock("AdminPassword"));
+
+            Assert.Empty(Run("Set-HPDock -WifiSSID 'Lab&<Net>' -AdminPassword (pw 'a&b<c1')").Errors);
+            Assert.Equal("Lab&<Net>", Dock("RouterSSID"));
+        }
+
+        [Fact]
         public void GetHPDockFirmwareUpdateCheckComparesTheConnectedDockWithTheLatestRelease()
         {
             Assert.Equal(false, Run("Get-HPDockFirmwareUpdate -Check").Output.Single().BaseObject);
