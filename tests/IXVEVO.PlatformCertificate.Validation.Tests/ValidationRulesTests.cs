@@ -1,6 +1,8 @@
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using IXVEVO.PlatformCertificate.TCG.Commons.Models.ObjectIdentifier;
+using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models;
+using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Services;
 using IXVEVO.PlatformCertificate.TCG.Commons.Models.Sequence;
 using IXVEVO.PlatformCertificate.Validation.Commons.Models.DataInputs;
 using IXVEVO.PlatformCertificate.Validation.Commons.Models.Views;
@@ -34,6 +36,26 @@ public class ValidationRulesTests
         Assert.Equal(new[] { "AttestationCertDigestMatchesEvidence", "EpscAttestationCertIssuedByDeviceIdCert", "EpscAttestationCertSignatureValid", "EpscCertChainTests", "EvidenceSignatureValid" },
             report.FailedTests.Order());
         Assert.Equal(true, report.DeviceIdCertDigestMatchesEvidence);
+    }
+
+    private sealed class Fixed<T>(T data) : IWmiService<T>
+    {
+        public T GetData() => data;
+    }
+
+    [Fact]
+    public void EvidenceFromTheBiosOverAnotherNonceFailsTheNonceCheck()
+    {
+        var raw = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "data", "epsc-evidence.bin"));
+        var nonce = Enumerable.Repeat((byte)0xAA, 32).ToArray();
+        var parsed = new EpscBootlogEvidenceParserService(new Fixed<HpEpscBootlogEvidence>(new() { EvidenceData = raw }),
+            biosSettingService: new Fixed<ICollection<HpBiosSetting>>([new() { Name = "IXVEVO EpSC Device ID Certificate" }])).GetEvidenceFromBios(nonce);
+
+        var report = new EpscBootlogEvidenceValidatorService().ValidateEpscBootlogEvidence(
+            new EpscBootlogEvidenceValidationDataInputs { EvidenceObject = Epsc.Utilities.EpscCommonUtility.FromParsedEvidence(parsed), Nonce = nonce }, null);
+
+        Assert.Equal(false, report.ReferenceNonceInEvidence);
+        Assert.Contains("ReferenceNonceInEvidence", report.FailedTests);
     }
 
     [Fact]
