@@ -4,6 +4,7 @@ using System.Text;
 using IXVEVO.PlatformCertificate.Validation.Collector.TPM.Constants;
 using IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services;
 using IXVEVO.PlatformCertificate.Validation.Collector.TPM.Utilities;
+using Org.BouncyCastle.X509;
 using Tpm2Lib;
 using Xunit;
 
@@ -43,6 +44,19 @@ public class TpmServiceTests : IDisposable
         File.Delete(Path.Combine(folder, "nv-01C00002.bin"));
         var ex = Assert.Throws<Validation.Collector.Exceptions.TpmException>(() => tpm.LoadEndorsementCertificateFromNvIndex());
         Assert.Equal((int)Validation.Commons.Exceptions.ErrorCodes.TpmOperationError, ex.ErrorCode);
+    }
+
+    [Fact]
+    public void IsCertificateHolderFromDevice_MatchesTheIssuerAndSerialOfTheEkCertificate()
+    {
+        using var tpm = NewTpm(out var folder);
+        using var key = ECDsa.Create(ECCurve.NamedCurves.nistP256);
+        var der = new CertificateRequest("CN=Test TPM CA, O=IXVEVO Test, C=US", key, HashAlgorithmName.SHA256)
+            .CreateSelfSigned(DateTimeOffset.UtcNow, DateTimeOffset.UtcNow.AddYears(1)).RawData;
+        File.WriteAllBytes(Path.Combine(folder, "nv-01C00002.bin"), der);
+
+        var holder = new AttributeCertificateHolder(new X509CertificateParser().ReadCertificate(der));
+        Assert.True(new EndorsementCertificateService(tpm).IsCertificateHolderFromDevice(holder));
     }
 
     [Fact]

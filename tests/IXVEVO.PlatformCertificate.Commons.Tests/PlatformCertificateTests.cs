@@ -2,6 +2,7 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using IXVEVO.PlatformCertificate.Certificate.Creator.EpSC.Models;
 using IXVEVO.PlatformCertificate.Certificate.Creator.Model.DeviceComponent;
+using IXVEVO.PlatformCertificate.Certificate.Creator.Utility;
 using IXVEVO.PlatformCertificate.Commons.Models;
 using IXVEVO.PlatformCertificate.TCG.Commons.Constant;
 using IXVEVO.PlatformCertificate.TCG.Commons.Models.Attribute;
@@ -10,6 +11,7 @@ using IXVEVO.PlatformCertificate.TCG.Commons.Models.Sequence;
 using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Utilities.Encoders;
+using Org.BouncyCastle.X509;
 using Org.BouncyCastle.X509.Extension;
 using Xunit;
 using CreatorComponentClass = IXVEVO.PlatformCertificate.Certificate.Creator.Model.DeviceComponent.ComponentClass;
@@ -72,6 +74,30 @@ public class PlatformCertificateTests
         };
         Assert.Equal(expected.GetDerEncoded(), Asn1Sequence.GetInstance((Asn1TaggedObject)configuration[0], false).GetDerEncoded());
         Assert.Contains(new Properties("UUID", uuid).ToAsn1Object(), Asn1Sequence.GetInstance((Asn1TaggedObject)configuration[1], false).Cast<Asn1Encodable>().Select(p => p.ToAsn1Object()));
+    }
+
+    [Fact]
+    public void HolderIsTheIssuerAndSerialOfTheEkCertificateAsEncodedThere()
+    {
+        using var ekKey = RSA.Create(2048);
+        using var ekCert = new CertificateRequest("CN=EK CA, O=TPM Maker, C=US", ekKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+            .CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1));
+        var device = new DeviceComponent(new Platform("IXVEVO", "Model 860", "1.0", "SN0001XYZ"),
+            new List<Component> { new(new CreatorComponentClass("2.23.133.18.3.1", "00030003"), "IXVEVO", "", "8A22", "PKABC123", "false", "KBC 1.0", null) },
+            new List<Property>());
+
+        var certificate = new Certificate.Creator.PlatformCertificate().GenerateBaseCertificate(
+            device, ekCert, "CN=Platform CA", "1A2B", "Universally Unique Identifier (UUID)\n0F2E4A6C-1B3D-4E5F-8A9B-0C1D2E3F4A5B\n", false, new EpscFiles(), false, Array.Empty<byte>());
+
+        Assert.Equal(new AttributeCertificateHolder(new X509CertificateParser().ReadCertificate(ekCert.RawData)), certificate.Holder);
+    }
+
+    [Theory]
+    [InlineData("0001", new byte[] { 0x00, 0x01 })]
+    [InlineData("8ABC", new byte[] { 0x8A, 0xBC })]
+    public void FromHexStringKeepsEveryByteAndReadsTheSignAsDerDoes(string hex, byte[] expected)
+    {
+        Assert.Equal(expected, Helper.FromHexString(hex));
     }
 
     [Fact]
