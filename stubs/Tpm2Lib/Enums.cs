@@ -1,4 +1,4 @@
-// Stand-in for Tpm2Lib's enumerations: only the members the collector (001) names, plus the few
+// Stand-in for Tpm2Lib's enumerations: only the members the collector (Validation.Collector) names, plus the few
 // the simulated TPM marshals. Values follow the TPM 2.0 specification, Part 2.
 namespace Tpm2Lib
 {

@@ -1,5 +1,5 @@
 // Stand-in for Tpm2Lib's Marshaller: reads and writes the TPM wire format (big-endian, sized
-// buffers with a 2-byte length). Only the members the collector (001) calls are public.
+// buffers with a 2-byte length). Only the members the collector (Validation.Collector) calls are public.
 using System.Buffers.Binary;
 
 namespace Tpm2Lib

@@ -1,4 +1,4 @@
-// Stand-in for Tpm2Lib's sessions and policy tree: the members the collector (001) calls.
+// Stand-in for Tpm2Lib's sessions and policy tree: the members the collector (Validation.Collector) calls.
 namespace Tpm2Lib
 {
     public abstract class SessionBase { }

@@ -1,4 +1,4 @@
-// Stand-in for Tpm2Lib's TPM structures: the classes, fields and constructors the collector (001)
+// Stand-in for Tpm2Lib's TPM structures: the classes, fields and constructors the collector (Validation.Collector)
 // uses. Each marshals itself in the TPM 2.0 wire format; equality compares that encoding.
 namespace Tpm2Lib
 {

@@ -36,7 +36,7 @@ namespace IXVEVO.Displays.Tests
             Assert.Equal(30, commands["Set-HPDisplay"].Parameters.Keys.Count(k => !Cmdlet.CommonParameters.Contains(k)));
         }
 
-        /// <summary>Get-HPDisplay's wording of what 003 decodes from a monitor's VCP replies.</summary>
+        /// <summary>Get-HPDisplay's wording of what ExternalDisplayControl decodes from a monitor's VCP replies.</summary>
         [Fact]
         public void GetHPDisplayWordsTheDecodedReplies()
         {

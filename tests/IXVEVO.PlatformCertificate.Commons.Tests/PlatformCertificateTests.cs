@@ -42,7 +42,7 @@ public class PlatformCertificateTests
         var certificate = new Certificate.Creator.PlatformCertificate().GenerateBaseCertificate(
             device, ekCert, "CN=Platform CA", "1A2B", $"Universally Unique Identifier (UUID)\n{uuid}\n", false, new EpscFiles(), false, Array.Empty<byte>());
 
-        // Holder, TBB assertions and platform specification through 015's reader.
+        // Holder, TBB assertions and platform specification through Commons's reader.
         var general = new PlatformCertificateGeneralData(certificate);
         Assert.Equal(new[] { "CN=EK Issuer" }, general.PlatformCertificateHolder.HolderIssuers);
         Assert.Equal("SHA256withRSA", general.PlatformCertificateSignature.SignatureAlgorithm);

@@ -24,7 +24,7 @@ namespace IXVEVO.PlatformCertificate.Oss.Tests;
 /// The site of the tests, made afresh for the port the loopback server gets: a test root served
 /// where the development root is expected (info/root_ps1.cer), an intermediate and a revoked
 /// intermediate (pki/, with their AIA URL and CRL distribution point on the server), the root's
-/// CRL listing the revoked one, platform certificates that 013 builds, each reissued under an
+/// CRL listing the revoked one, platform certificates that Certificate.Creator builds, each reissued under an
 /// intermediate, and the OSS folder (oss/) with the client, the repository PC's package and a
 /// purchase order. Sets the settings that point the module at the server.
 /// </summary>
@@ -156,7 +156,7 @@ public sealed class OssSite : IDisposable
     }
 
     /// <summary>
-    /// A platform certificate of the repository's PC as 013 builds it, issued again under the
+    /// A platform certificate of the repository's PC as Certificate.Creator builds it, issued again under the
     /// intermediate: same holder, serial, validity, attributes and extensions, plus the
     /// intermediate's key identifier, its AIA URL and the CRL distribution point, signed with its key.
     /// </summary>

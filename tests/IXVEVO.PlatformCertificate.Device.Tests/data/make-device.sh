@@ -1,12 +1,12 @@
 #!/usr/bin/env bash
 # Makes the device test data: a test TPM vendor chain (root, intermediate) and the simulated TPM's
 # EK certificate (tpm/nv-01C00002.bin, the TCG index of the RSA EK certificate); the platform
-# certificates that 013 builds over that EK for the WMI repository's PC (platform.cer) and for
+# certificates that Certificate.Creator builds over that EK for the WMI repository's PC (platform.cer) and for
 # another serial number (platform-other.cer); and tpm-chain.cab, the vendor's certificates as
 # the code looks for them, made with gcab and signed with osslsigncode by a signer under
 # cab-root.cer (the test root that the tests place in the user root store for the run); and the
 # WMI repository's EpSC entries from the EpSC test data.
-# Needs openssl, gcab, osslsigncode and the built assemblies of 001 and 013 (the test project's
+# Needs openssl, gcab, osslsigncode and the built assemblies of Validation.Collector and Certificate.Creator (the test project's
 # output folder): make-device.sh <folder with the built assemblies>. Writes beside this script.
 set -euo pipefail
 bin=$(realpath "$1")
@@ -68,7 +68,7 @@ s = re.sub(r'("EpscAttestationKey": \{"string": )"[^"]*"', lambda m: m.group(1) 
 open(repository, "w").write(s)
 PY
 
-# The platform certificates, from the repository's PC as 001 reads it.
+# The platform certificates, from the repository's PC as Validation.Collector reads it.
 cat > "$tmp/platform.ps1" <<PS
 \$ErrorActionPreference = 'Stop'
 Add-Type -Path '$bin/IXVEVO.PlatformCertificate.Validation.Collector.dll', '$bin/IXVEVO.PlatformCertificate.Certificate.Creator.dll'

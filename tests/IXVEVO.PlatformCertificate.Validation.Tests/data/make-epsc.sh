@@ -2,8 +2,8 @@
 # Makes the EpSC test data: three P-384 keys (the Attestation key is kept, as epsc-attestation.key,
 # for make-device.sh), the Device ID (self-signed), Attestation and Device
 # Authentication certificates (epsc-certs.pem, in that order) and a 645-byte version 1 evidence
-# (epsc-evidence.bin) signed with the Attestation key, in the layout 008's parser reads and with
-# the values 008 expects. Run from anywhere; writes beside this script.
+# (epsc-evidence.bin) signed with the Attestation key, in the layout Validation.Epsc's parser reads and with
+# the values Validation.Epsc expects. Run from anywhere; writes beside this script.
 set -euo pipefail
 cd "$(dirname "$0")"
 tmp=$(mktemp -d)

@@ -8,11 +8,11 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Common
     {
         /// <summary>The step succeeded.</summary>
         Success = 0,
-        /// <summary>Success under the name 003 tests.</summary>
+        /// <summary>Success under the name ExternalDisplayControl tests.</summary>
         PASS = Success,
         /// <summary>The step failed.</summary>
         Failure = -1,
-        /// <summary>Failure under the name 003 tests.</summary>
+        /// <summary>Failure under the name ExternalDisplayControl tests.</summary>
         FAIL = Failure,
         /// <summary>No or a bad reply from the monitor.</summary>
         ErrorMonitorComm = -2,
@@ -22,7 +22,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Common
         ErrorInvalidParam = -4,
         /// <summary>The monitor's serial number is not the selected one.</summary>
         SERIAL_NUMBER_MISMATCH = -5,
-        /// <summary>SERIAL_NUMBER_MISMATCH under the name 011 returns.</summary>
+        /// <summary>SERIAL_NUMBER_MISMATCH under the name ColorCalibration returns.</summary>
         ErrorSerialNoMismatch = SERIAL_NUMBER_MISMATCH,
         /// <summary>An exception stopped the step.</summary>
         RUNTIME_ERROR = -6,

@@ -3,7 +3,7 @@ using IXVEVO.ExternalDisplayControl.Interfaces;
 namespace IXVEVO.ExternalDisplayControl.Model
 {
     /// <summary>
-    /// 006's partition, seen through 003's <see cref="IPartition"/>.
+    /// DesktopPartition's partition, seen through ExternalDisplayControl's <see cref="IPartition"/>.
     /// </summary>
     public class Partition : IXVEVO.DesktopPartition.Model.Partition, IPartition
     {
