@@ -96,8 +96,8 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
 
 
             int cmdIndx = PayloadStart;
-            // Byte 3 is 0x01 here, not CommandRead. The reply is read from RxPacket[0] after the
-            // header skip.
+            // Byte 3 is 0x01 here, not CommandRead. After the header skip the reply still starts
+            // with the 4-byte VCP reply prefix, so the name is read from RxPacket[PayloadStart].
             var buffer = CreateTxBuffer(6, 0x01);
             buffer[cmdIndx] = 0xF5;
 
