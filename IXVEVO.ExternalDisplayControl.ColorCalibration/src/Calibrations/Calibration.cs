@@ -179,8 +179,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
                         logger.WriteLog(EventLevel.Error, string.Format("SetPanelLuminance failed {0}", status));
                 }
 
-                // The preset number is cast to byte, so values above 255 wrap.
-                status = Finalize((byte)csData.PresetNumber);
+                status = Finalize(csData.PresetNumber);
                 if (status != Status.Success) return status;
 
                 // The panel white and black come from the measurement set that the calculation

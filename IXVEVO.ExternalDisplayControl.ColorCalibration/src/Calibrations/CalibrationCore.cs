@@ -13,7 +13,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
     {
         internal readonly ILogger logger;
         public const int LutEntries = 1024;
-        public static readonly short MaxLutIndex = (short)(LutEntries - 1);
+        public static readonly short MaxLutIndex = LutEntries - 1;
         /// <summary>
         /// Full-scale LUT output value. A normalised 1.0 maps to 16383.
         /// </summary>
@@ -392,7 +392,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
                     }
                 }
 
-                status = this.GetXYZValue((byte)MaxCalibRGBValues, (byte)MaxCalibRGBValues, (byte)MaxCalibRGBValues, bt, out BasicColors[3], matrix, isPuckLess);
+                status = this.GetXYZValue(MaxCalibRGBValues, MaxCalibRGBValues, MaxCalibRGBValues, bt, out BasicColors[3], matrix, isPuckLess);
             }
             catch (IndexOutOfRangeException e)
             {
@@ -432,7 +432,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
 
             if (isPuckLess)
             {
-                meas = this.Rgb2Xyz((double)csData.Gamma, rgb, bt, matrix);
+                meas = this.Rgb2Xyz(csData.Gamma, rgb, bt, matrix);
                 return status;
             }
 
@@ -797,8 +797,8 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
             byte low = 0;
             // Clamps and truncates to a byte. For example, 0.93 * 255 + 0.5 = 237.65 becomes level
             // 237.
-            var greyVal = newValue > (byte)high ? high : (byte)newValue;
-            greyVal = (greyVal < (byte)low ? low : greyVal);
+            var greyVal = newValue > high ? high : (byte)newValue;
+            greyVal = (greyVal < low ? low : greyVal);
 
             if (measurements.MaxGsMeasurements == (measurements.NumMeas))
             {

@@ -93,9 +93,9 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
             // When y is 0, the code divides by 1 instead, which gives a finite but non-physical
             // result.
             double temp = 0.0 != input.y ? input.y : 1;
-            output[0, 0] = (double)input.x / temp;
+            output[0, 0] = input.x / temp;
             output[1, 0] = 1;
-            output[2, 0] = (1 - (double)input.x - (double)input.y) / temp;
+            output[2, 0] = (1 - input.x - input.y) / temp;
             return output;
         }
 
@@ -107,9 +107,9 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
         {
             XYZ output = new XYZ();
             double temp = 0.0 != input.y ? input.y : 1;
-            output.X = (double)input.x * lum / temp;
+            output.X = input.x * lum / temp;
             output.Y = lum;
-            output.Z = (1 - (double)input.x - (double)input.y) * lum / temp;
+            output.Z = (1 - input.x - input.y) * lum / temp;
             return output;
         }
 

@@ -716,9 +716,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
 
         private static Status DisplayAndMeasure(ushort R, ushort G, ushort B, out XYZ meas, int num)
         {
-            // The handler must implement IHDRCalibrationHandler; if it does not, the cast throws
-            // InvalidCastException.
-            if (((IHDRCalibrationHandler)CalibrationOptions.displayHandler).ShowColor(R, G, B) != Status.Success)
+            if (CalibrationOptions.displayHandler.ShowColor(R, G, B) != Status.Success)
             {
                 meas = default(XYZ);
                 return Status.ErrorMonitorComm;

@@ -61,9 +61,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
 
         public bool Equals(RGBHDR other)
         {
-            // The cast is a no-op, since other is already an RGBHDR.
-            var comparer = (RGBHDR)other;
-            return this.R == comparer.R && this.G == comparer.G && this.B == comparer.B;
+            return this.R == other.R && this.G == other.G && this.B == other.B;
         }
 
         public override int GetHashCode()

@@ -549,7 +549,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
 		private static double DeltaE2000(XYZ actual, XYZ white, XYZ target)
 		{
 			// 25^7 is the chroma constant in the CIEDE2000 G and RC terms.
-			double PowerOf7 = Math.Pow((double)25, 7.0);
+			double PowerOf7 = Math.Pow(25, 7.0);
 			// Hues are kept in radians throughout; these are 360 and 180 degrees.
 			double PerfectZeroDegree = DegToRad(360);
 			double PerfectHalfDegree = DegToRad(180);

@@ -17,7 +17,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
         /// </summary>
         public static int BytesToInt(byte H, byte L)
         {
-            return (((int)H << 8) | (int)L);
+            return ((H << 8) | L);
         }
 
         public static byte HighByteOfWord(UInt16 W)
@@ -45,7 +45,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
         /// </summary>
         public static Double PrimaryToDouble(byte H, byte L)
         {
-            return (((int)H << 8) | (int)L) / 1000.0;
+            return ((H << 8) | L) / 1000.0;
         }
 
         public static byte PrimaryHighByte(Double x)

@@ -859,7 +859,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             {
                 // len is always even (40 or the 8-byte remainder), so len / 2 word writes exactly
                 // fill it. An odd MaxLutPayload would drop a byte in each chunk.
-                UInt16 len = (UInt16)Math.Min(payload, MaxLutPayload);
+                UInt16 len = Math.Min(payload, MaxLutPayload);
 
                 Int32 PayloadIndex = PayloadStart;
                 // 10 = 4 header bytes + 5 sub-header bytes (type, colour, length, offset high,
@@ -988,7 +988,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             Array.Clear(RxPacket, 0, RxPacket.Length);
             // A reply is read into the shared RxPacket, so every result must be copied out before
             // the next command is sent.
-            if (CommandDataIn(HubIndex, RxPacket, (Int32)MaxRxSize))
+            if (CommandDataIn(HubIndex, RxPacket, MaxRxSize))
                 status = Status.Success;
 
             // shift down by 3

@@ -194,7 +194,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             {
                 // Chunks are 40 bytes. That gives 51 full chunks (2040 bytes) plus a final 8-byte
                 // chunk.
-                ushort length = (ushort)Math.Min(totalLength, (ushort)40);
+                ushort length = Math.Min(totalLength, (ushort)40);
                 int offset = (int)FieldOffset.Command;
                 // The buffer is sized from the chunk length, so the last, shorter chunk gets a
                 // smaller buffer.

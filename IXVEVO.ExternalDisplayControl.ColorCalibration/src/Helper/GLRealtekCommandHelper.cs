@@ -1019,7 +1019,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
 
                 // 18 bytes are reserved for framing, so 128 gives 110 and 64 gives 46 for the
                 // table upload chunking.
-                RealtekScalarCalibParams.CommandLength = FwInfo.CommandLength > 0 ? FwInfo.CommandLength - 18 : (int)128; //So need to reduce to payload count
+                RealtekScalarCalibParams.CommandLength = FwInfo.CommandLength > 0 ? FwInfo.CommandLength - 18 : 128; //So need to reduce to payload count
 
                 for (int i = 0; i < FwInfo.DllAuthVersion.Length; i++)
                 {

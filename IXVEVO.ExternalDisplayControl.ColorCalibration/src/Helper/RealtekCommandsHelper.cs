@@ -238,7 +238,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             if (status == Status.Success)
             {
                 // The count is a single byte, 0 to 255. It stays 0 when the read fails.
-                presetCnt = (int)RxPacket[0];
+                presetCnt = RxPacket[0];
 
             }
 

@@ -122,7 +122,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
                     // this branch returns.
                     using (ICalibrationHandler displayHandler = new CalibMonitor())
                     {
-                        CalibrationOptions.displayHandler = (ICalibrationHandler)displayHandler;
+                        CalibrationOptions.displayHandler = displayHandler;
                         returnVal = OpenDeviceAndGetPreset(monitorScalarType);
                     }
 
@@ -148,7 +148,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
                         // read.
                         using (ICalibrationHandler displayHandler = new RealtekHubHandler())
                         {
-                            CalibrationOptions.displayHandler = (ICalibrationHandler)displayHandler;
+                            CalibrationOptions.displayHandler = displayHandler;
                             OpenDeviceAndGetPreset(monitorScalarType);
                         }
                     }

@@ -474,7 +474,7 @@ public enum LUTResetMode : byte
     /// <summary>
     /// Maintain loaded LUTs (Load Temporary LUTs to Device SRAM)
     /// </summary>
-    RETAIN = (byte)0x00,
+    RETAIN = 0x00,
     /// <summary>
     /// Takes the value 0x01 because it follows RETAIN.
     /// </summary>
@@ -502,7 +502,7 @@ public enum LUTType : byte
     /// <summary>
     /// 256 WP LUT
     /// </summary>
-    NORMAL_PATTERN_LUT = (byte)0x00,
+    NORMAL_PATTERN_LUT = 0x00,
     /// <summary>
     /// 7 Gamut LUT
     /// </summary>
