@@ -254,9 +254,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
             double[] I1CtCp = LMStoICtCp(actualNonLinearLMS);
             double[] I2CtCp = LMStoICtCp(targetNonLinearLMS);
 
-            double Itp = DeltaEITP(I1CtCp[0], I1CtCp[1], I1CtCp[2], I2CtCp[0], I2CtCp[1], I2CtCp[2]);
-
-            return Itp;
+            return DeltaEITP(I1CtCp[0], I1CtCp[1], I1CtCp[2], I2CtCp[0], I2CtCp[1], I2CtCp[2]);
         }
 
         private static double[,] CompressedRgbToLinear(double gamma, RGBHDR color)

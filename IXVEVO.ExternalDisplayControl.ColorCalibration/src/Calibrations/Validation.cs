@@ -443,9 +443,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
 			B = (B < 0) ? 0 : B;
 			B = (B > 1) ? 255 : B * 255;
 
-			RGB result = new RGB((byte)R, (byte)G, (byte)B);
-
-			return result;
+			return new RGB((byte)R, (byte)G, (byte)B);
 		}
 
 		private static double LinearRgbToCompressed(double input, double gamma, BT1886Params bt)

@@ -53,8 +53,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.SimDeviceConfig
          var gamma  = GetGammaType();
          // Maps the internal type to a display label. For example, "BT1886" becomes "BTEOTF" and
          // then "BT.1886 EOTF". Numeric values pass through unchanged.
-         var result = gamma == "BTEOTF"? "BT.1886 EOTF" : gamma == "sRGBEOTF"? "sRGB EOTF" : gamma;
-         return result;
+         return gamma == "BTEOTF"? "BT.1886 EOTF" : gamma == "sRGBEOTF"? "sRGB EOTF" : gamma;
       }
    }
 }
