@@ -1058,7 +1058,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
 
                 // Replaces each ideal target value with the drive level that produces it on the
                 // measured panel.
-                for (var i = 0; i < 1024; i++)
+                for (var i = 0; i < LutEntries; i++)
                 {
                     double val0 = idenityLutPostMatrix[0, i] / MaxLutIndex;
                     double val1 = idenityLutPostMatrix[1, i] / MaxLutIndex;

@@ -27,7 +27,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
 
         private UInt32 HubIndex = 0;
         private const UInt16 MaxRxSize = 64;
-        readonly byte[] RxPacket = new byte[64];
+        readonly byte[] RxPacket = new byte[MaxRxSize];
 
         public const Int32 SkipHdrSize = 3;
 
@@ -120,9 +120,9 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             if (SendAndRead(txBuffer, CommandDelayMs) != Status.Success)
                 return false;
 
-            Byte[] ModelName = new Byte[4];
+            Byte[] ModelName = new Byte[ModelNamePartLength];
             Int32 Index = 0;
-            for (; Index < 4; ++Index)
+            for (; Index < ModelNamePartLength; ++Index)
             {
                 // A NUL byte ends the part early. The shorter string then makes GetModelName stop
                 // asking for further parts.
@@ -926,7 +926,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
         }
         #endregion gl_commands.c
 
-        public bool SendCommand(byte[] buffer, Int32 delay = 500)
+        public bool SendCommand(byte[] buffer, Int32 delay = CommandDelayMs)
         {
             if (buffer == null)
                 return false;
@@ -948,7 +948,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             return Result;
         }
 
-        public Status SendAndRead(byte[] buffer, Int32 delay = 500)
+        public Status SendAndRead(byte[] buffer, Int32 delay = CommandDelayMs)
         {
             const int MaxAttempts = 3;
 

@@ -194,14 +194,14 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             {
                 // Chunks are 40 bytes. That gives 51 full chunks (2040 bytes) plus a final 8-byte
                 // chunk.
-                ushort length = Math.Min(totalLength, (ushort)40);
+                ushort length = Math.Min(totalLength, MaxLutPayload);
                 int offset = (int)FieldOffset.Command;
                 // The buffer is sized from the chunk length, so the last, shorter chunk gets a
                 // smaller buffer.
                 byte[] txBuffer = CreateTxBuffer((ushort)(length + 11));
                 // Byte offset of this chunk in the table. For example, the last chunk (start 51)
                 // starts at 2040.
-                int startIndex = start * 40;
+                int startIndex = start * MaxLutPayload;
                 txBuffer[offset++] = hdrcontrol;
                 txBuffer[offset++] = hdrOSDCommand;
                 txBuffer[offset++] = channel;

@@ -25,7 +25,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
 
         private uint HubIndex;
 
-        private static readonly byte[] RxPacket = new byte[64];
+        private static readonly byte[] RxPacket = new byte[MaxRxSize];
 
         private const string ColorChecker = "ColorChecker";
         private const string GrayScale = "grayscale";
