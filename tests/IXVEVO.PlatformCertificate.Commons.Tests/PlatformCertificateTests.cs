@@ -24,7 +24,7 @@ public class PlatformCertificateTests
     private static readonly ComponentClassRegistry TcgRegistry = new(ComponentClassRegistry.Enumerated.TCGreg);
 
     [Fact]
-    public void BaseCertificateBuiltBy013IsReadBackWithTheGivenValues()
+    public void BaseCertificateBuiltByTheCertificateCreatorIsReadBackWithTheGivenValues()
     {
         using var ekKey = RSA.Create(2048);
         using var ekCert = new CertificateRequest("CN=EK Issuer", ekKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)

@@ -91,7 +91,7 @@ public class PlatformCertificateModuleTests
     }
 
     [Fact]
-    public void PlatformCertificateDataIsReadFromACertificateMadeBy013()
+    public void PlatformCertificateDataIsReadFromACertificateMadeByTheCertificateCreator()
     {
         using var ekKey = RSA.Create(2048);
         using var ekCert = new CertificateRequest("CN=EK Issuer", ekKey, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
