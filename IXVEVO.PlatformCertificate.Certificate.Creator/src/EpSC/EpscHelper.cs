@@ -3,6 +3,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.RegularExpressions;
+using IXVEVO.PlatformCertificate.Certificate.Creator.EpSC.Constants;
 using IXVEVO.PlatformCertificate.Certificate.Creator.EpSC.Models;
 using IXVEVO.PlatformCertificate.Certificate.Creator.Logging;
 using IXVEVO.PlatformCertificate.Certificate.Creator.Utility;
@@ -151,7 +152,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
             // Update structures based on Productmode and BIOS version
             if (verifyProd)
             {
-                if (epscEvidenceObject.Ecr0.Lifecycle != 102 && epscEvidenceObject.Ecr1.AuthConfig != 3)
+                if (epscEvidenceObject.Ecr0.Lifecycle != EpscConstants.Ecr0Constants.Lifecycle && epscEvidenceObject.Ecr1.AuthConfig != EpscConstants.Ecr1Constants.AuthConfig)
                 {
                     log.Information("Sure Start Production mode is Locked, but ROM bootlogs lifecycle and authConfig don't match. EC Reset Required");
                     log.Error("Failed to add EpSC information: {Error}", "Ecr lifecycle and authConfig do not match production mode");
@@ -167,7 +168,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
             // Workaround for old ROM bootlog RoT Hash is incomplete
             if (!epscEvidenceObject.Ecr0.RomHash.SequenceEqual(expectedEcr0.RomHash))
             {
-                expectedEcr0.RomHash = Utility.Helper.ConvertHexStringToByteArray("FE561A3E5C5B4B7F73D22D9394C2471B5D7E458E84EA37CC28384DBC7233CE9704F5DF568DAC068BAA8C126DBC5DD56D1FE67DEF85D2E00F27233D6CCB9CF393");
+                expectedEcr0.RomHash = Utility.Helper.ConvertHexStringToByteArray(EpscConstants.EcrAditionalConstants.RomHashQs1);
             }
 
             // Check ECRs match
@@ -289,24 +290,24 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
         {
             return new Ecr0
             {
-                Tag = "4BA5F0E9".ConvertHexStringToByteArray(),
-                Size = "9800".ConvertHexStringToByteArray(),
-                Version = new byte(),
-                Lifecycle = 0x66,
-                RomHash = "932CCF627DAFE67A8A9C3442838DF4646A8B9314690CCBCFD77346437ACE74EE01476D9B67225C5DBA5B49FB2008824E78371D6F8A1C869AD559827B43902447".ConvertHexStringToByteArray(),
-                L0Hash = "98D5D0EB69D238D93DAF65D4CECE3513FE7B359E2197712220C152C31E399D721FBB39B100FF4614F5DE2475397C2211D3A88B8A487B05EDDE88EC4FD3202F84".ConvertHexStringToByteArray(),
-                Acr0Tag = "495A5D7E".ConvertHexStringToByteArray(),
-                Acr0Size = "1000".ConvertHexStringToByteArray(),
-                Acr0Version = new byte(),
-                Acr0JtagEnable1 = 0x66,
-                Acr0JtagEnable2 = 0x06,
-                Acr0UdsWrProtect = 0x0f,
-                Acr0UdvWrProtect = 0xff,
-                Acr0L0bypass = 0xf0,
-                Acr0UdsValid = 0x3a,
-                Acr0UdvValid = 0x3a,
-                Acr0L0hmacValid = 0x3a,
-                Acr0TestInterface = 0x66
+                Tag = EpscConstants.Ecr0Constants.Tag.ConvertHexStringToByteArray(),
+                Size = EpscConstants.Ecr0Constants.Size.ConvertHexStringToByteArray(),
+                Version = EpscConstants.Ecr0Constants.Version,
+                Lifecycle = EpscConstants.Ecr0Constants.Lifecycle,
+                RomHash = EpscConstants.Ecr0Constants.RomHashQs2.ConvertHexStringToByteArray(),
+                L0Hash = EpscConstants.Ecr0Constants.L0Hash.ConvertHexStringToByteArray(),
+                Acr0Tag = EpscConstants.Ecr0Constants.Acr0Tag.ConvertHexStringToByteArray(),
+                Acr0Size = EpscConstants.Ecr0Constants.Acr0Size.ConvertHexStringToByteArray(),
+                Acr0Version = EpscConstants.Ecr0Constants.Acr0Version,
+                Acr0JtagEnable1 = EpscConstants.Ecr0Constants.Acr0JtagEnable1,
+                Acr0JtagEnable2 = EpscConstants.Ecr0Constants.Acr0JtagEnable2,
+                Acr0UdsWrProtect = EpscConstants.Ecr0Constants.Acr0UdsWrProtect,
+                Acr0UdvWrProtect = EpscConstants.Ecr0Constants.Acr0UdvWrProtect,
+                Acr0L0bypass = EpscConstants.Ecr0Constants.Acr0L0bypass,
+                Acr0UdsValid = EpscConstants.Ecr0Constants.Acr0UdsValid,
+                Acr0UdvValid = EpscConstants.Ecr0Constants.Acr0UdvValid,
+                Acr0L0hmacValid = EpscConstants.Ecr0Constants.Acr0L0hmacValid,
+                Acr0TestInterface = EpscConstants.Ecr0Constants.Acr0TestInterface
             };
         }
 
@@ -320,23 +321,23 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
         {
             Ecr1 expectedEcr1 = new()
             {
-                Tag = "5C363539".ConvertHexStringToByteArray(),
-                Size = "2C01".ConvertHexStringToByteArray(),
-                Version = new byte(),
-                AuthConfig = 0x03,
-                HeaderVersion = 0x01,
-                Reserved = "000000".ConvertHexStringToByteArray(),
+                Tag = EpscConstants.Ecr1Constants.Tag.ConvertHexStringToByteArray(),
+                Size = EpscConstants.Ecr1Constants.Size.ConvertHexStringToByteArray(),
+                Version = EpscConstants.Ecr1Constants.Version,
+                AuthConfig = EpscConstants.Ecr1Constants.AuthConfig,
+                HeaderVersion = EpscConstants.Ecr1Constants.HeaderVersion,
+                Reserved = EpscConstants.Ecr1Constants.Reserved.ConvertHexStringToByteArray(),
                 DevIdCertHash = calcCertDigest,
                 L1Hash = targetEcr1.L1Hash,
-                RsaPubKey1Hash = "E105B01F256503B451D07520C972C50461058AC0B29B832158EEF5F64C28A57965DA4D43A1C1BE598966B7F505D83E25".ConvertHexStringToByteArray(),
-                RsaPubKey2Hash = "2F112A22CD606F028D7AA7D39524A6DEF5E4E98A98F2AA5B3F40D06308A55299CA77F3082A06CEA37271433F864EFD53".ConvertHexStringToByteArray(),
-                HssPubKey1Hash = "E2A77D099537FE741E0E7380938536A4953D54A44FC3328F9FD4F213D512F641B3D91C6DE08B880B85320DFC3FC8182E".ConvertHexStringToByteArray(),
-                HssPubKey2Hash = "87C7E7FDE67656201822E77A42E73A4A7C73F52D386E3B83AD4491586E3B7D2498FB177F26FE48B9EBEE86903673AC8E".ConvertHexStringToByteArray()
+                RsaPubKey1Hash = EpscConstants.Ecr1Constants.RsaPubKey1Hash.ConvertHexStringToByteArray(),
+                RsaPubKey2Hash = EpscConstants.Ecr1Constants.RsaPubKey2Hash.ConvertHexStringToByteArray(),
+                HssPubKey1Hash = EpscConstants.Ecr1Constants.HssPubKey1Hash.ConvertHexStringToByteArray(),
+                HssPubKey2Hash = EpscConstants.Ecr1Constants.HssPubKey2Hash.ConvertHexStringToByteArray()
             };
 
-            byte[] expectedHssKey2B = "87C7E7FDE67656201822E77A42E73A4A7C73F52D386E3B83AD4491586E3B7D2498FB177F26FE48B9EBEE86903673AC8E".ConvertHexStringToByteArray(); //09-12-2021
-            byte[] commonFipHss1Key2Rev01 = "D3072EFAE5E76398F5BAF41B6570D65F273607C2A3D2F5078FD736EA214397232E30C0029F67243ED607D85B570CADBB".ConvertHexStringToByteArray(); //11_19_2019
-            byte[] expectedHssKey2Rev09_28 = "D7518E3F749F0DABE636E497C3D8ED7F6D7375AD18984BDBD874DC191E9F46015032725F36A21FF5B20C633F78A7C22A".ConvertHexStringToByteArray(); //09-28-2021
+            byte[] expectedHssKey2B = EpscConstants.Ecr1Constants.hssL2Prod0.ConvertHexStringToByteArray(); //09-12-2021
+            byte[] commonFipHss1Key2Rev01 = EpscConstants.Ecr1Constants.hssL2Prod1.ConvertHexStringToByteArray(); //11_19_2019
+            byte[] expectedHssKey2Rev09_28 = EpscConstants.Ecr1Constants.hssL2Prod2.ConvertHexStringToByteArray(); //09-28-2021
 
             if (expectedHssKey2B.SequenceEqual(targetEcr1.HssPubKey2Hash))
             {
@@ -354,7 +355,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
             // Rsa Key. Skip LMS binding password.
             if ((expectedEcr1.AuthConfig & 0x01) == 0)
             {
-                expectedEcr1.Size = "CC00".ConvertHexStringToByteArray();
+                expectedEcr1.Size = EpscConstants.Ecr1Constants.Size2.ConvertHexStringToByteArray();
             }
 
             return expectedEcr1;
@@ -369,19 +370,19 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
         /// <param name="biosMajorVersion">BIOS major version </param>
         private static void UpdateExpectedStructures(Ecr1 targetEcr1, Ecr0 ecr0, Ecr1 ecr1, byte? biosMajorVersion)
         {
-            ecr0.Lifecycle = 0x06; // Force bypass lifecycle
-            ecr1.AuthConfig = 1; // Force bypass ecr1.AuthConfig
+            ecr0.Lifecycle = EpscConstants.EcrAditionalConstants.Ecr0Lifecycle; // Force bypass lifecycle
+            ecr1.AuthConfig = EpscConstants.EcrAditionalConstants.Ecr1AuthConfig; // Force bypass ecr1.AuthConfig
 
             if (biosMajorVersion.HasValue)
             {
                 if (biosMajorVersion == 0 || (biosMajorVersion & 0xf0) == 0x80)
                 {
-                    ecr1.RsaPubKey1Hash = "5FD0BC630AA8B4E263FF9D2CEF153EDF2B177E2F20131AFA46AB4B187D3D8A13BA6975CCF00D559EC9D602B5252D11C4".ConvertHexStringToByteArray();
+                    ecr1.RsaPubKey1Hash = EpscConstants.EcrAditionalConstants.Ecr1RsaPubKey1Hash.ConvertHexStringToByteArray();
                     ecr1.RsaPubKey2Hash = ecr1.RsaPubKey1Hash; // Force bypass RSA check
 
-                    byte[] modeBase_2019Key2B = "B530DC39613EBD0B3FA0AF73666D989BB1979384D5FC309A8A4F0C009F3D0AF2D1DFEE84AE151929606B2E57B5842909".ConvertHexStringToByteArray(); //07_24_2019
-                    byte[] commonFipHss1Key2Rev09 = "20C7D5196975D428E5314AE4B0E5DAF28D94EB57B02A5E133C24E68C11E32D6596F3D3371CFE9E058B8C80CB59381F0E".ConvertHexStringToByteArray(); //07_22_2020
-                    byte[] basenScanCoreHssKeyB = "A4301DDA69FDD168B291390731B345AF6E59C9BFE860A47D999050B0955392E8C2F0712D70D6123D08E0CCBE134D75D3".ConvertHexStringToByteArray(); //07-26-2021
+                    byte[] modeBase_2019Key2B = EpscConstants.EcrAditionalConstants.Ecr1HssL2Test0.ConvertHexStringToByteArray(); //07_24_2019
+                    byte[] commonFipHss1Key2Rev09 = EpscConstants.EcrAditionalConstants.Ecr1HssL2Test1.ConvertHexStringToByteArray(); //07_22_2020
+                    byte[] basenScanCoreHssKeyB = EpscConstants.EcrAditionalConstants.Ecr1HssL2Test2.ConvertHexStringToByteArray(); //07-26-2021
 
                     if (modeBase_2019Key2B.SequenceEqual(targetEcr1.HssPubKey2Hash))
                     {
@@ -398,7 +399,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
 
                     if (BitConverter.ToUInt16(targetEcr1.Size, 0) < BitConverter.ToUInt16(ecr1.Size, 0))
                     {
-                        ecr1.AuthConfig = 1;
+                        ecr1.AuthConfig = EpscConstants.EcrAditionalConstants.Ecr1AuthConfig;
                         ecr1.Size = targetEcr1.Size;
 
                         // Add padding
