@@ -81,13 +81,13 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
 
             if (!epscLogEcr0CalcDigest.SequenceEqual(ecr0DigestObj))
             {
-                log.Error("Failed to add EpSC information: {Error}", "Ecr0 Digest does not match");
+                log.Error(EpscConstants.EpscErrorMessage, "Ecr0 Digest does not match");
                 return false;
             }
 
             if (!epscLogEcr1CalcDigest.SequenceEqual(ecr1DigestObj))
             {
-                log.Error("Failed to add EpSC information: {Error}", "Ecr1 Digest does not match");
+                log.Error(EpscConstants.EpscErrorMessage, "Ecr1 Digest does not match");
                 return false;
             }
 
@@ -110,7 +110,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
         {
             if (!epscDevIdHash.SequenceEqual(epscDevIdCertHash))
             {
-                log.Error("Failed to add EpSC information: {Error}", "EpSC DevID certificate does not match");
+                log.Error(EpscConstants.EpscErrorMessage, "EpSC DevID certificate does not match");
                 return false;
             }
 
@@ -120,7 +120,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
             }
             catch (Exception ex)
             {
-                log.Error(ex, "Failed to add EpSC information: {Error}", "Failed to parse EpSC DevID certificate to x509");
+                log.Error(ex, EpscConstants.EpscErrorMessage, "Failed to parse EpSC DevID certificate to x509");
                 return false;
             }
 
@@ -155,7 +155,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
                 if (epscEvidenceObject.Ecr0.Lifecycle != EpscConstants.Ecr0Constants.Lifecycle && epscEvidenceObject.Ecr1.AuthConfig != EpscConstants.Ecr1Constants.AuthConfig)
                 {
                     log.Information("Sure Start Production mode is Locked, but ROM bootlogs lifecycle and authConfig don't match. EC Reset Required");
-                    log.Error("Failed to add EpSC information: {Error}", "Ecr lifecycle and authConfig do not match production mode");
+                    log.Error(EpscConstants.EpscErrorMessage, "Ecr lifecycle and authConfig do not match production mode");
                     return false;
                 }
             }
@@ -174,13 +174,13 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
             // Check ECRs match
             if (!epscEvidenceObject.Ecr0.Equals(expectedEcr0))
             {
-                log.Error("Failed to add EpSC information: {Error}", "Ecr0 evidence does not match with the expected structure");
+                log.Error(EpscConstants.EpscErrorMessage, "Ecr0 evidence does not match with the expected structure");
                 return false;
             }
 
             if (!epscEvidenceObject.Ecr1.Equals(expectedEcr1, skipVerification))
             {
-                log.Error("Failed to add EpSC information: {Error}", "Ecr1 evidence does not match with the expected structure");
+                log.Error(EpscConstants.EpscErrorMessage, "Ecr1 evidence does not match with the expected structure");
                 return false;
             }
 
@@ -444,12 +444,12 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.EpSC
 
             if (isProdEnv && !isProductionMode)
             {
-                log.Error("Failed to add EpSC information: {Error}", "Production system is not production locked");
+                log.Error(EpscConstants.EpscErrorMessage, "Production system is not production locked");
                 return false;
             }
             else if (!isProdEnv && !isProductionMode && !isDevLabMode)
             {
-                log.Error("Failed to add EpSC information: {Error}", "System is not in lab mode");
+                log.Error(EpscConstants.EpscErrorMessage, "System is not in lab mode");
                 return false;
             }
             else if (!isProdEnv && isDevLabMode)
