@@ -2,6 +2,7 @@ using System.Linq;
 using IXVEVO.PlatformCertificate.Certificate.Creator.Extensions;
 using IXVEVO.PlatformCertificate.Certificate.Creator.Utility;
 using IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.Smbios;
+using IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.Smbios.Constants;
 using Org.BouncyCastle.Asn1;
 
 namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.PlatformConfiguration;
@@ -50,7 +51,7 @@ public class PlatformConfigurationAttribute : Asn1Encodable
         }
 
         // Remove existing memory components to avoid duplicates
-        ComponentIdentifiers.RemoveAll(c => c.ComponentClass.ComponentClassValue == "00060001");
+        ComponentIdentifiers.RemoveAll(c => c.ComponentClass.ComponentClassValue == SmbiosConstants.RamComponentClassValue);
 
         // Add new RAM identifiers
         foreach (ComponentIdentifier componentIdentifier in ramComponentIdentifiers)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.PlatformConfiguration;
+using IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.Smbios.Constants;
 
 namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.Smbios
 {
@@ -33,7 +34,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.Smbios
                 var length = data[offset + 1];
 
                 // Verify this is a Type 17 (Memory Device) structure with valid capacity
-                if (structType != 17 ||
+                if (structType != SmbiosConstants.SmbiosTypeMemoryDevice ||
                     ParseRamCapacity(data, offset) <= 0)
                     return null;
 
@@ -46,7 +47,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.Smbios
                 // serial slot and the manufacturer ID and revision stay empty. Memory is marked
                 // field-replaceable and gets an empty address list.
                 return new ComponentIdentifier(
-                     new ComponentClass("2.23.133.18.3.1", "00060001"),
+                     new ComponentClass(SmbiosConstants.ComponentClassRegistry, SmbiosConstants.RamComponentClassValue),
                      manufacturer,
                      string.Empty,
                      model,

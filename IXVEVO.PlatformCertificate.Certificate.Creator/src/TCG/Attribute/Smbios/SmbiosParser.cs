@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.PlatformConfiguration;
+using IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.Smbios.Constants;
 
 namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.Smbios
 {
@@ -23,7 +24,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.Smbios
             try
             {
                 // SMBIOS Type 17: Memory Device
-                return ExtractFromBinaryData(smbiosData, 17);
+                return ExtractFromBinaryData(smbiosData, SmbiosConstants.SmbiosTypeMemoryDevice);
             }
             catch
             {
