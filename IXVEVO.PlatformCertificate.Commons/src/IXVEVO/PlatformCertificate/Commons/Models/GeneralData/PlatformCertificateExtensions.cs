@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using IXVEVO.PlatformCertificate.Commons.Models.GeneralData.Extensions;
 using IXVEVO.PlatformCertificate.Commons.Utilities;
+using IXVEVO.PlatformCertificate.TCG.Commons.Constant;
 using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.X509;
@@ -77,7 +78,7 @@ namespace IXVEVO.PlatformCertificate.Commons.Models.GeneralData
 
             // ********************************************* PlatformCertificateAuthorityKeyIdentifier *********************************************
             
-            Asn1Object id_ce_authorityKeyIdentifier = BouncyCastleExtension.GetExtensionAsn1Object(certificate, "2.5.29.35"); // Id_ce_authorityKeyIdentifier
+            Asn1Object id_ce_authorityKeyIdentifier = BouncyCastleExtension.GetExtensionAsn1Object(certificate, OidUtility.AuthorityKeyIdentifierId); // Id_ce_authorityKeyIdentifier
             // Without the extension, the identifier is built from an empty sequence.
             PlatformCertificateAuthorityKeyIdentifier = new PlatformCertificateAuthorityKeyIdentifier(AuthorityKeyIdentifier.GetInstance(id_ce_authorityKeyIdentifier));
             
@@ -94,7 +95,7 @@ namespace IXVEVO.PlatformCertificate.Commons.Models.GeneralData
 
             // ********************************************* PlatformCertificateCrlDistributionPoint *********************************************
             
-            Asn1Object id_ce_cRLDistributionPoints = BouncyCastleExtension.GetExtensionAsn1Object(certificate, "2.5.29.31"); // Id_ce_cRLDistributionPoints
+            Asn1Object id_ce_cRLDistributionPoints = BouncyCastleExtension.GetExtensionAsn1Object(certificate, OidUtility.CrlDistributionPointsId); // Id_ce_cRLDistributionPoints
             // Only the first distribution point is kept, and any others are dropped.
             DistributionPoint distributionPoints;
             try
