@@ -11,7 +11,7 @@ internal static class CertificatePoliciesExtensionFactory
     private const string PolicyIdentifier = "1.3.6.1.4.1.58515.1.3";
     private const string PolicyQualifierUserNoticeValue = "TCG Trusted Platform Endorsement";
 
-    private static class QualifierJson
+    private static class QualifierOids
     {
         /// <summary>
         /// Holds the qualifier identifiers; only UserNotice is used below.
@@ -34,7 +34,7 @@ internal static class CertificatePoliciesExtensionFactory
         var policyInformationFactory = new PolicyInformationFactory();
         policyInformationFactory.PolicyIdentifier(new DerObjectIdentifier(PolicyIdentifier));
         // The notice text is wrapped in a SEQUENCE holding one UTF8String.
-        policyInformationFactory.AddQualifier(QualifierJson.UserNotice,
+        policyInformationFactory.AddQualifier(QualifierOids.UserNotice,
             new DerSequence(new DerUtf8String(PolicyQualifierUserNoticeValue)));
         return policyInformationFactory;
     }

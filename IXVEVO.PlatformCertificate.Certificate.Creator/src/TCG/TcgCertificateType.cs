@@ -25,9 +25,9 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG
         /// <summary>
         /// The Description attribute holds the OID for each value; the enum name is never encoded.
         /// </summary>
-        public TcgCertificateType(Enumerated emulatedValue)
+        public TcgCertificateType(Enumerated certificateType)
         {
-            _platformType = new DerObjectIdentifier(emulatedValue.GetDescription());
+            _platformType = new DerObjectIdentifier(certificateType.GetDescription());
         }
 
         /// <summary>

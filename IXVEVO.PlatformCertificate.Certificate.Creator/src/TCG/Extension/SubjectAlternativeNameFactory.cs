@@ -14,7 +14,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Extension
         private const string PlatformManufacturerIdVal = "1.3.6.1.4.1.58515";
         private readonly List<string> _values;
 
-        private static class ElementJson
+        private static class ElementOids
         {
             public const string PlatformModel = "2.23.133.5.1.4";
             public const string PlatformManufacturerStr = "2.23.133.5.1.1";
@@ -35,11 +35,11 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Extension
             //part 2 is the value the oid mean
             var dervalueArr = new List<DerObjectIdentifier>()
             {
-                new (ElementJson.PlatformModel),
-                new (ElementJson.PlatformManufacturerStr),
-                new (ElementJson.PlatformVersion),
-                new (ElementJson.PlatformSerial),
-                new (ElementJson.PlatformManufacturerId)
+                new (ElementOids.PlatformModel),
+                new (ElementOids.PlatformManufacturerStr),
+                new (ElementOids.PlatformVersion),
+                new (ElementOids.PlatformSerial),
+                new (ElementOids.PlatformManufacturerId)
             };
 
             var asn1Elements = new Asn1EncodableVector();
