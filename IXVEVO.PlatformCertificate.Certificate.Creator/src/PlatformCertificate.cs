@@ -69,15 +69,13 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator
                 platformConfig.AddRamInformationFromSmbios(smbiosData);
                 AddInformationFromBcuString(platformConfig, bcuString);
                 AddInformationFromEpSC(platformConfig, epscFiles, isProdEnv, _logger);
-                var result = PlatformCertificateBuilder.CreateInstance(certificateSerialNo, ekCert, caIssuer)
+                return PlatformCertificateBuilder.CreateInstance(certificateSerialNo, ekCert, caIssuer)
                     .AddAttributes(platformConfig,
                         new TbbSecurityAssertionValues(_isRtmTypeHybrid, _hasPhysicalTamperProtection,
                             _hasPhysicalTamperDetection, _hasExternalDmaSupport), 
                             includeRimUrl, _systemBoardId, _systemBiosVersion)
                     .AddExtensions(deviceComponents.Platform)
                     .Generate();
-
-                return result;
             }
         }
 

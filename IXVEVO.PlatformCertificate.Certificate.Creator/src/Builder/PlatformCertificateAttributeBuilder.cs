@@ -136,8 +136,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.Builder
 
             // First part and third part without dots, joined by an underscore. For example, "X1 v
             // 12.34.56" gives "X1_123456".
-            var formattedVersion = $"{versionParts[0].Trim()}_{versionParts[2].Trim().Replace(".", "")}";
-            return formattedVersion;
+            return $"{versionParts[0].Trim()}_{versionParts[2].Trim().Replace(".", "")}";
         }
     }
 }

@@ -33,15 +33,14 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG
             Asn1EncodableVector uriReferenceValues = new Asn1EncodableVector();
             uriReferenceValues.Add(new DerIA5String(UniformResourceIdentifier));
 
-            var uriReferenceSequence = uriReferenceValues;
             // The optional hash algorithm and hash value are appended only when present, keeping
             // their order after the URI.
             if (!Equals(HashAlgorithm, null))
-                uriReferenceSequence.Add(HashAlgorithm.ToAsn1Object());
+                uriReferenceValues.Add(HashAlgorithm.ToAsn1Object());
             if (HashValue != null)
-                uriReferenceSequence.Add(new DerBitString(HashValue));
+                uriReferenceValues.Add(new DerBitString(HashValue));
 
-            return new DerSequence(uriReferenceSequence);
+            return new DerSequence(uriReferenceValues);
         }
     }
 }

@@ -34,10 +34,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Extension
         /// </summary>
         internal PolicyInformation Build()
         {
-            DerSequence uriReferences;
-            var asn1EncodableArr = _qualifiers.ToArray();
-            uriReferences = new DerSequence(asn1EncodableArr);
-            return new PolicyInformation(_oid, uriReferences);
+            return new PolicyInformation(_oid, new DerSequence(_qualifiers.ToArray()));
         }
 
     }

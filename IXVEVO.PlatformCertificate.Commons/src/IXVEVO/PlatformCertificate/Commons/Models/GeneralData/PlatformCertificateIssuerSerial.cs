@@ -41,8 +41,7 @@ namespace IXVEVO.PlatformCertificate.Commons.Models.GeneralData
             // BigInteger, so it is always non-negative; for example, 255 becomes "FF" and then
             // 255.
             Issuers = issuers ?? System.Array.Empty<string>();
-            string tempBigIntStr = certificateSerialNumber.ToString("X");
-            _certificateSerialNumberBigInteger = new BigInteger(tempBigIntStr, 16);
+            _certificateSerialNumberBigInteger = new BigInteger(certificateSerialNumber.ToString("X"), 16);
         }
 
         /// <summary>
@@ -75,10 +74,8 @@ namespace IXVEVO.PlatformCertificate.Commons.Models.GeneralData
             }
             // A uint written as hex is never negative, so the BigInteger built from it is
             // non-negative.
-            string tempBigIntStr = certificateSerialNumber.ToString("X");
-            
             Issuers = issuers;
-            _certificateSerialNumberBigInteger = new BigInteger(tempBigIntStr, 16);
+            _certificateSerialNumberBigInteger = new BigInteger(certificateSerialNumber.ToString("X"), 16);
         }
 
         /// <summary>
