@@ -129,7 +129,7 @@ namespace IXVEVO.Docks
 
                                 // A nonzero WMI return value stops the whole command, skipping any
                                 // remaining docks.
-                                if ((int)outParams["ReturnValue"] != 0)
+                                if (ret != 0)
                                 {
                                     WriteError(new ErrorRecord(new Exception(String.Format("Failed to authenticate using AdminPassword. Return value: {0}", ret)), "SetDockError", ErrorCategory.InvalidOperation, null));
                                     return;
@@ -454,7 +454,7 @@ namespace IXVEVO.Docks
 
                             // Unlike the authentication failure, a failure here only writes an
                             // error, and the loop goes on to the next dock.
-                            if ((int)outParams2["ReturnValue"] != 0)
+                            if (ret2 != 0)
                             {
                                 WriteError(new ErrorRecord(new Exception(String.Format("Failed to set dock properties. Return value: {0}", ret2)), "SetDockError", ErrorCategory.InvalidOperation, null));
                             }

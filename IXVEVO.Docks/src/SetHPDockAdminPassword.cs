@@ -68,7 +68,7 @@ namespace IXVEVO.Docks
                 WriteVerbose("xmlResponse:" + xmlOut);
 
                 // Any failure returns at once, so later docks keep their old password.
-                if ((int)outParams["ReturnValue"] != 0)
+                if (ret != 0)
                 {
                     WriteError(new ErrorRecord(new Exception(String.Format("Failed to set dock password. Return value: {0}", ret)), "SetDockPasswordError", ErrorCategory.InvalidOperation, null));
                     return;

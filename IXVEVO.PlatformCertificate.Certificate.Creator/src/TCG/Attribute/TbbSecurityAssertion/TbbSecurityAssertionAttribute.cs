@@ -57,7 +57,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.TbbSecuri
             {
                 Version != 1
                     ? new DerInteger(Version)
-                    : (Asn1Encodable)new DerInteger(1) // Credential specification Version 1.0 mandates the version to be DEFAULT 1
+                    : new DerInteger(1) // Credential specification Version 1.0 mandates the version to be DEFAULT 1
             };
 
             if (CcInfo != null)
@@ -75,7 +75,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.TbbSecuri
                 // The nullable enum is cast to its int value and encoded as ENUMERATED under
                 // implicit tag [2]; no entry is written when it is null.
                 asn1EncodableVector.Add(
-                   new DerTaggedObject(false, 2, new DerEnumerated((int)(MeasurementRootType)RtmType)));
+                   new DerTaggedObject(false, 2, new DerEnumerated((int)RtmType)));
             }
 
             // Skip PlatformFwSignatureVerification
