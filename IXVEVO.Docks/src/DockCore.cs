@@ -582,8 +582,8 @@ namespace IXVEVO.Docks
                     string bluetoothEnable = obj.GetPropertyValue("BluetoothEnable").ToString();
                     string instaDockEnable = obj.GetPropertyValue("InstaDockEnable").ToString();
                     string instaDockDistance = obj.GetPropertyValue("InstaDockDistance").ToString();
-                    string led1Enable = obj.GetPropertyValue("LEDBaseEnable").ToString();
-                    string led2Enable = obj.GetPropertyValue("LEDPowerEnable").ToString();
+                    string ledBaseEnable = obj.GetPropertyValue("LEDBaseEnable").ToString();
+                    string ledPowerEnable = obj.GetPropertyValue("LEDPowerEnable").ToString();
                     // Get additional properties from the XML
 
                     foreach (XElement entry in entries)
@@ -591,15 +591,15 @@ namespace IXVEVO.Docks
                         // A Rel element missing PId, Modelname or WmiSetCred throws here and fails
                         // the whole enumeration.
                         string pid = entry.Attribute("PId").Value;
-                        string mn = entry.Attribute("Modelname").Value;
+                        string modelName = entry.Attribute("Modelname").Value;
                         string wmiSetCred = entry.Attribute("WmiSetCred").Value;
                         // The 280W and 180W products also match the combined "180W/280W" index
                         // entry, which covers both.
-                        if (productName.Equals(mn) ||
-                            (productName.Equals("HP Thunderbolt 4 Ultra 280W G6 Dock") && mn.Equals("HP Thunderbolt 4 Ultra 180W/280W G6 Dock")) ||
-                            (productName.Equals("HP Thunderbolt 4 Ultra 180W G6 Dock") && mn.Equals("HP Thunderbolt 4 Ultra 180W/280W G6 Dock")))
+                        if (productName.Equals(modelName) ||
+                            (productName.Equals("HP Thunderbolt 4 Ultra 280W G6 Dock") && modelName.Equals("HP Thunderbolt 4 Ultra 180W/280W G6 Dock")) ||
+                            (productName.Equals("HP Thunderbolt 4 Ultra 180W G6 Dock") && modelName.Equals("HP Thunderbolt 4 Ultra 180W/280W G6 Dock")))
                         {
-                            WriteVerbose("Found matching entry in XML: " + mn + ", " + pid + ", " + wmiSetCred);
+                            WriteVerbose("Found matching entry in XML: " + modelName + ", " + pid + ", " + wmiSetCred);
                             // "0" is the only value that blanks the extended properties; any other
                             // value, including an empty one, normalizes them.
                             if (wmiSetCred.Equals("0"))
@@ -611,8 +611,8 @@ namespace IXVEVO.Docks
                                 bluetoothEnable = "N/A";
                                 instaDockEnable = "N/A";
                                 instaDockDistance = "N/A";
-                                led1Enable = "N/A";
-                                led2Enable = "N/A";
+                                ledBaseEnable = "N/A";
+                                ledPowerEnable = "N/A";
                             }
                             else
                             {
@@ -682,31 +682,31 @@ namespace IXVEVO.Docks
                                 }
 
                                 // LEDBaseEnable should always be returned, but just in case it is not, we should return meaningful information
-                                if (string.IsNullOrEmpty(led1Enable))
+                                if (string.IsNullOrEmpty(ledBaseEnable))
                                 {
                                     WriteVerbose("LEDBaseEnable should be supported but retrieved null or empty value. Please try updating to the latest dock firmware. Please try updating to the latest dock firmware.");
                                 }
-                                else if (led1Enable.Equals("true", StringComparison.InvariantCultureIgnoreCase))
+                                else if (ledBaseEnable.Equals("true", StringComparison.InvariantCultureIgnoreCase))
                                 {
-                                    led1Enable = "Enabled";
+                                    ledBaseEnable = "Enabled";
                                 }
                                 else
                                 {
-                                    led1Enable = "Disabled";
+                                    ledBaseEnable = "Disabled";
                                 }
 
                                 // LEDPowerEnable should always be returned, but just in case it is not, we should return meaningful information
-                                if (string.IsNullOrEmpty(led2Enable))
+                                if (string.IsNullOrEmpty(ledPowerEnable))
                                 {
                                     WriteVerbose("LEDPowerEnable should be supported but retrieved null or empty value. Please try updating to the latest dock firmware.");
                                 }
-                                else if (led2Enable.Equals("true", StringComparison.InvariantCultureIgnoreCase))
+                                else if (ledPowerEnable.Equals("true", StringComparison.InvariantCultureIgnoreCase))
                                 {
-                                    led2Enable = "Enabled";
+                                    ledPowerEnable = "Enabled";
                                 }
                                 else
                                 {
-                                    led2Enable = "Disabled";
+                                    ledPowerEnable = "Disabled";
                                 }
                             }
                         }
@@ -725,8 +725,8 @@ namespace IXVEVO.Docks
                         BluetoothEnable = bluetoothEnable,
                         InstaDockEnable = instaDockEnable,
                         InstaDockDistance = instaDockDistance,
-                        LEDBaseEnable = led1Enable,
-                        LEDPowerEnable = led2Enable,
+                        LEDBaseEnable = ledBaseEnable,
+                        LEDPowerEnable = ledPowerEnable,
                     });
                     psobjectlist.Add(hpDockInfo);
                 }

@@ -104,7 +104,7 @@ namespace IXVEVO.Docks
 
                             // Every value sent is prefixed with this flag; it becomes "1" only
                             // after authentication succeeds, e.g. "1, Enable_All".
-                            string single = "0";
+                            string authenticatedFlag = "0";
 
                             // Authenticate using AdminPassword
                             if (AdminPassword != null)
@@ -188,7 +188,7 @@ namespace IXVEVO.Docks
                                 WriteObject("Authenticated successfully.");
                                 System.Console.ResetColor();
 
-                                single = "1"; // After authentication, we are authenticated.
+                                authenticatedFlag = "1"; // After authentication, we are authenticated.
 
                                 // Start a new XML for setting properties (overwrite the previous one)
                                 xml = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><si:put xmlns:si=\"http://frameworks.hp.com/siam\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"http://frameworks.hp.com/siam siam.xsd\"><si:security><si:blob></si:blob></si:security><si:header/><si:values>";
@@ -213,17 +213,17 @@ namespace IXVEVO.Docks
                                 else if (WlanCapability.Equals("EnableAll"))
                                 {
                                     WriteVerbose("Setting WlanCapability to EnableAll");
-                                    xml += "\r\n\r\n    <si:put_value name=\"WLAN Capability\">" + single + ", Enable_All</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"WLAN Capability\">" + authenticatedFlag + ", Enable_All</si:put_value>";
                                 }
                                 else if (WlanCapability.Equals("WiFiOnly"))
                                 {
                                     WriteVerbose("Setting WlanCapability to WiFiOnly");
-                                    xml += "\r\n\r\n    <si:put_value name=\"WLAN Capability\">" + single + ", WiFi_Only</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"WLAN Capability\">" + authenticatedFlag + ", WiFi_Only</si:put_value>";
                                 }
                                 else if (WlanCapability.Equals("DisableAll"))
                                 {
                                     WriteVerbose("Setting WlanCapability to DisableAll");
-                                    xml += "\r\n\r\n    <si:put_value name=\"WLAN Capability\">" + single + ", Disable_All</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"WLAN Capability\">" + authenticatedFlag + ", Disable_All</si:put_value>";
                                 }
                                 else
                                 {
@@ -247,7 +247,7 @@ namespace IXVEVO.Docks
                                     WriteVerbose("Setting WifiSSID");
                                     // Characters such as '<' or '&' in the SSID are escaped so
                                     // they stay text in the document.
-                                    xml += "\r\n\r\n    <si:put_value name=\"Router SSID\">" + single + ", " + SecurityElement.Escape(WifiSSID) + "</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"Router SSID\">" + authenticatedFlag + ", " + SecurityElement.Escape(WifiSSID) + "</si:put_value>";
                                 }
                             }
 
@@ -274,7 +274,7 @@ namespace IXVEVO.Docks
                                         // remains.
                                         valuePtr = Marshal.SecureStringToGlobalAllocUnicode(WifiPassword);
                                         value = Marshal.PtrToStringUni(valuePtr);
-                                        xml += "\r\n\r\n    <si:put_value name=\"Router Password\">" + single + ", " + SecurityElement.Escape(value) + "</si:put_value>";
+                                        xml += "\r\n\r\n    <si:put_value name=\"Router Password\">" + authenticatedFlag + ", " + SecurityElement.Escape(value) + "</si:put_value>";
                                     }
                                     catch (Exception ex)
                                     {
@@ -304,12 +304,12 @@ namespace IXVEVO.Docks
                                 else if (Bluetooth.Equals("Enable"))
                                 {
                                     WriteVerbose("Setting BluetoothEnable to enable");
-                                    xml += "\r\n\r\n    <si:put_value name=\"Bluetooth Enable\">" + single + ", true</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"Bluetooth Enable\">" + authenticatedFlag + ", true</si:put_value>";
                                 }
                                 else if (Bluetooth.Equals("Disable"))
                                 {
                                     WriteVerbose("Setting BluetoothEnable to disable");
-                                    xml += "\r\n\r\n    <si:put_value name=\"Bluetooth Enable\">" + single + ", false</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"Bluetooth Enable\">" + authenticatedFlag + ", false</si:put_value>";
                                 }
                                 else
                                 {
@@ -333,12 +333,12 @@ namespace IXVEVO.Docks
                                     // names.
                                     WriteVerbose("Setting InstaDockEnable to enable");
 
-                                    xml += "\r\n\r\n    <si:put_value name=\"InstaDock Enable\">" + single + ", true</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"InstaDock Enable\">" + authenticatedFlag + ", true</si:put_value>";
                                 }
                                 else if (QuickConnect.Equals("Disable"))
                                 {
                                     WriteVerbose("Setting InstaDockEnable to disable");
-                                    xml += "\r\n\r\n    <si:put_value name=\"InstaDock Enable\">" + single + ", false</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"InstaDock Enable\">" + authenticatedFlag + ", false</si:put_value>";
                                 }
                                 else
                                 {
@@ -359,12 +359,12 @@ namespace IXVEVO.Docks
                                 else if (QuickConnectProximity.Equals("Far"))
                                 {
                                     WriteVerbose("Setting InstaDockDistance to far");
-                                    xml += "\r\n\r\n    <si:put_value name=\"InstaDock Distance\">" + single + ", far</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"InstaDock Distance\">" + authenticatedFlag + ", far</si:put_value>";
                                 }
                                 else if (QuickConnectProximity.Equals("Near"))
                                 {
                                     WriteVerbose("Setting InstaDockDistance to near");
-                                    xml += "\r\n\r\n    <si:put_value name=\"InstaDock Distance\">" + single + ", near</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"InstaDock Distance\">" + authenticatedFlag + ", near</si:put_value>";
                                 }
                                 else
                                 {
@@ -385,12 +385,12 @@ namespace IXVEVO.Docks
                                 else if (LEDPowerLight.Equals("Enable"))
                                 {
                                     WriteVerbose("Setting LEDPowerEnable to enable");
-                                    xml += "\r\n\r\n    <si:put_value name=\"LED Power Enable\">" + single + ", true</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"LED Power Enable\">" + authenticatedFlag + ", true</si:put_value>";
                                 }
                                 else if (LEDPowerLight.Equals("Disable"))
                                 {
                                     WriteVerbose("Setting LEDPowerEnable to disable");
-                                    xml += "\r\n\r\n    <si:put_value name=\"LED Power Enable\">" + single + ", false</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"LED Power Enable\">" + authenticatedFlag + ", false</si:put_value>";
                                 }
                                 else
                                 {
@@ -411,12 +411,12 @@ namespace IXVEVO.Docks
                                 else if (LEDBaseLight.Equals("Enable"))
                                 {
                                     WriteVerbose("Setting LEDBaseEnable to enable");
-                                    xml += "\r\n\r\n    <si:put_value name=\"LED Base Enable\">" + single + ", true</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"LED Base Enable\">" + authenticatedFlag + ", true</si:put_value>";
                                 }
                                 else if (LEDBaseLight.Equals("Disable"))
                                 {
                                     WriteVerbose("Setting LEDBaseEnable to disable");
-                                    xml += "\r\n\r\n    <si:put_value name=\"LED Base Enable\">" + single + ", false</si:put_value>";
+                                    xml += "\r\n\r\n    <si:put_value name=\"LED Base Enable\">" + authenticatedFlag + ", false</si:put_value>";
                                 }
                                 else
                                 {

@@ -128,14 +128,14 @@ namespace IXVEVO.Docks
                 var iss = InitialSessionState.CreateDefault();
                 // Both modules are resolved against the caller's current directory, so the command
                 // depends on being run from the folder that contains them.
-                string partnerModulePath = Path.GetFullPath(Path.Combine(SessionState.Path.CurrentFileSystemLocation.Path, "IXVEVO.Private", "IXVEVO.Private.psd1"));
+                string privateModulePath = Path.GetFullPath(Path.Combine(SessionState.Path.CurrentFileSystemLocation.Path, "IXVEVO.Private", "IXVEVO.Private.psd1"));
                 string softpaqModulePath = Path.GetFullPath(Path.Combine(SessionState.Path.CurrentFileSystemLocation.Path, "IXVEVO.Softpaq", "IXVEVO.Softpaq.psd1"));
 
-                WriteVerbose($"Importing Private module: {partnerModulePath}");
+                WriteVerbose($"Importing Private module: {privateModulePath}");
                 WriteVerbose($"Importing Softpaq module: {softpaqModulePath}");
                 iss.ImportPSModule(new[]
                 {
-                        partnerModulePath,
+                        privateModulePath,
                         softpaqModulePath
                     });
 
