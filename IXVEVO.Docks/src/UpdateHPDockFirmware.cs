@@ -77,12 +77,11 @@ namespace IXVEVO.Docks
                             WriteVerbose($"File path not rooted, using current directory: {resolvedSoftpaq}");
                         }
 
-                        string softpaq = resolvedSoftpaq;
-                        string fileName = Path.GetFileName(softpaq);
+                        string fileName = Path.GetFileName(resolvedSoftpaq);
                         WriteVerbose($"Using SoftPaq file: {fileName}");
 
                         // Validate SoftPaq contains dock firmware update
-                        if (!Core.ValidateHPSoftPaqFile(softpaq, tempRunspace, out var validationError))
+                        if (!Core.ValidateHPSoftPaqFile(resolvedSoftpaq, tempRunspace, out var validationError))
                         {
                             WriteError(validationError);
                             return;
@@ -103,7 +102,7 @@ namespace IXVEVO.Docks
                         // Passing extractDir as the download directory means the finally block in
                         // ProcessDownloadedSoftPaq deletes it. The given SoftPaq file itself is
                         // never deleted.
-                        ProcessDownloadedSoftPaq(softpaq, tempRunspace, extractDir, useLocalFileExtraction: true);
+                        ProcessDownloadedSoftPaq(resolvedSoftpaq, tempRunspace, extractDir, useLocalFileExtraction: true);
                     }
                     finally
                     {
@@ -201,18 +200,17 @@ namespace IXVEVO.Docks
                         continue;
                     }
 
-                    string softpaq = downloadedSoftpaq;
-                    string fileName = Path.GetFileName(softpaq);
+                    string fileName = Path.GetFileName(downloadedSoftpaq);
                     WriteVerbose($"Using SoftPaq file: {fileName}");
 
                     // Validate SoftPaq contains dock firmware update
-                    if (!Core.ValidateHPSoftPaqFile(softpaq, runspace, out var validationError))
+                    if (!Core.ValidateHPSoftPaqFile(downloadedSoftpaq, runspace, out var validationError))
                     {
                         WriteError(validationError);
                         continue;
                     }
 
-                    ProcessDownloadedSoftPaq(softpaq, runspace, downloadDirectory, useLocalFileExtraction: false);
+                    ProcessDownloadedSoftPaq(downloadedSoftpaq, runspace, downloadDirectory, useLocalFileExtraction: false);
                 }
 
                 // The runspace is closed only on normal completion. An exception thrown inside the
