@@ -16,7 +16,7 @@ namespace IXVEVO.CMSLHelper
         public static extern int get_sureview_state64([In, Out] ref sureview_state_t data, [In, Out] ref int extended_result);        
 
         /// <summary>
-        /// The desired-state struct is passed by value, not by ref. visibility is a single byte, so
+        /// The desired-state enum is passed by value, not by ref. visibility is a single byte, so
         /// its values are limited to 0 through 255.
         /// </summary>
         [DllImport("dfmbios32.dll", EntryPoint = "set_sureview_state", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Unicode, PreserveSig = true, ThrowOnUnmappableChar = false)]

@@ -3,7 +3,7 @@ namespace IXVEVO.CMSLHelper
     using System;
 
     /// <summary>
-    /// Values are bit positions, but Auth (3) is the union of SureRun and SureRecover, so
+    /// Values are bit flags, but Auth (3) is the union of SureRun and SureRecover, so
     /// HasFlag(Auth) is true whenever both of those bits are set.
     /// </summary>
     [Flags]

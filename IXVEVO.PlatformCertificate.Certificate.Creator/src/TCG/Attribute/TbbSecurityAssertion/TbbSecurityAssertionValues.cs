@@ -1,7 +1,8 @@
 namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Attribute.TbbSecurityAssertion
 {
     /// <summary>
-    /// Immutable holder of four platform security flags. Nothing in these files reads it.
+    /// Immutable holder of four platform security flags, read by the TBB security assertion
+    /// attribute builder.
     /// </summary>
     public class TbbSecurityAssertionValues
     {
