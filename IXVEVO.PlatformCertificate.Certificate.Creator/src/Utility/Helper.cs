@@ -82,11 +82,11 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.Utility
             var rv = new byte[size];
             var b = new BigInteger(value, 16);
             var bArr = b.ToByteArray();
-            var bIdx = bArr.Length;
+            var bArrLength = bArr.Length;
             for (var i = 0; i < size; i++)
             {
                 var idx = size - i - 1;
-                var bidx = bIdx - i - 1;
+                var bidx = bArrLength - i - 1;
                 rv[idx] = (bidx >= 0) ? bArr[bidx] : (byte)0;
             }
             return rv;

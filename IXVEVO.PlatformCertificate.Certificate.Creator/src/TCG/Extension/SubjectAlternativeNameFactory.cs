@@ -33,7 +33,7 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Extension
             //each object need to be compose of two parts as a set
             //part 1 is the oid identifist
             //part 2 is the value the oid mean
-            var dervalueArr = new List<DerObjectIdentifier>()
+            var elementOids = new List<DerObjectIdentifier>()
             {
                 new (ElementOids.PlatformModel),
                 new (ElementOids.PlatformManufacturerStr),
@@ -46,13 +46,13 @@ namespace IXVEVO.PlatformCertificate.Certificate.Creator.TCG.Extension
 
             var i = 0;
             // The loop stops before the last element so that element can take the OID encoding.
-            for (; i < (dervalueArr.Count - 1); i++)
+            for (; i < (elementOids.Count - 1); i++)
             {
-                var derSet = CreateDerSetElement(dervalueArr[i], new DerUtf8String(_values[i]));
+                var derSet = CreateDerSetElement(elementOids[i], new DerUtf8String(_values[i]));
                 asn1Elements.Add(derSet);
             }
-            var lastDerSeqVector = CreateDerSetElement(dervalueArr[i], new DerSequence(new DerObjectIdentifier(_values[i])));
-            asn1Elements.Add(lastDerSeqVector);
+            var lastDerSet = CreateDerSetElement(elementOids[i], new DerSequence(new DerObjectIdentifier(_values[i])));
+            asn1Elements.Add(lastDerSet);
 
             //create a general name at tag [4]  form of DirectoryName (2.23.133.2.17)
             return new GeneralNames(new GeneralName(new DerSequence(asn1Elements), GeneralName.DirectoryName));

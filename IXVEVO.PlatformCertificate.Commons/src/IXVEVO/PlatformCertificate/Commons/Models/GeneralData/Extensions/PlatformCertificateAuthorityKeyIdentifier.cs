@@ -53,10 +53,10 @@ namespace IXVEVO.PlatformCertificate.Commons.Models.GeneralData.Extensions
                 {
                     // Takes each name's text form only; the GeneralName choice is dropped, and
                     // names whose text is null are skipped.
-                    string? cn = generalName.Name.ToString();
-                    if (cn != null)
+                    string? issuerName = generalName.Name.ToString();
+                    if (issuerName != null)
                     {
-                        authorityCertIssuer.Add(cn);
+                        authorityCertIssuer.Add(issuerName);
                     }
                 }
             }
