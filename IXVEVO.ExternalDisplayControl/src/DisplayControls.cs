@@ -612,13 +612,13 @@ namespace IXVEVO.ExternalDisplayControl
         public bool SetInputAutoSwitch(string serialNumber, VCPSubFunction vcpSubFunction)
         {
             bool status = MonitorHelper.Instance.SetNonContinuousVCPFeatureValue(VCPMasterFunction.InputAutoSwitch, serialNumber, vcpSubFunction);
-            // ISSUE 494193 hold on a sec before response
+            // Hold on a sec before response
             System.Threading.Thread.Sleep(1000);
             return status;
         }
 
         /// <summary>
-        /// SHI 1288, USB hotplugging
+        /// Gets the value of the USB hotplugging
         /// </summary>
         /// <param name="serialNumber">Seial number for the Monitor that is selected</param>
         /// <returns>True if success or false if fails</returns>

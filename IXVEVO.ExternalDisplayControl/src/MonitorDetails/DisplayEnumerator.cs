@@ -251,7 +251,7 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                         }
                     }
                 _logger.WriteLog(EventLevel.Informational, string.Format("Equal Count ={0} - DisplayIDs.Count = {1}", equalcount, displayIDs.Count));
-                //Fix for 22259 Extended Discrete:Active Display is not getting enumerated.
+                //Fix for Extended Discrete: Active Display is not getting enumerated.
                 if (equalcount == displayIDs.Count)
                     {
                     // displayDevice holds the first monitor of this HMONITOR's adapter.
@@ -269,7 +269,7 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                             }
                         }
                     }
-                else //Fix #32809 - External monitor is not enumerating sometimes.
+                else //Fix: External monitor is not enumerating sometimes.
                     {
                     foreach (var key in displayIDs.Keys)
                         {
