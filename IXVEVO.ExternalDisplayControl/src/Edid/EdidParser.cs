@@ -241,10 +241,10 @@ namespace IXVEVO.ExternalDisplayControl.Edid
             detailed_timing.PixelClock = ((timing[0 + index]) | (timing[1 + index] << 8)) * 10000;
             // The pixel clock above is little-endian: 0x02 0x3A gives 14850 × 10000 = 148,500,000
             // Hz. Here byte 2 = 0x80 with byte 4 = 0x70 gives 0x780 = 1920 active pixels.
-            detailed_timing.Haddr = timing[2 + index] | (int)(timing[4 + index] & 0xF0) << 4;
-            detailed_timing.Hblank = timing[3 + index] | (int)(timing[4 + index] & 0x0F) << 8;
-            detailed_timing.Vaddr = timing[5 + index] | (int)(timing[7 + index] & 0xF0) << 4;
-            detailed_timing.Vblank = timing[6 + index] | (int)(timing[7 + index] & 0x0F) << 8;
+            detailed_timing.Haddr = timing[2 + index] | (timing[4 + index] & 0xF0) << 4;
+            detailed_timing.Hblank = timing[3 + index] | (timing[4 + index] & 0x0F) << 8;
+            detailed_timing.Vaddr = timing[5 + index] | (timing[7 + index] & 0xF0) << 4;
+            detailed_timing.Vblank = timing[6 + index] | (timing[7 + index] & 0x0F) << 8;
             // Horizontal porch and sync are 10-bit values. Their top 2 bits come from bits 7–6 and
             // 5–4 of byte 11.
             detailed_timing.Hfrontporch = timing[8 + index] | GetBits(timing[11 + index], 6, 7) << 8;
@@ -254,8 +254,8 @@ namespace IXVEVO.ExternalDisplayControl.Edid
             detailed_timing.Vfrontporch = GetBits(timing[10 + index], 4, 7) | GetBits(timing[11 + index], 2, 3) << 4;
             detailed_timing.Vsync = GetBits(timing[10 + index], 0, 3) | GetBits(timing[11 + index], 0, 1) << 4;
             // Image size in millimetres, 12 bits each, sharing the two nibbles of byte 14.
-            detailed_timing.Widthmm = timing[12 + index] | (int)(timing[14 + index] & 0xF0) << 4;
-            detailed_timing.Heightmm = timing[13 + index] | (int)(timing[14 + index] & 0x0F) << 8;
+            detailed_timing.Widthmm = timing[12 + index] | (timing[14 + index] & 0xF0) << 4;
+            detailed_timing.Heightmm = timing[13 + index] | (timing[14 + index] & 0x0F) << 8;
             detailed_timing.Rightborder = timing[15 + index];
             detailed_timing.Topborder = timing[16 + index];
             detailed_timing.Interlaced = GetBit(timing[17 + index], 7);

@@ -516,7 +516,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             {
                 RtkCalibParameters calibParameters = new RtkCalibParameters();
 
-                if (ColorPrimaries.GetCalibParamsRtk((int)CalibrationOptions.PresetNum, out calibParameters))
+                if (ColorPrimaries.GetCalibParamsRtk(CalibrationOptions.PresetNum, out calibParameters))
                 {
                     e.Result = 1;
                 }
@@ -528,7 +528,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Calibration
             }
             else
             {
-                if (ColorPrimaries.ReadParamsForPresetFromMonitor(_logger, (int)CalibrationOptions.PresetNum))
+                if (ColorPrimaries.ReadParamsForPresetFromMonitor(_logger, CalibrationOptions.PresetNum))
                 {
                     ColorPrimaries.RecalibrateCurrentSettings();
                     e.Result = 1;
