@@ -689,7 +689,7 @@ namespace IXVEVO.ExternalDisplayControl
                     // details are read again. A two-entry list therefore blocks the calling thread
                     // for about four seconds, and on a Windows Forms UI thread the window will not
                     // respond during that time.
-                    Thread.Sleep(2000);
+                    Thread.Sleep(Constants.TwoSec);
                     // The cached monitor details are refreshed after every successful input
                     // change, so later reads reflect the new source rather than the one before it.
                     FillVCPBasedDetails(serialNumber);

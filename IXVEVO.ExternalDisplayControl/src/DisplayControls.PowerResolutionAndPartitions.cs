@@ -41,7 +41,7 @@ namespace IXVEVO.ExternalDisplayControl
                 }
                 // Gives the monitor a second after the factory restore before the audio and camera
                 // resets send further commands to it.
-                Thread.Sleep(1000);
+                Thread.Sleep(Constants.OneSec);
 
                 List<VCPMasterFunction> MasterFeatureList = new List<VCPMasterFunction>();
                 List<VCPSubFunction> SubVCPFeatureList = new List<VCPSubFunction>();

@@ -613,7 +613,7 @@ namespace IXVEVO.ExternalDisplayControl
         {
             bool status = MonitorHelper.Instance.SetNonContinuousVCPFeatureValue(VCPMasterFunction.InputAutoSwitch, serialNumber, vcpSubFunction);
             // Hold on a sec before response
-            System.Threading.Thread.Sleep(1000);
+            System.Threading.Thread.Sleep(Constants.OneSec);
             return status;
         }
 

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 using IXVEVO.ExternalControl.Log;
 using IXVEVO.ExternalDisplayControl.Model;
+using IXVEVO.ExternalDisplayControl.Utilities;
 
 namespace IXVEVO.ExternalDisplayControl.Edid
 {
@@ -111,7 +112,7 @@ namespace IXVEVO.ExternalDisplayControl.Edid
                 info.IsHPManufactured = true;
             }
             //Bytes 18: Production Year
-            info.YearOfManufacture = (1990 + edid[17]).ToString();
+            info.YearOfManufacture = (Constants.YomMinValue + edid[17]).ToString();
             // The year is stored as an offset from 1990, so byte 17 = 30 gives "2020". The value
             // is never range-checked.
             _logger.WriteLog(EventLevel.Verbose, "\t ProductionYear =" + info.YearOfManufacture);

@@ -1,6 +1,7 @@
 using IXVEVO.DesktopPartition.Interop.Structures;
 using IXVEVO.ExternalDisplayControl.Interops;
 using IXVEVO.ExternalDisplayControl.Structures;
+using IXVEVO.ExternalDisplayControl.Utilities;
 using System;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
@@ -15,33 +16,33 @@ namespace IXVEVO.ExternalDisplayControl.Helpers
         /// Starts at 96, where scaling does nothing, until SetDPIofPrimaryMonitor reads the real
         /// value.
         /// </summary>
-        public static int CurrentDPI { get; set; } = 96;
+        public static int CurrentDPI { get; set; } = Constants.DefaultDpi;
 
         internal static Structures.Rect GetUnScaledRect(Structures.Rect workArea)
         {
             // Multiplying before dividing keeps precision in integer maths; at 120 DPI a left of
             // 250 becomes 250*96/120 = 200. Results truncate toward zero, so a round trip can lose
             // a pixel.
-            var left = workArea.left * (96) / CurrentDPI;
-            var right = workArea.right * (96) / CurrentDPI;
-            var top = workArea.top * (96) / CurrentDPI;
-            var bottom = workArea.bottom * (96) / CurrentDPI;
+            var left = workArea.left * Constants.DefaultDpi / CurrentDPI;
+            var right = workArea.right * Constants.DefaultDpi / CurrentDPI;
+            var top = workArea.top * Constants.DefaultDpi / CurrentDPI;
+            var bottom = workArea.bottom * Constants.DefaultDpi / CurrentDPI;
             return new Structures.Rect(left, top, right, bottom);
         }
         internal static Point GetUnScaledPoint(Point pt)
         {
-            var x = pt.x * (96) / CurrentDPI;
-            var y = pt.y * (96) / CurrentDPI;
+            var x = pt.x * Constants.DefaultDpi / CurrentDPI;
+            var y = pt.y * Constants.DefaultDpi / CurrentDPI;
             return new Point(x, y);
         }
         internal static Structures.Rect GetScaledRect(Structures.Rect workArea)
         {
             // The reverse of the unscaled conversion; at 120 DPI a left of 200 becomes 200*120/96
             // = 250.
-            var left = workArea.left * CurrentDPI / (96);
-            var right = workArea.right * CurrentDPI / (96);
-            var top = workArea.top * CurrentDPI / (96);
-            var bottom = workArea.bottom * CurrentDPI / (96);
+            var left = workArea.left * CurrentDPI / Constants.DefaultDpi;
+            var right = workArea.right * CurrentDPI / Constants.DefaultDpi;
+            var top = workArea.top * CurrentDPI / Constants.DefaultDpi;
+            var bottom = workArea.bottom * CurrentDPI / Constants.DefaultDpi;
             return new Structures.Rect(left, top, right, bottom);
         }
         /// <summary>
@@ -50,10 +51,10 @@ namespace IXVEVO.ExternalDisplayControl.Helpers
         /// </summary>
         internal static Structures.Rect GetScaledRect(int left, int right, int top, int bottom)
         {
-            var l = left * CurrentDPI / (96);
-            var r = right * CurrentDPI / (96);
-            var t = top * CurrentDPI / (96);
-            var b = bottom * CurrentDPI / (96);
+            var l = left * CurrentDPI / Constants.DefaultDpi;
+            var r = right * CurrentDPI / Constants.DefaultDpi;
+            var t = top * CurrentDPI / Constants.DefaultDpi;
+            var b = bottom * CurrentDPI / Constants.DefaultDpi;
             return new Structures.Rect(l, t, r, b);
         }
 

@@ -48,7 +48,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
                         Thread.Sleep(300);
                         MonitorHelper.Instance.GetContinuousVCPFeatureValue(serialNumber, feature, out value);
                     }
-                    if (value != 43690 && value != -1)
+                    if (value != Constants.OSDOpenError && value != -1)
                     {
                         osdValueCollection.Add(feature, value);
                     }
@@ -90,7 +90,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
             {
                 osdSyncTimer.Stop();
             }
-            osdSyncTimer = new System.Timers.Timer(20000);
+            osdSyncTimer = new System.Timers.Timer(Constants.OSDSYNCTIMER);
             osdSyncTimer.Elapsed += (sender, e) => SendOsdSyncValue(serialNumber);
             osdSyncTimer.Enabled = true;
             osdSyncTimer.Start();
@@ -108,7 +108,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
                     {
                         int value = -1;
                         MonitorHelper.Instance.GetContinuousVCPFeatureValue(serialNumber, item.Key, out value);
-                        if (value != 43690 && value != -1)
+                        if (value != Constants.OSDOpenError && value != -1)
                         {
                             if (osdValueCollection[item.Key] != value)
                             {

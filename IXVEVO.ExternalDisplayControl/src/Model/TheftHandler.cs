@@ -47,7 +47,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
         {
             _logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside GetTheftDeterrence");
             // Waits half a second before the read; the getters here pause longer than the setters.
-            Thread.Sleep(500);
+            Thread.Sleep(Constants.THEFTSLEEP);
             return MonitorHelper.Instance.GetNonContinuousVCPFeatureValue(serialNumber, VCPMasterFunction.TheftDeterrence, out vcpSubFunction);
         }
 
@@ -62,7 +62,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
             _logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside SetTheftDeterrence");
             // Pauses before each write, so every call to this method blocks the calling thread for
             // at least 200 ms.
-            Thread.Sleep(200);
+            Thread.Sleep(Constants.THEFTDELAY);
             return MonitorHelper.Instance.SetNonContinuousVCPFeatureValue(VCPMasterFunction.TheftDeterrence, serialNumber, vcpSubFunction);
         }
 
@@ -75,7 +75,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
         public bool GetTheftMode(string serialNumber, out VCPSubFunction vcpSubFunction)
         {
             _logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside GetTheftMode");
-            Thread.Sleep(500);
+            Thread.Sleep(Constants.THEFTSLEEP);
             return MonitorHelper.Instance.GetNonContinuousVCPFeatureValue(serialNumber, VCPMasterFunction.TheftMode, out vcpSubFunction);
         }
 
@@ -92,7 +92,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
             // The lock pin is written first; the unlock pin is written only if this write reports
             // success.
             bool isSuccess = MonitorHelper.Instance.SetContinuousVCPFeatureValue(VCPMasterFunction.TheftLowPin, serialNumber, lowPin);
-            Thread.Sleep(200);
+            Thread.Sleep(Constants.THEFTDELAY);
             // If the low pin write fails, the high pin is left untouched and false is returned, so
             // the two pins can differ only when the second write fails.
             if (isSuccess)
@@ -100,7 +100,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
                 _logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside SetTheftLowPinAndHighPin : Set low pin succeeded");
                 isSuccess = MonitorHelper.Instance.SetContinuousVCPFeatureValue(VCPMasterFunction.TheftHighPin, serialNumber, highPin);
                 // With both writes succeeding the call blocks for at least 400 ms in total.
-                Thread.Sleep(200);
+                Thread.Sleep(Constants.THEFTDELAY);
             }
 
             return isSuccess;
@@ -115,7 +115,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
         public bool GetTheftTimeOut(string serialNumber, out int value)
         {
             _logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside GetTheftTimeOut");
-            Thread.Sleep(200);
+            Thread.Sleep(Constants.THEFTDELAY);
             // On failure, value holds whatever the helper assigned; callers should check the
             // return value before using it.
             return MonitorHelper.Instance.GetContinuousVCPFeatureValue(serialNumber, VCPMasterFunction.TheftTimeOut, out value);
@@ -130,7 +130,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
         public bool SetTheftTimeOut(string serialNumber, int value)
         {
             _logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside SetTheftTimeOut");
-            Thread.Sleep(200);
+            Thread.Sleep(Constants.THEFTDELAY);
             return MonitorHelper.Instance.SetContinuousVCPFeatureValue(VCPMasterFunction.TheftTimeOut, serialNumber, value);
         }
     }

@@ -546,7 +546,7 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                             }
                         monitorInfo.EDIDReadStatus = false;
                         _logger.WriteLog(EventLevel.Error, monitorInfo.UID + " WMI read : Failed");
-                        Thread.Sleep(2000);
+                        Thread.Sleep(Constants.TwoSec);
                         if (index == 3)
                             {
                             break;
@@ -1203,7 +1203,7 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                 // A current value of 0xAAAA is treated as the on-screen menu being open. It is
                 // checked before the read result, so it returns even when the read reported
                 // success, and drops any partial text.
-                if (currentControlValue == unchecked((int)0xAAAA))
+                if (currentControlValue == Constants.OSDOpenError)
                     {
                     return VCPErrorCode.OSDOpenError;
                     }
@@ -1230,7 +1230,7 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                 else
                     {
                     _logger.WriteLog(EventLevel.Error, "DisplayEnumerator : Inside ReadStringValueofVCP : ReadStringValueofVCP - Reading failed for " + string.Format("the VCP Command:{0} with read bit:{1}", vcpFunction, subCodeReadCount));
-                    if (currentControlValue == unchecked((int)0xAAAA))
+                    if (currentControlValue == Constants.OSDOpenError)
                         {
                         returnCode = VCPErrorCode.OSDOpenError;
                         returnValue = message.ToString().TrimEnd('\0');

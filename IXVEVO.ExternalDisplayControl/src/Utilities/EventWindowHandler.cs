@@ -85,7 +85,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
             try
             {
                 // 0x4A is WM_COPYDATA. The scheduler sends its text in lpData.
-                if (msg.Msg == 0x4A)//74
+                if (msg.Msg == Constants.CopyDataMessage)//74
                 {
                     _logger.WriteLog(EventLevel.Informational, "EventWindowHandler::WndProc Received windows message for Scheduler");
                     // The text is copied into a managed string before ReplyMessage releases the
@@ -113,11 +113,11 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 }
                 // 126 (0x7E) is WM_DISPLAYCHANGE. It only starts the debounce timer; the events
                 // come later from the timer thread.
-                if (msg.Msg == 126)//WM_DISPLAYCHANGE
+                if (msg.Msg == Constants.DisplayChange)//WM_DISPLAYCHANGE
                 {
                     _logger.WriteLog(EventLevel.Informational, "Display Change Message received !!!");
                     OnDisplayModeChangeOccured();
-                    Thread.Sleep(1000);
+                    Thread.Sleep(Constants.OneSec);
                     return IntPtr.Zero;
                 }
                 if (msg.Msg == WM_DEVICECHANGE)//DEVICE_CHANGE_MESSAGE
@@ -194,7 +194,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
 
             if (displayChangeTimer == null)
             {
-                displayChangeTimer = new System.Timers.Timer(2000); //2 seconds
+                displayChangeTimer = new System.Timers.Timer(Constants.TwoSec); //2 seconds
                 displayChangeTimer.Elapsed += DisplayChangeTimerElapsed;
                 displayChangeTimer.Enabled = true;
                 _logger.WriteLog(System.Diagnostics.Tracing.EventLevel.Informational, $"Creating a new timer @: {DateTime.Now}");
@@ -215,7 +215,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
 
             if (displayModeChangeTimer == null)
             {
-                displayModeChangeTimer = new System.Timers.Timer(2000); //2 seconds
+                displayModeChangeTimer = new System.Timers.Timer(Constants.TwoSec); //2 seconds
                 displayModeChangeTimer.Elapsed += DisplayModehangeTimerElapsed;
                 displayModeChangeTimer.Enabled = true;
                 _logger.WriteLog(System.Diagnostics.Tracing.EventLevel.Informational, $"Creating a new display mode change timer @: {DateTime.Now}");
@@ -267,7 +267,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
             _logger.WriteLog(EventLevel.Informational, $"On USB Change Occurred @: {DateTime.Now}");
             if (usbChangeTimer == null)
             {
-                usbChangeTimer = new System.Timers.Timer(3000);
+                usbChangeTimer = new System.Timers.Timer(Constants.ThreeSec);
                 usbChangeTimer.Elapsed += OnCameraChangesOccured;
                 usbChangeTimer.Enabled = true;
                 _logger.WriteLog(EventLevel.Informational, $"Creating a new timer @: {DateTime.Now}");

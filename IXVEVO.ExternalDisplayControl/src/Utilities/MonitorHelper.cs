@@ -82,7 +82,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 vcpSubFunction = (VCPSubFunction)value;
                 // A raw value of 0xaaaa means the on-screen menu is open. The method returns
                 // before the end log, and vcpSubFunction has already been set from that raw value.
-                if (value == 0xaaaa)
+                if (value == Constants.OSDOpenError)
                 {
                     return VCPErrorCode.OSDOpenError;
                 }
@@ -121,7 +121,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 value = tempValue;
                 // value still holds 0xaaaa here, so callers that ignore the error code will see
                 // the sentinel.
-                if (tempValue == 0xaaaa)
+                if (tempValue == Constants.OSDOpenError)
                 {
                     return VCPErrorCode.OSDOpenError;
                 }
@@ -152,7 +152,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 isSuccess = GetVCPFeatureValue(vcpMasterFunction, monitorInfo, out tempValue, out maxValue);
                 value = tempValue;
                 // In this case maxValue is the maximum from the failed read, not -1.
-                if (tempValue == 0xaaaa)
+                if (tempValue == Constants.OSDOpenError)
                 {
                     return VCPErrorCode.OSDOpenError;
                 }
@@ -473,7 +473,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 // 0xaaaa is treated as the sentinel for an open on-screen menu. This check must
                 // come before the low-byte truncation and the sub-function mapping below, because
                 // either of those would hide the sentinel.
-                if (currentValue == 0xaaaa)
+                if (currentValue == Constants.OSDOpenError)
                 {
                     _logger.WriteLog(EventLevel.Informational, $"MonitorHelper:GetVCPFeatureValue:: Getting OSDOpenError.");
                     // Returns false right away without retrying. currentValue still holds 0xaaaa,
@@ -487,7 +487,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                     currentValue = BitConverter.GetBytes(currentValue)[0];
                 }
 
-                if (featureType == FeatureType.NonContinuous && currentValue != 0xaaaa)
+                if (featureType == FeatureType.NonContinuous && currentValue != Constants.OSDOpenError)
                 {
                     currentValue = (int)monitorInfo.VCPCodeHandler.GetVCPSubFunctionOfByte(currentValue, vcpMasterFunction);
                 }
@@ -529,7 +529,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 result = WinApi.GetVCPFeatureAndVCPFeatureReply(monitorInfo.MonitorHandle, cmdCode, ref pdwReturnedFeatureReply, out currentValue, out maxValue);
                 _logger.WriteLog(EventLevel.Informational, $"MonitorHelper:GetVCPFeatureValue:: VCP CommandByte = {cmdCode}, Result = {result} and Current value = {currentValue}.");
 
-                if (currentValue == 0xaaaa)
+                if (currentValue == Constants.OSDOpenError)
                 {
                     _logger.WriteLog(EventLevel.Informational, $"MonitorHelper:GetVCPFeatureValue:: Getting OSDOpenError.");
                     // Unlike the single-output overload, this one returns the raw read result. The
@@ -542,7 +542,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                     currentValue = BitConverter.GetBytes(currentValue)[0];
                 }
 
-                if (featureType == FeatureType.NonContinuous && currentValue != 0xaaaa)
+                if (featureType == FeatureType.NonContinuous && currentValue != Constants.OSDOpenError)
                 {
                     currentValue = (int)monitorInfo.VCPCodeHandler.GetVCPSubFunctionOfByte(currentValue, vcpMasterFunction);
                 }
@@ -588,7 +588,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 result = WinApi.GetVCPFeatureAndVCPFeatureReply(monitorInfo.MonitorHandle, cmdCode, ref pdwReturnedFeatureReply, out currentValue, out maximumValue);
                 _logger.WriteLog(EventLevel.Informational, $"MonitorHelper:GetVCPFeatureValue:: VCP CommandByte = {cmdCode}, Result = {result} and Current value = {currentValue}.");
 
-                if (currentValue == 0xaaaa)
+                if (currentValue == Constants.OSDOpenError)
                 {
                     _logger.WriteLog(EventLevel.Informational, $"MonitorHelper:GetVCPFeatureValue:: Getting OSDOpenError.");
                     return VCPErrorCode.OSDOpenError;
@@ -597,12 +597,12 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 {
                     currentValue = BitConverter.GetBytes(currentValue)[0];
                 }
-                if (featureType == FeatureType.NonContinuous && currentValue != 0xaaaa)
+                if (featureType == FeatureType.NonContinuous && currentValue != Constants.OSDOpenError)
                 {
                     currentValue = (int)monitorInfo.VCPCodeHandler.GetVCPSubFunctionOfByte(currentValue, vcpMasterFunction);
                     // The mapped sub-function can also come back as 0xaaaa, so it is checked a
                     // second time after mapping.
-                    if (currentValue == 0xaaaa)
+                    if (currentValue == Constants.OSDOpenError)
                     {
                         _logger.WriteLog(EventLevel.Informational, $"MonitorHelper:GetVCPFeatureValue:: Getting OSDOpenError.");
                         return VCPErrorCode.OSDOpenError;
@@ -660,7 +660,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                     result = WinApi.GetVCPFeatureAndVCPFeatureReply(monitorInfo.MonitorHandle, cmdCode, ref pdwReturnedFeatureReply, out currentValue, out maximumValue);
                     // Here the sentinel is checked on the maximum instead of the current value,
                     // and the raw result is returned with no retry.
-                    if (maximumValue == 0xaaaa)
+                    if (maximumValue == Constants.OSDOpenError)
                     {
                         return result;
                     }
@@ -670,7 +670,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                         maximumValue = BitConverter.GetBytes(maximumValue)[0];
                     }
 
-                    if (featureType == FeatureType.NonContinuous && maximumValue != 0xaaaa)
+                    if (featureType == FeatureType.NonContinuous && maximumValue != Constants.OSDOpenError)
                     {
                         maximumValue = (int)monitorInfo.VCPCodeHandler.GetVCPSubFunctionOfByte(maximumValue, vcpMasterFunction);
                     }
@@ -710,7 +710,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                     result = WinApi.GetVCPFeatureAndVCPFeatureReply(monitorInfo.MonitorHandle, cmdCode, ref pdwReturnedFeatureReply, out currentValue, out maximumValue);
                     // For two-byte features the maximum is left untouched: there is no low-byte
                     // truncation and no sub-function mapping.
-                    if (maximumValue == 0xaaaa)
+                    if (maximumValue == Constants.OSDOpenError)
                     {
                         return result;
                     }
@@ -752,7 +752,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                 result = WinApi.GetVCPFeatureAndVCPFeatureReply(monitorInfo.MonitorHandle, cmdCode, ref pdwReturnedFeatureReply, out currentValue, out maximumValue);
                 // The current value is checked against 0xaaaa before truncation. The maximum is
                 // returned unchanged from the reply.
-                if (currentValue == 0xaaaa)
+                if (currentValue == Constants.OSDOpenError)
                 {
                     return VCPErrorCode.OSDOpenError;
                 }
@@ -878,7 +878,7 @@ namespace IXVEVO.ExternalDisplayControl.Utilities
                     int currentValue;
                     int maximumValue;
                     status = WinApi.GetVCPFeatureAndVCPFeatureReply(monitorInfo.MonitorHandle, cmdCode, ref pdwReturnedFeatureReply, out currentValue, out maximumValue);
-                    if (currentValue == 0xaaaa)
+                    if (currentValue == Constants.OSDOpenError)
                     {
                         return VCPErrorCode.OSDOpenError;
                     }

@@ -33,7 +33,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Theft
             // the base class.
             Logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside GetTheftDeterrence");
             // Same half-second pause before a read as the V1 method; only the return type differs.
-            Thread.Sleep(500);
+            Thread.Sleep(Constants.THEFTSLEEP);
             // Returns a VCPErrorCode instead of a bool, so callers can tell a missing display from
             // other failures.
             return MonitorHelper.Instance.GetNonContinuousVCPFeatureWithErrorCode(serialNumber, VCPMasterFunction.TheftDeterrence, out vcpSubFunction);
@@ -48,7 +48,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Theft
         public VCPErrorCode GetTheftMode(string serialNumber, out VCPSubFunction vcpSubFunction)
         {
             Logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside GetTheftMode");
-            Thread.Sleep(500);
+            Thread.Sleep(Constants.THEFTSLEEP);
             return MonitorHelper.Instance.GetNonContinuousVCPFeatureWithErrorCode(serialNumber, VCPMasterFunction.TheftMode, out vcpSubFunction);
         }
 
@@ -61,7 +61,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Theft
         public VCPErrorCode GetTheftTimeOut(string serialNumber, out int value)
         {
             Logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside GetTheftTimeOut");
-            Thread.Sleep(200);
+            Thread.Sleep(Constants.THEFTDELAY);
             return MonitorHelper.Instance.GetContinuousVCPFeatureWithErrorCode(serialNumber, VCPMasterFunction.TheftTimeOut, out value);
         }
 
@@ -75,7 +75,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Theft
         {
             Logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside SetTheftDeterrence");
             // Pauses 200 ms before the write, the same as the V1 setter.
-            Thread.Sleep(200);
+            Thread.Sleep(Constants.THEFTDELAY);
             return MonitorHelper.Instance.SetNonContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.TheftDeterrence, serialNumber, vcpSubFunction);
         }
 
@@ -91,14 +91,14 @@ namespace IXVEVO.ExternalDisplayControl.Model.Theft
             Logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside SetTheftLowPinAndHighPin");
             // Lock pin first; the unlock pin is attempted only if this returns Success.
             VCPErrorCode vcpErrorCode = MonitorHelper.Instance.SetContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.TheftLowPin, serialNumber, lowPin);
-            Thread.Sleep(200);
+            Thread.Sleep(Constants.THEFTDELAY);
             // On any other code the first error is returned unchanged and the high pin is never
             // sent.
             if (vcpErrorCode is VCPErrorCode.Success)
             {
                 Logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside SetTheftLowPinAndHighPin : Set low pin succeeded");
                 vcpErrorCode = MonitorHelper.Instance.SetContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.TheftHighPin, serialNumber, highPin);
-                Thread.Sleep(200);
+                Thread.Sleep(Constants.THEFTDELAY);
             }
 
             // Holds either the low pin error or the high pin result, whichever call ran last.
@@ -114,7 +114,7 @@ namespace IXVEVO.ExternalDisplayControl.Model.Theft
         public VCPErrorCode SetTheftTimeOut(string serialNumber, int value)
         {
             Logger.WriteLog(EventLevel.Informational, "TheftHadnler : Inside SetTheftTimeOut");
-            Thread.Sleep(200);
+            Thread.Sleep(Constants.THEFTDELAY);
             // The timeout value is sent as given; it is not range checked here.
             return MonitorHelper.Instance.SetContinuousVCPFeatureValueWithErrorCode(VCPMasterFunction.TheftTimeOut, serialNumber, value);
         }
