@@ -1143,18 +1143,18 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                     {
                     // The four bytes are taken crosswise from the two reply words: maximum high,
                     // maximum low, current high, current low. For maximum 0x4142 and current
-                    // 0x4344 this appends "ABCD". The variable names do not follow that pairing.
-                    var currentControlValuehighByte = (maximumControlValue & 0xff00) >> 8; // high byte of the maximum value
+                    // 0x4344 this appends "ABCD".
+                    var maximumControlValueHighByte = (maximumControlValue & 0xff00) >> 8; // high byte of the maximum value
                     var maximumControlValueLowByte = maximumControlValue & 0xff; // low byte of the maximum value
-                    var maximumControlValueHighByte = (currentControlValue & 0xff00) >> 8; // high byte of the current value
+                    var currentControlValueHighByte = (currentControlValue & 0xff00) >> 8; // high byte of the current value
                     var currentControlValueLowByte = currentControlValue & 0xff; // low byte of the current value
 
-                    returnValue.Append((char)currentControlValuehighByte);
-                    returnValue.Append((char)maximumControlValueLowByte);
                     returnValue.Append((char)maximumControlValueHighByte);
+                    returnValue.Append((char)maximumControlValueLowByte);
+                    returnValue.Append((char)currentControlValueHighByte);
                     returnValue.Append((char)currentControlValueLowByte);
                     //If any byte is null character exit the loop
-                    if (currentControlValuehighByte == 0 || maximumControlValueLowByte == 0 || maximumControlValueHighByte == 0)
+                    if (maximumControlValueHighByte == 0 || maximumControlValueLowByte == 0 || currentControlValueHighByte == 0)
                         {
                         break;
                         }
@@ -1209,17 +1209,17 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                     }
                 if (read)
                     {
-                    var currentControlValuehighByte = (maximumControlValue & 0xff00) >> 8; // high byte of the maximum value
+                    var maximumControlValueHighByte = (maximumControlValue & 0xff00) >> 8; // high byte of the maximum value
                     var maximumControlValueLowByte = maximumControlValue & 0xff; // low byte of the maximum value
-                    var maximumControlValueHighByte = (currentControlValue & 0xff00) >> 8; // high byte of the current value
+                    var currentControlValueHighByte = (currentControlValue & 0xff00) >> 8; // high byte of the current value
                     var currentControlValueLowByte = currentControlValue & 0xff; // low byte of the current value
 
-                    message.Append((char)currentControlValuehighByte);
-                    message.Append((char)maximumControlValueLowByte);
                     message.Append((char)maximumControlValueHighByte);
+                    message.Append((char)maximumControlValueLowByte);
+                    message.Append((char)currentControlValueHighByte);
                     message.Append((char)currentControlValueLowByte);
                     //If any byte is null character exit the loop
-                    if (currentControlValuehighByte == 0 || maximumControlValueLowByte == 0 || maximumControlValueHighByte == 0 || currentControlValueLowByte == 0)
+                    if (maximumControlValueHighByte == 0 || maximumControlValueLowByte == 0 || currentControlValueHighByte == 0 || currentControlValueLowByte == 0)
                         {
                         vcpFeatureReturned = true;
                         break;
