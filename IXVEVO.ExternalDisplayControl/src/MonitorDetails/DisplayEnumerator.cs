@@ -949,8 +949,8 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                     _logger.WriteLog(EventLevel.Informational, "DisplayEnumerator : Inside FillPowerConsumptionValues : Filling Power consumption value  table - " + monitor.UserFriendlyName);
                     foreach (var subFeature in feature)
                         {
-                        string crouteee = "0";
-                        string croutem = "0";
+                        string wattsHex = "0";
+                        string hundredthsHex = "0";
                         // send a command to set the pointer x003(7F,6F,...)
                         if (MonitorHelper.Instance.SetNonContinuousVCPFeatureValue(VCPMasterFunction.PowerConsumptionPointer, subFeature, monitor))
                             {
@@ -958,32 +958,32 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                             if (MonitorHelper.Instance.GetVCPFeatureValue(VCPMasterFunction.PowerConsumption, monitor, out int powerCons))
                                 {
                                 // tehn convert the hex value to strings
-                                var croute = powerCons.ToString("X");
+                                var powerHex = powerCons.ToString("X");
                                 // powerCons is split by its hex digits: the upper byte is the
                                 // whole watts and the lower byte is hundredths. For 0x1A32, "1A"
                                 // gives 26 and "32" gives 50, so the value is 26.5.
-                                if (croute.Length == 4)
+                                if (powerHex.Length == 4)
                                     {
-                                    croutem = croute.Substring(2, 2);
-                                    crouteee = croute.Substring(0, 2);
+                                    hundredthsHex = powerHex.Substring(2, 2);
+                                    wattsHex = powerHex.Substring(0, 2);
                                     }
-                                else if (croute.Length == 3)
+                                else if (powerHex.Length == 3)
                                     {
-                                    croutem = croute.Substring(1, 2);
-                                    crouteee = croute.Substring(0, 1);
+                                    hundredthsHex = powerHex.Substring(1, 2);
+                                    wattsHex = powerHex.Substring(0, 1);
                                     }
-                                else if (croute.Length == 2)
+                                else if (powerHex.Length == 2)
                                     {
-                                    croutem = croute.Substring(0, 2);
+                                    hundredthsHex = powerHex.Substring(0, 2);
                                     }
-                                else if (croute.Length == 1)
+                                else if (powerHex.Length == 1)
                                     {
-                                    croutem = croute.Substring(0, 1);
+                                    hundredthsHex = powerHex.Substring(0, 1);
                                     }
 
                                 //calculate values 
-                                double powerValDec = Math.Truncate((Convert.ToInt32(croutem, 16) / 100d) * 10d) / 10d;
-                                double Powervalue = Convert.ToInt32(crouteee, 16) + powerValDec;
+                                double powerValDec = Math.Truncate((Convert.ToInt32(hundredthsHex, 16) / 100d) * 10d) / 10d;
+                                double Powervalue = Convert.ToInt32(wattsHex, 16) + powerValDec;
                                 // Keys start at 1 and follow the order of the pointer
                                 // sub-features, so key n is the reading for the n-th pointer
                                 // value.
@@ -1028,8 +1028,8 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                     _logger.WriteLog(EventLevel.Informational, "DisplayEnumerator : Inside FillPowerConsumptionValues : Filling Power consumption value  table - " + monitor.UserFriendlyName);
                     foreach (var subFeature in feature)
                         {
-                        string crouteee = "0";
-                        string croutem = "0";
+                        string wattsHex = "0";
+                        string hundredthsHex = "0";
                         // Only OSDOpenError stops the loop after setting the pointer. Any other
                         // failure there still goes on to read PowerConsumption, and only that read
                         // decides whether the entry is kept.
@@ -1045,29 +1045,29 @@ namespace IXVEVO.ExternalDisplayControl.MonitorDetails
                             }
                         if(errorCode == VCPErrorCode.Success)
                             {
-                            var croute = powerConsumptionValue.ToString("X");
-                            if (croute.Length == 4)
+                            var powerHex = powerConsumptionValue.ToString("X");
+                            if (powerHex.Length == 4)
                                 {
-                                croutem = croute.Substring(2, 2);
-                                crouteee = croute.Substring(0, 2);
+                                hundredthsHex = powerHex.Substring(2, 2);
+                                wattsHex = powerHex.Substring(0, 2);
                                 }
-                            else if (croute.Length == 3)
+                            else if (powerHex.Length == 3)
                                 {
-                                croutem = croute.Substring(1, 2);
-                                crouteee = croute.Substring(0, 1);
+                                hundredthsHex = powerHex.Substring(1, 2);
+                                wattsHex = powerHex.Substring(0, 1);
                                 }
-                            else if (croute.Length == 2)
+                            else if (powerHex.Length == 2)
                                 {
-                                croutem = croute.Substring(0, 2);
+                                hundredthsHex = powerHex.Substring(0, 2);
                                 }
-                            else if (croute.Length == 1)
+                            else if (powerHex.Length == 1)
                                 {
-                                croutem = croute.Substring(0, 1);
+                                hundredthsHex = powerHex.Substring(0, 1);
                                 }
 
                             //calculate values 
-                            double powerValDec = Math.Truncate((Convert.ToInt32(croutem, 16) / 100d) * 10d) / 10d;
-                            double Powervalue = Convert.ToInt32(crouteee, 16) + powerValDec;
+                            double powerValDec = Math.Truncate((Convert.ToInt32(hundredthsHex, 16) / 100d) * 10d) / 10d;
+                            double Powervalue = Convert.ToInt32(wattsHex, 16) + powerValDec;
                             monitor?.PowerConsumptionCollection?.Add(count, Powervalue);
                             _logger.WriteLog(EventLevel.Informational, string.Format("{0} --- {1}", count, Powervalue));
                             count++;
