@@ -251,11 +251,11 @@ namespace IXVEVO.ExternalDisplayControl
         {
             supportedList = new List<VCPSubFunction>();
 
-            VCPErrorCode ref_checkvcpResult = CheckVCPFeaturesExists(null, serialNumber);
+            VCPErrorCode checkVcpResult = CheckVCPFeaturesExists(null, serialNumber);
 
-            if (ref_checkvcpResult != VCPErrorCode.Success)
+            if (checkVcpResult != VCPErrorCode.Success)
             {
-                return ref_checkvcpResult;
+                return checkVcpResult;
             }
 
             VCPErrorCode result = MonitorHelper.Instance.GetNonContinuousVCPFeatureListWithErrorCode(serialNumber, vCPMasterFunction, out supportedList);
@@ -317,11 +317,11 @@ namespace IXVEVO.ExternalDisplayControl
             min = 0;
             max = 0;
 
-            VCPErrorCode ref_checkvcpResult = CheckVCPFeaturesExists(null, serialNumber);
+            VCPErrorCode checkVcpResult = CheckVCPFeaturesExists(null, serialNumber);
 
-            if (ref_checkvcpResult != VCPErrorCode.Success)
+            if (checkVcpResult != VCPErrorCode.Success)
             {
-                return ref_checkvcpResult;
+                return checkVcpResult;
             }
 
             List<VCPSubFunction> supportedSubFunction;

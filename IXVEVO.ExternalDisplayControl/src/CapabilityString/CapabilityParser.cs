@@ -105,7 +105,7 @@ namespace IXVEVO.ExternalDisplayControl.CapabilityString
                 var vcpNameEnd = capabilityString.IndexOf("vcpname", StringComparison.Ordinal);
                 var msWhqlEnd = capabilityString.IndexOf("mswhql", StringComparison.Ordinal);
 
-                var dic = new Dictionary<string, int>
+                var keywordPositions = new Dictionary<string, int>
                 {
                     { "type", typeEnd },
                     { "prot", protEnd },
@@ -122,7 +122,7 @@ namespace IXVEVO.ExternalDisplayControl.CapabilityString
                 // The keywords are ordered by position, and the one right after "vcp" marks where
                 // the vcp section ends. An index of -1 never lands after vcp, because it sorts
                 // first.
-                var sortedDictionary = dic.OrderBy(x => x.Value);
+                var sortedDictionary = keywordPositions.OrderBy(x => x.Value);
                 var flag = false;
                 var nextElement = string.Empty;
                 var index = -1;
@@ -160,8 +160,8 @@ namespace IXVEVO.ExternalDisplayControl.CapabilityString
                     if (index == (sortedDictionary.Count() - 1))
                     {
                         var extraString = capabilityString.Remove(capabilityString.Length - 1);
-                        var tt = extraString.Substring(extraStart);
-                        var vcpString = Regex.Replace(tt, @"\s", string.Empty);
+                        var vcpSection = extraString.Substring(extraStart);
+                        var vcpString = Regex.Replace(vcpSection, @"\s", string.Empty);
                         return vcpString;
                     }
                 }
@@ -335,11 +335,11 @@ namespace IXVEVO.ExternalDisplayControl.CapabilityString
                                     var inside = CreateFirstVcp(tempVcp);
                                     if (inside != null && inside.Count > 0)
                                     {
-                                        foreach (var item3 in inside)
+                                        foreach (var valueCode in inside)
                                         {
-                                            if (!currentInfo.ContainsKey(item3))
+                                            if (!currentInfo.ContainsKey(valueCode))
                                             {
-                                                currentInfo.Add(item3, null);
+                                                currentInfo.Add(valueCode, null);
                                             }
                                         }
                                     }

@@ -193,8 +193,8 @@ namespace IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate
                 if (extractAndExecute)
                 {
                     int pos0 = 0;
-                    string str1 = string.Empty;
-                    string str2 = string.Empty;
+                    string proc1Arguments = string.Empty;
+                    string proc2Command = string.Empty;
                     string TargetStr1 = "cmd.exe /a /c ";
                     pos0 = arguments.IndexOf(TargetStr1, pos0);
 
@@ -202,14 +202,14 @@ namespace IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate
                     // process then starts with no file name.
                     if (pos0 > 0)
                     {
-                        str1 = arguments.Substring(0, pos0);
-                        str2 = arguments.Substring(pos0 + TargetStr1.Length);
+                        proc1Arguments = arguments.Substring(0, pos0);
+                        proc2Command = arguments.Substring(pos0 + TargetStr1.Length);
                     }
                     _logger?.WriteLog(EventLevel.Informational, $"RecipeLoader : ExecuteCommand (ExtractAndExecute) : Process running path " + path);
                     var proc1 = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo()
                     {
                         FileName = path,
-                        Arguments = str1,
+                        Arguments = proc1Arguments,
                         UseShellExecute = true,
                         Verb = "runas"
                     });
@@ -233,13 +233,13 @@ namespace IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate
 
                     // The first space splits the second command into file name and arguments; a
                     // command with no space leaves both empty.
-                    pos0 = str2.IndexOf(" ", 0);
+                    pos0 = proc2Command.IndexOf(" ", 0);
                     string proc2FileName = string.Empty;
                     string proc2Arguments = string.Empty;
                     if (pos0 > 0)
                     {
-                        proc2FileName = str2.Substring(0, pos0);
-                        proc2Arguments = str2.Substring(pos0 + 1);
+                        proc2FileName = proc2Command.Substring(0, pos0);
+                        proc2Arguments = proc2Command.Substring(pos0 + 1);
                     }
 
                     _logger?.WriteLog(EventLevel.Informational, $"RecipeLoader : ExecuteCommand (ExtractAndExecute) : Process 2 running path " + proc2FileName);
@@ -386,11 +386,11 @@ namespace IXVEVO.ExternalDisplayControl.Model.FirmwareUpdate
                         binaryPath = Path.Combine(extactToPath, recipeModule.Folder, recipeModule.Executable);
                         // arguments needs at least two entries here, or indexing throws and the
                         // module reports Failure.
-                        string str1 = !string.IsNullOrEmpty(arguments[0]) ? " -sd=" + arguments[0] : string.Empty;
-                        string str2 = !string.IsNullOrEmpty(arguments[1]) ? " -su=" + arguments[1] : string.Empty;
+                        string sdSwitch = !string.IsNullOrEmpty(arguments[0]) ? " -sd=" + arguments[0] : string.Empty;
+                        string suSwitch = !string.IsNullOrEmpty(arguments[1]) ? " -su=" + arguments[1] : string.Empty;
                         // Removes the executable name and the space after it; for "sp1.exe /s"
                         // this gives "/s", then "t" and the optional -sd/-su switches follow.
-                        binaryArguments = recipeModule.Silent.Remove(0, files[0].Length +1) + "t"+ str1 + str2;
+                        binaryArguments = recipeModule.Silent.Remove(0, files[0].Length +1) + "t"+ sdSwitch + suSwitch;
                         modifiedSilentCommnad = true;
                     }
                     _logger?.WriteLog(EventLevel.Informational, $"RecipieLoader:ValidateExecuteModule - {mode} flashing mode , Binary : {binaryPath}, Args : {binaryArguments}");
