@@ -147,8 +147,7 @@ namespace IXVEVO.ExternalDisplayControl.CapabilityString
                     if (!string.IsNullOrEmpty(nextElement))
                     {
                         capabilityString = StringOperator.Between(capabilityString, "vcp(", ")" + nextElement);
-                        var vcpString = Regex.Replace(capabilityString, @"\s", string.Empty);
-                        return vcpString;
+                        return Regex.Replace(capabilityString, @"\s", string.Empty);
                     }
 
                     // The +4 skips the four characters of "vcp(". When vcp is the last keyword,
@@ -161,8 +160,7 @@ namespace IXVEVO.ExternalDisplayControl.CapabilityString
                     {
                         var extraString = capabilityString.Remove(capabilityString.Length - 1);
                         var vcpSection = extraString.Substring(extraStart);
-                        var vcpString = Regex.Replace(vcpSection, @"\s", string.Empty);
-                        return vcpString;
+                        return Regex.Replace(vcpSection, @"\s", string.Empty);
                     }
                 }
             }
