@@ -491,7 +491,7 @@ namespace IXVEVO.ExternalDisplayControl.MediaFoundation
             int maxProperties = 5;
             int result = 0;
             KSP_NODE ksp_Node = new KSP_NODE();
-            int HIWTMD_DataByteLen = 0;
+            int ksDataSizeRead = 0;
 
             byte[] ksData = new byte[64];
 
@@ -514,7 +514,7 @@ namespace IXVEVO.ExternalDisplayControl.MediaFoundation
 
                 // The 64-byte buffer only gives the probe somewhere to write; its contents are
                 // discarded and the buffer is freed straight after the call.
-                result = _ksControl.KsProperty(ref ksp_Node.Property, Marshal.SizeOf(ksp_Node), ksp_NodePtr, 0x40, ref HIWTMD_DataByteLen);
+                result = _ksControl.KsProperty(ref ksp_Node.Property, Marshal.SizeOf(ksp_Node), ksp_NodePtr, 0x40, ref ksDataSizeRead);
                 Marshal.FreeHGlobal(ksp_NodePtr);
                 if (result >= 0)
                 {
