@@ -165,7 +165,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Utilities
                 }
             }
 
-            var componentClions = new ComponentClassRegistry(ComponentClassRegistry.Enumerated.TCGreg);
+            var componentClassRegistry = new ComponentClassRegistry(ComponentClassRegistry.Enumerated.TCGreg);
             ICollection<ComponentAddress>? addresses = null;
             if (isNicComponent)
             {
@@ -180,7 +180,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Utilities
             }
 
             return new ComponentIdentifier(
-                componentClass: new ComponentClass(componentClions, componentClassValue),
+                componentClass: new ComponentClass(componentClassRegistry, componentClassValue),
                 componentClassManufacturer: componentData.Manufacturer,
                 componentClassModel: componentData.Model,
                 serial: componentData.Serial,

@@ -13,10 +13,10 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Utilities
         /// item count gives the last key an empty value. The code throws when the marker is
         /// missing.
         /// </summary>
-        public static ICollection<Properties> ExtractProperties(Asn1Encodable asn1Endocable)
+        public static ICollection<Properties> ExtractProperties(Asn1Encodable asn1Encodable)
         {
             var res = new Collection<Properties>();
-            var asn1String = asn1Endocable.ToString();
+            var asn1String = asn1Encodable.ToString();
 
             var charsToTrim = new char[] { '[', ']', ' ', '\t', '\n', '\u200B', '\u200B' };
 

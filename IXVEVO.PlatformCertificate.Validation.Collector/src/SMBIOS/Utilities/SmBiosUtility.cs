@@ -17,10 +17,10 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.SMBIOS.Utilities
         /// <returns>SMBIOS table</returns>
         public static List<SmBiosTable> CreateSmBiosTable(byte[] smBios)
         {
-            var smBinIosTable = new List<SmBiosTable>();
+            var smBiosTables = new List<SmBiosTable>();
             if (smBios == null)
             {
-                return smBinIosTable;
+                return smBiosTables;
             }
 
             var pos = 0;
@@ -56,7 +56,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.SMBIOS.Utilities
 
                 var endPos = pos;
                 pos++;
-                smBinIosTable.Add(new SmBiosTable
+                smBiosTables.Add(new SmBiosTable
                 {
                     Type = (Constants.SmBiosType)type,
                     Data = new ArraySegment<byte>(smBios, startPos, endPos - startPos).ToArray(),
@@ -64,7 +64,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.SMBIOS.Utilities
                 });
             }
 
-            return smBinIosTable;
+            return smBiosTables;
         }
     }
 }

@@ -39,7 +39,7 @@ public class MicrosoftSmBiosRawTablesService : IWmiService<MicrosoftSmBiosRawTab
         // them are disposed below.
         ManagementObject managementObject = managementBaseObjects.Cast<ManagementObject>().First();
             
-        MicrosoftSmBiosRawTables siSecurity = new()
+        MicrosoftSmBiosRawTables smBiosRawTables = new()
         {
             Active = _wmiHelper.GetSafeValueOrNull<bool>(managementObject, "Active"),
             DmiRevision = _wmiHelper.GetSafeValueOrNull<byte>(managementObject, "DmiRevision"),
@@ -58,7 +58,7 @@ public class MicrosoftSmBiosRawTablesService : IWmiService<MicrosoftSmBiosRawTab
             managementObjectItem.Dispose();
         }
 
-        return siSecurity;
+        return smBiosRawTables;
     }
 
     /// <summary>

@@ -113,9 +113,9 @@ public class Win32ProcessorService : IWmiService<Win32Processor>
         };
         // Disposes every returned object, including the one already read and any extra processors.
         // This runs after the mapping because the mapping still reads from the first object.
-        foreach (var managementObject2 in managementObjectCollection)
+        foreach (var managementObjectItem in managementObjectCollection)
         {
-            managementObject2.Dispose();
+            managementObjectItem.Dispose();
         }
         return result;
     }

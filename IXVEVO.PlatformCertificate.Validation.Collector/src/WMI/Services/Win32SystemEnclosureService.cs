@@ -90,9 +90,9 @@ public class Win32SystemEnclosureService : IWmiService<Win32SystemEnclosure>
         };
         // Disposal must come after the initializer above, because each property read uses the
         // first object.
-        foreach (var managementObject2 in managementObjectCollection)
+        foreach (var managementObjectItem in managementObjectCollection)
         {
-            managementObject2.Dispose();
+            managementObjectItem.Dispose();
         }
         return result;
     }

@@ -76,9 +76,9 @@ public class Win32TpmService : IWmiService<Win32Tpm>
             };
             // Disposal is inside the try block, so a failure during mapping skips it and falls
             // through to the warning path.
-            foreach (var managementObject2 in managementObjectCollection)
+            foreach (var managementObjectItem in managementObjectCollection)
             {
-                managementObject2.Dispose();
+                managementObjectItem.Dispose();
             }
         }
         catch (UnauthorizedAccessException)
