@@ -26,7 +26,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
         /// </summary>
         private readonly EccCurve[] _eccCurves;
         private AuthSession _hmacSession;
-        private AuthSession _sess;
+        private AuthSession _policySession;
         private Tpm2 _tpm;
         private int _currentKeyIndex;
         private uint _ekIndex;
@@ -215,7 +215,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
 
             //Request TPM for certification blob with its signature. 
             //Certify can happen when Attestation or Signing key are used for siging
-            var attest = Tpm[_sess, authVal]
+            var attest = Tpm[_policySession, authVal]
                 .Certify(objectHandle, signHandle, data, scheme, out var signature);
             if (signature == null || attest == null)
             {
@@ -270,14 +270,14 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
             //Create the child AUTH_SESSION_WITH_CONTEXT as we need parameter encryption on the key
             var policyEk = new PolicyTree(ekPub.nameAlg);
             // The EK's policy needs PolicySecret on the endorsement hierarchy. That is why the EK
-            // gets its own policy session, separate from _sess, which authorises the AK.
+            // gets its own policy session, separate from _policySession, which authorises the AK.
             policyEk.SetPolicyRoot(new TpmPolicySecret(TpmRh.Endorsement, false, 0, Array.Empty<byte>(),
                 Array.Empty<byte>(), ""));
             var childSessionCtxt = Tpm.StartAuthSessionEx(TpmSe.Policy, ekPub.nameAlg);
             childSessionCtxt?.RunPolicy(Tpm, policyEk);
 
             //Decrypt  the outer wrapper of the credential.
-            var decryptedCredentialBlob = Tpm[_sess, childSessionCtxt]
+            var decryptedCredentialBlob = Tpm[_policySession, childSessionCtxt]
                 .ActivateCredential(akHandle, ekHandle, credentialBlob, encSecret);
 
             //We're done with authorization so no need to keep the session alive
@@ -298,7 +298,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
                 return;
             }
 
-            Tpm.FlushContext(_sess);
+            Tpm.FlushContext(_policySession);
             Tpm.FlushContext(_hmacSession);
         }
 
@@ -362,12 +362,12 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
                 // The last entry whose name contains "Sha" wins. Because the TPM lists algorithms
                 // in ascending ID order, this is the highest Sha ID it reports, not always the
                 // strongest.
-                var sha256 = Array.FindAll(((AlgPropertyArray)res).algProperties,
+                var shaAlgorithms = Array.FindAll(((AlgPropertyArray)res).algProperties,
                     alg => alg.ToString().Contains("Sha"));
 
-                if (sha256.Length > 0)
+                if (shaAlgorithms.Length > 0)
                 {
-                    TpmAlgId = sha256[sha256.Length - 1].alg; //use latest SHA Id
+                    TpmAlgId = shaAlgorithms[shaAlgorithms.Length - 1].alg; //use latest SHA Id
                 }
             }
 
@@ -393,9 +393,9 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
         {
             //Need to know TPM algorithm and command later in branches. ActivateCredential and Certify 
             //needs TPM command and TPM algorithm
-            Tpm.PolicySecret(TpmRh.Endorsement, _sess, Array.Empty<byte>(), Array.Empty<byte>(), 
+            Tpm.PolicySecret(TpmRh.Endorsement, _policySession, Array.Empty<byte>(), Array.Empty<byte>(), 
                 Array.Empty<byte>(), 0,out _);
-            Tpm.PolicyCommandCode(_sess, command);
+            Tpm.PolicyCommandCode(_policySession, command);
 
             //CreatePolicy from 2.6.2 TCG TPM Virtual Smart Card Management document
             switch (TpmAlgId)
@@ -407,13 +407,13 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
                             // The fourth branch differs per command: ActivateCredential uses the
                             // NV attest-key delegation digest and Certify uses the NV sign-key
                             // digest.
-                            Tpm.PolicyOR(_sess, new Tpm2bDigest(TbsTcgSpecConstants.PolicyHashSha256),
+                            Tpm.PolicyOR(_policySession, new Tpm2bDigest(TbsTcgSpecConstants.PolicyHashSha256),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyCertifySha256),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyActivateCredentialSha256),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyDelegationNvAttestKeySha256));
                             break;
                         case TpmCc.Certify:
-                            Tpm.PolicyOR(_sess, new Tpm2bDigest(TbsTcgSpecConstants.PolicyHashSha256),
+                            Tpm.PolicyOR(_policySession, new Tpm2bDigest(TbsTcgSpecConstants.PolicyHashSha256),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyCertifySha256),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyActivateCredentialSha256),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyDelegationNvSignKeySha256));
@@ -425,13 +425,13 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
                     switch (command)
                     {
                         case TpmCc.ActivateCredential:
-                            Tpm.PolicyOR(_sess, new Tpm2bDigest(TbsTcgSpecConstants.PolicyUserSha384),
+                            Tpm.PolicyOR(_policySession, new Tpm2bDigest(TbsTcgSpecConstants.PolicyUserSha384),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyCertifySha384),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyActivateCredentialSha384),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyDelegationNvAttestKeySha384));
                             break;
                         case TpmCc.Certify:
-                            Tpm.PolicyOR(_sess, new Tpm2bDigest(TbsTcgSpecConstants.PolicyUserSha384),
+                            Tpm.PolicyOR(_policySession, new Tpm2bDigest(TbsTcgSpecConstants.PolicyUserSha384),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyCertifySha384),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyActivateCredentialSha384),
                                 new Tpm2bDigest(TbsTcgSpecConstants.PolicyDelegationNvSignKeySha384));
@@ -499,15 +499,15 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
         {
             // The search starts at the first persistent handle; later calls continue from one past
             // the last handle returned.
-            uint morePersistent = 0x81000000; // Persistent objects range from 0x81000000 - 0x817FFFFF.
+            uint nextHandle = 0x81000000; // Persistent objects range from 0x81000000 - 0x817FFFFF.
             // 0x81800000 - 0x81FFFFFF is reserved for platform use only.
             var persistentHandles = new List<TpmHandle>();
-            var morePersist = false;
+            var lastHandleReached = false;
             do
             {
                 ICapabilitiesUnion capUnion = null;
                 // 64 handles are requested per call, and the TPM may return fewer.
-                _tpm?.GetCapability(Cap.Handles, morePersistent, 64, out capUnion);
+                _tpm?.GetCapability(Cap.Handles, nextHandle, 64, out capUnion);
                 if (capUnion == null)
                 {
                     break;
@@ -521,21 +521,21 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
 
                 foreach (var item in handles.handle)
                 {
-                    if (item.handle >= morePersistent)
+                    if (item.handle >= nextHandle)
                     {
-                        morePersistent = item.handle + 1; // Keep track for the next GetCapability call.
+                        nextHandle = item.handle + 1; // Keep track for the next GetCapability call.
                     }
 
                     // The loop stops once the last possible persistent handle is seen. It also
                     // stops on an empty page or a null result.
                     if (item.handle >= 0x81FFFFFF)
                     {
-                        morePersist = true;
+                        lastHandleReached = true;
                     }
 
                     persistentHandles.Add(item);
                 }
-            } while (!morePersist);
+            } while (!lastHandleReached);
 
             return persistentHandles;
         }
@@ -558,7 +558,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
 
                 //now that algorithm is set we can setup the sessions used to bind keys to TPM
                 _hmacSession = _tpm.StartAuthSessionEx(TpmSe.Hmac, TpmAlgId);
-                _sess = _tpm.StartAuthSessionEx(TpmSe.Policy, TpmAlgId);
+                _policySession = _tpm.StartAuthSessionEx(TpmSe.Policy, TpmAlgId);
                 // This is set only after both sessions exist. If any step fails, the flag stays
                 // false and the next access tries again.
                 _isInitialized = true;
