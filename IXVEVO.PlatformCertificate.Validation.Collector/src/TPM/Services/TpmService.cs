@@ -47,7 +47,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
             _currentKeyIndex = Array.IndexOf(_eccCurves, EccCurve.NistP384);
             // The EK is looked up at this NV index; UpdateAlgorithmAndKeySize sets the same value
             // again.
-            _ekIndex = 0x01C0000A;
+            _ekIndex = TbsTcgSpecConstants.TPM_NV_INDEX_EKCERTECC;
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
             try
             {
                 //TCG defined index for EK Cert
-                var ekIndex = 0x01C00002u;
+                var ekIndex = TbsTcgSpecConstants.TPM_NV_INDEX_EKCERT;
 
                 var nvHandle = new TpmHandle(ekIndex);
                 // A missing index usually makes the TPM return an error, which ends up in the
@@ -374,7 +374,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
             Log.Verbose("TPM hash algorithm set to {TpmAlgId}", TpmAlgId);
 
             // Overwrite ekIndex in case alt NV is in use
-            _ekIndex = 0x01C0000A;
+            _ekIndex = TbsTcgSpecConstants.TPM_NV_INDEX_EKCERTECC;
 
             //Select highest encoded guaranteed ECC key supported by platform based on algorithm.
             _currentKeyIndex = TpmAlgId switch
@@ -499,7 +499,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
         {
             // The search starts at the first persistent handle; later calls continue from one past
             // the last handle returned.
-            uint nextHandle = 0x81000000; // Persistent objects range from 0x81000000 - 0x817FFFFF.
+            uint nextHandle = TbsConstants.TpmPersistentFirstAddress; // Persistent objects range from 0x81000000 - 0x817FFFFF.
             // 0x81800000 - 0x81FFFFFF is reserved for platform use only.
             var persistentHandles = new List<TpmHandle>();
             var lastHandleReached = false;
@@ -528,7 +528,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services
 
                     // The loop stops once the last possible persistent handle is seen. It also
                     // stops on an empty page or a null result.
-                    if (item.handle >= 0x81FFFFFF)
+                    if (item.handle >= TbsConstants.TpmPersistentLastAddress)
                     {
                         lastHandleReached = true;
                     }
