@@ -75,26 +75,24 @@ public class HpEpscBootlogEvidenceService : IWmiService<HpEpscBootlogEvidence>
             ?? throw EpscBootlogEvidenceValidationException.WmiOperationFailed("No WMI instances found for IXVEVO BIOS interface");
 
         // Create the input parameters object using WMI helper - keep disposable ones in using blocks
-        using var inputParams = _wmiHelper.CreateManagementClass(hpBiosInstance.Scope, "hpqBDataIn");
+        using var inputParams = _wmiHelper.CreateManagementClass(hpBiosInstance.Scope, HpEpscConstants.WmiInputClass);
 
         // Set input parameters through WMI helper
         _wmiHelper.SetPropertyValue(inputParams, "Sign", HpEpscConstants.WmiSignature);
         // The command value and command type are fixed protocol values sent to the firmware
         // method, and the input size must equal the length of the byte array passed with it.
-        _wmiHelper.SetPropertyValue(inputParams, "Command", 131096u);
-        _wmiHelper.SetPropertyValue(inputParams, "CommandType", 0u); // Set consistently to 0
+        _wmiHelper.SetPropertyValue(inputParams, "Command", HpEpscConstants.EpscGetDeviceIdentityCommand);
+        _wmiHelper.SetPropertyValue(inputParams, "CommandType", HpEpscConstants.StandardCommandType); // Set consistently to 0
         _wmiHelper.SetPropertyValue(inputParams, "Size", inputData.Length);
         _wmiHelper.SetPropertyValue(inputParams, "hpqBData", inputData);
 
         // Invoke BIOS method using WMI helper
-        const string methodName = "hpqBIOSInt1024";
-        
         // The input object has to be wrapped in the method's own parameter object before
         // invocation; it cannot be passed directly.
-        using var methodParams = _wmiHelper.GetMethodParameters(hpBiosInstance, methodName);
+        using var methodParams = _wmiHelper.GetMethodParameters(hpBiosInstance, HpEpscConstants.WmiMethodName);
         
         methodParams.SetPropertyValue("InData", inputParams);
-        using var result = _wmiHelper.InvokeMethod(hpBiosInstance, methodName, methodParams);
+        using var result = _wmiHelper.InvokeMethod(hpBiosInstance, HpEpscConstants.WmiMethodName, methodParams);
 
         if (result != null)
         {
@@ -110,11 +108,11 @@ public class HpEpscBootlogEvidenceService : IWmiService<HpEpscBootlogEvidence>
 
         if (_wmiManagementObjectService != null)
         {
-            return _wmiManagementObjectService.GetManagementBaseObjectsWithScope("hpqBIntM", scope);
+            return _wmiManagementObjectService.GetManagementBaseObjectsWithScope(HpEpscConstants.WmiTable, scope);
         }
 
         // Fallback to direct instantiation ONLY if the DI container passed a null service
-        return new WmiManagementObjectService().GetManagementBaseObjectsWithScope("hpqBIntM", scope);
+        return new WmiManagementObjectService().GetManagementBaseObjectsWithScope(HpEpscConstants.WmiTable, scope);
     }
 
     /// <summary>
@@ -124,11 +122,11 @@ public class HpEpscBootlogEvidenceService : IWmiService<HpEpscBootlogEvidence>
     private byte[] PrepareInputData()
     {
         // Create request: 1 byte request type + 32 byte nonce
-        byte[] inputData = new byte[33];
+        byte[] inputData = new byte[1 + HpEpscConstants.NonceSize];
         // Layout is one request-type byte followed by exactly 32 nonce bytes, giving 33 bytes; a
         // nonce shorter than 32 bytes makes Array.Copy throw.
-        inputData[0] = 1;
-        Array.Copy(_nonce, 0, inputData, 1, 32);
+        inputData[0] = HpEpscConstants.InputDataPrefix;
+        Array.Copy(_nonce, 0, inputData, 1, HpEpscConstants.NonceSize);
 
         return inputData;
     }
@@ -166,7 +164,7 @@ public class HpEpscBootlogEvidenceService : IWmiService<HpEpscBootlogEvidence>
 
         // Preserve the full BIOS block as-is, even if it contains trailing nulls
         // The application-layer parser is responsible for computing the actual data length
-        int fullDataLength = Math.Min(biosData.Length, 645);
+        int fullDataLength = Math.Min(biosData.Length, HpEpscConstants.MaxEvidenceDataSize);
         byte[] result_data = new byte[fullDataLength];
         Array.Copy(biosData, result_data, fullDataLength);
 
