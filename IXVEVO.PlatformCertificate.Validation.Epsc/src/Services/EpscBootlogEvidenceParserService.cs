@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Services;
 using IXVEVO.PlatformCertificate.Validation.Commons.Exceptions;
+using IXVEVO.PlatformCertificate.Validation.Epsc.Constants;
 using IXVEVO.PlatformCertificate.Validation.Epsc.Models;
 using IXVEVO.PlatformCertificate.Validation.Epsc.Utilities;
 using IXVEVO.PlatformCertificate.Validation.Collector.WMI;
@@ -215,7 +216,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Services
         {
             // This public entry point returns null instead of throwing, so callers outside this
             // service must check for null.
-            if (evidenceBytes == null || evidenceBytes.Length < 645)
+            if (evidenceBytes == null || evidenceBytes.Length < EpscCertificateConstants.StandardEvidenceSize)
             {
                 return null;
             }
@@ -252,7 +253,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Services
         {
             // The length is checked here as well, so a short buffer throws a descriptive error
             // instead of getting null from ParseEvidenceBytes.
-            if (evidenceBytes == null || evidenceBytes.Length < 645)
+            if (evidenceBytes == null || evidenceBytes.Length < EpscCertificateConstants.StandardEvidenceSize)
             {
                 throw EpscBootlogEvidenceValidationException.DataProcessingFailed("EpSC Evidence structure less than 645 bytes - Unable to parse");
             }

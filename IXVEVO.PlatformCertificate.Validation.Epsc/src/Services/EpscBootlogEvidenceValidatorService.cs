@@ -109,7 +109,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Services
             // The reference nonce must be exactly 32 bytes. A reference of any other length fails
             // even if the evidence holds the same bytes. A missing evidence nonce also fails. The
             // comparison runs in fixed time.
-            if (nonce.Length != 32 || evidenceNonce == null || !ByteUtility.FixedTimeEquals(evidenceNonce, nonce))
+            if (nonce.Length != EpscCertificateConstants.RequiredNonceSize || evidenceNonce == null || !ByteUtility.FixedTimeEquals(evidenceNonce, nonce))
             {
                 _epscBootloaderEvidenceReport.AddFailure("ReferenceNonceInEvidence");
                 return ValidationCheckOutcome.Failed;

@@ -48,7 +48,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Services
             var fileInfo = new System.IO.FileInfo(filePath);
             // Files over 1048576 bytes (1 MiB) are rejected before any read, so a large file is
             // never loaded into memory.
-            if (fileInfo.Length > 1048576) // 1MB
+            if (fileInfo.Length > EpscCertificateConstants.MaxFileSize) // 1MB
             {
                 throw CertificateDownloadException.FileSizeExceeded(fileInfo.Name);
             }
@@ -104,11 +104,11 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Services
 
                 // Exactly three certificates are required; for example, a file with two or four
                 // valid blocks still fails here.
-                if (certificates.Count != 3)
+                if (certificates.Count != EpscCertificateConstants.ExpectedCertificateCount)
                 {
                     throw CertificateDownloadException.CertificateParsingFailed(
                         string.Format("Expected {0} certificates but found {1}.",
-                            3, certificates.Count));
+                            EpscCertificateConstants.ExpectedCertificateCount, certificates.Count));
                 }
 
                 return [.. certificates];

@@ -1,6 +1,7 @@
 using System;
 using IXVEVO.PlatformCertificate.Validation.Commons.Exceptions;
 using IXVEVO.PlatformCertificate.Validation.Commons.Models.Views;
+using IXVEVO.PlatformCertificate.Validation.Epsc.Constants;
 using IXVEVO.PlatformCertificate.Validation.Epsc.Models;
 using Serilog;
 
@@ -34,14 +35,13 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Utilities
         private static void ValidateEvidenceVersion(ParsedEpscBootlogEvidence parsedEvidence)
         {
             // Currently, only version 1 evidence is supported
-            const byte expectedVersion = 1;
             // Version mismatches only log a warning and parsing continues, so evidence of another
             // version is still read with the version 1 offsets.
             var actualVersion = parsedEvidence.Version;
-            if (actualVersion != expectedVersion)
+            if (actualVersion != EpscCertificateConstants.ExpectedEvidenceVersion)
             {
                 // Currently, only version 1 evidence is supported so actualVersion !=1 would be a non-use case.
-                Log.Warning("EpSC evidence version ({ActualVersion}) is unknown", actualVersion, expectedVersion);
+                Log.Warning("EpSC evidence version ({ActualVersion}) is unknown", actualVersion, EpscCertificateConstants.ExpectedEvidenceVersion);
             }
         }
         /// <summary>
@@ -51,13 +51,13 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Utilities
         private static void ValidateEcrTags(ParsedEpscBootlogEvidence parsedEvidence)
         {
             // BitConverter.ToString gives "AA-BB-..." in uppercase; dropping the dashes lets the
-            // tag compare directly with the uppercase literals below.
+            // tag compare directly with the uppercase expected tags below.
             var ecr0Tag = BitConverter.ToString(parsedEvidence.Ecr0.Tag).Replace("-", "");
             var ecr1Tag = BitConverter.ToString(parsedEvidence.Ecr1.Tag).Replace("-", "");
 
             // Both section tags must match; a wrong tag usually means the buffer is shifted or is
             // not evidence at all, so this check is fatal, unlike the version and size checks.
-            if (ecr0Tag != "4BA5F0E9" || ecr1Tag != "5C363539")
+            if (ecr0Tag != EpscCertificateConstants.ExpectedEcr0Tag || ecr1Tag != EpscCertificateConstants.ExpectedEcr1Tag)
             {
                 throw EpscBootlogEvidenceValidationException.DataProcessingFailed("Unable to find expected EpSC Evidence ECR0/ECR1 tags");
             }
@@ -74,9 +74,9 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Utilities
 
             // Extra trailing bytes are tolerated: the parser reads only the first 645 bytes, and
             // shorter buffers are already rejected before parsing.
-            if (rawDataLength > 645)
+            if (rawDataLength > EpscCertificateConstants.StandardEvidenceSize)
             {
-                Log.Warning("EpSC evidence length of {ActualLength} bytes is bigger than version 1 definition ({ExpectedLength} bytes), parsing first {ParseLength} bytes", rawDataLength, 645, 645);
+                Log.Warning("EpSC evidence length of {ActualLength} bytes is bigger than version 1 definition ({ExpectedLength} bytes), parsing first {ParseLength} bytes", rawDataLength, EpscCertificateConstants.StandardEvidenceSize, EpscCertificateConstants.StandardEvidenceSize);
             }
         }
     }

@@ -2,6 +2,7 @@ using System.Management.Automation;
 using System.Security.Cryptography;
 using System.Text;
 using IXVEVO.PlatformCertificate.Validation.Commons.Exceptions;
+using IXVEVO.PlatformCertificate.Validation.Epsc.Constants;
 
 namespace IXVEVO.PlatformCertificate.Validation.Epsc.Utilities
 {
@@ -25,7 +26,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Utilities
             {
                 // Any explicit value that is not exactly 32 bytes is rejected; it is never padded
                 // or truncated.
-                if (providedNonce.Length != 32)
+                if (providedNonce.Length != EpscCertificateConstants.RequiredNonceSize)
                 {
                     var error = new ErrorInstance(ErrorCatalog.GetCode(ErrorCodes.InvalidParameterValue), "The Nonce parameter must be exactly 32 bytes. Please provide a valid 32-byte array and try again.");
                     throw new ParameterBindingException(error.ToString());
@@ -42,7 +43,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Epsc.Utilities
             // cannot be replayed as fresh.
             using (var rng = RandomNumberGenerator.Create())
             {
-                var randomNonce = new byte[32];
+                var randomNonce = new byte[EpscCertificateConstants.RequiredNonceSize];
                 rng.GetBytes(randomNonce);
                 return randomNonce;
             }

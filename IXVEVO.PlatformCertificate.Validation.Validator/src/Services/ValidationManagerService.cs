@@ -596,10 +596,10 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
                 inputs.CertsObject = Array.Empty<EpscCertificatesView>();
                 Log.Warning("NoEpscCerts specified; skipping EpSC certificate retrieval and certificate-based validations.");
             }
-            else if (inputs.CertsObject.Length < 3)
+            else if (inputs.CertsObject.Length < EpscCertificateConstants.ExpectedCertificateCount)
             {
                 var epscCertificatesViews = GetEpscCertificatesPv(new EpscCertsDataInputs());
-                if (epscCertificatesViews != null && epscCertificatesViews.Length >= 3)
+                if (epscCertificatesViews != null && epscCertificatesViews.Length >= EpscCertificateConstants.ExpectedCertificateCount)
                 {
                     inputs.CertsObject = epscCertificatesViews;
                 }
