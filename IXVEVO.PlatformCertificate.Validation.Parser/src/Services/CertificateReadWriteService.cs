@@ -718,7 +718,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Services
             Dictionary<DerObjectIdentifier, string> san = GetSubjectAlternativeName(certificate);
             // First() throws if this attribute is absent. Only its first value is used for the
             // component identifiers.
-            Asn1Object attribute = attributes.First(x => x.Oid.Equals("2.23.133.5.1.7.2", StringComparison.Ordinal)).GetValues().ElementAtOrDefault(0).ToAsn1Object();
+            Asn1Object attribute = attributes.First(x => x.Oid.Equals(TcgObjectIdentifiers.TcgAtPlatformConfigurationV2.Id, StringComparison.Ordinal)).GetValues().ElementAtOrDefault(0).ToAsn1Object();
 
             return new PlatformCertificateSystemData(
                 new PlatformManufacturerStrAttribute(san[PlatformManufacturerStrAttribute.Id] ?? "Not Specified"),

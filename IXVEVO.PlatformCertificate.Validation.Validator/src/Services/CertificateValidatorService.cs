@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using IXVEVO.PlatformCertificate.Validation.Parser.Utilities;
 using IXVEVO.PlatformCertificate.Validation.Validator.Constants;
+using IXVEVO.PlatformCertificate.TCG.Commons.Constant;
 using IXVEVO.PlatformCertificate.TCG.Commons.Models.Sequence;
 using IXVEVO.PlatformCertificate.TCG.Commons.Models.Attribute;
 using IXVEVO.PlatformCertificate.Validation.Commons.Exceptions;
@@ -83,7 +84,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             // First takes the first attribute carrying this OID and the first value in it; any
             // further values are ignored.
             var componentIdentifiersInCert = ComponentIdentifierUtility.ExtractComponentIdentifiers(
-                platformCertificate.GetAttributes().First(x => x.Oid.Equals("2.23.133.5.1.7.2", StringComparison.Ordinal)).GetValues()[0].ToAsn1Object());
+                platformCertificate.GetAttributes().First(x => x.Oid.Equals(TcgObjectIdentifiers.TcgAtPlatformConfigurationV2.Id, StringComparison.Ordinal)).GetValues()[0].ToAsn1Object());
             // A device reporting no component identifiers is compared as an empty set rather than
             // failing.
             var componentIdentifiersOnDevice = systemData.AllComponentIdentifiers ?? new AllComponentIdentifiers();
