@@ -17,5 +17,5 @@ public interface IServerCoreApiService
     bool AdjustTokenPrivileges(nint tokenHandle,
         bool disableAllPrivileges,
         ref UefiEnvironmentVariables.TokenPrivileges newState,
-        uint zero, nint null1, nint null2);
+        uint bufferLength, nint previousState, nint returnLength);
 }

@@ -15,8 +15,8 @@ public class ServerCoreApiService : IServerCoreApiService
         NativeLookupPrivilegeValue(lpSystemName, lpName, out lpLuid);
 
     public bool AdjustTokenPrivileges(nint tokenHandle, bool disableAllPrivileges,
-        ref UefiEnvironmentVariables.TokenPrivileges newState, uint zero, nint null1, nint null2) =>
-        NativeAdjustTokenPrivileges(tokenHandle, disableAllPrivileges, ref newState, zero, null1, null2);
+        ref UefiEnvironmentVariables.TokenPrivileges newState, uint bufferLength, nint previousState, nint returnLength) =>
+        NativeAdjustTokenPrivileges(tokenHandle, disableAllPrivileges, ref newState, bufferLength, previousState, returnLength);
 
     [DllImport("advapi32.dll", EntryPoint = "OpenProcessToken", SetLastError = true)]
     private static extern bool NativeOpenProcessToken(nint processHandle, uint desiredAccess, out nint tokenHandle);
