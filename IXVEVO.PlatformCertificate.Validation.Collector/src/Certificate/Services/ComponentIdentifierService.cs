@@ -10,6 +10,7 @@ using IXVEVO.PlatformCertificate.Validation.Collector.Certificate.Models;
 using IXVEVO.PlatformCertificate.Validation.Collector.Certificate.Utilities;
 using IXVEVO.PlatformCertificate.Validation.Collector.SMBIOS.Constants;
 using IXVEVO.PlatformCertificate.Validation.Collector.SMBIOS.Utilities;
+using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Constants;
 using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models;
 using IXVEVO.PlatformCertificate.Validation.Commons.Utilities;
 using Serilog;
@@ -111,7 +112,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.Certificate.Services
             if (win32Data.Win32SystemEnclosure.ChassisTypes == null)
                 return null;
 
-            var chassisType = win32Data.Win32SystemEnclosure.ChassisTypes.Length != 0 ? win32Data.Win32SystemEnclosure.ChassisTypes[0] : (ushort)2;
+            var chassisType = win32Data.Win32SystemEnclosure.ChassisTypes.Length != 0 ? win32Data.Win32SystemEnclosure.ChassisTypes[0] : (ushort)ChassisTypes.Unknown;
 
             if (!win32Data.Win32SystemEnclosure.Equals(Win32SystemEnclosure.Empty))
                 return new ComponentIdentifier(
@@ -281,7 +282,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.Certificate.Services
         {
             // Type 2 maps to "Not Specified". Any other type is written as its number, for example
             // 3 becomes "3".
-            return chassisType == 2
+            return chassisType == (ushort)ChassisTypes.Unknown
                 ? "Not Specified"
                 : chassisType.ToString(CultureInfo.CurrentCulture);
         }
