@@ -146,6 +146,16 @@ namespace IXVEVO.Displays
 
         protected override void ProcessRecord()
         {
+            // ValidateSet accepts a value in any case and passes it on as typed, while the
+            // switches below compare exactly: each value takes its set's own spelling.
+            foreach (var parameter in GetType().GetProperties())
+            {
+                if (Attribute.GetCustomAttribute(parameter, typeof(ValidateSetAttribute)) is ValidateSetAttribute set && parameter.GetValue(this) is string value)
+                {
+                    parameter.SetValue(this, set.ValidValues.FirstOrDefault(valid => string.Equals(valid, value, StringComparison.OrdinalIgnoreCase)) ?? value);
+                }
+            }
+
             // Every connected display with its details. Serial-number filtering happens after
             // this, so the "no displays" error below only covers the case where nothing is
             // connected at all.
