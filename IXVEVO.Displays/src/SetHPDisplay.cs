@@ -608,9 +608,9 @@ namespace IXVEVO.Displays
                 {
                     VCPSubFunction colorPreset;
                     // The preset name is parsed directly as a VCPSubFunction member name,
-                    // ignoring case as ValidateSet does. A ValidateSet entry is only usable if a
-                    // member of that name exists; otherwise the else branch ends the whole run.
-                    if (Enum.TryParse<VCPSubFunction>(ColorPreset, true, out colorPreset))
+                    // case-sensitively. A ValidateSet entry is only usable if a member of exactly
+                    // that name exists; otherwise the else branch ends the whole run.
+                    if (Enum.TryParse<VCPSubFunction>(ColorPreset, out colorPreset))
                     {
                         List<VCPSubFunction> supportedColorPresetValues = null;
                         // The display's own list decides support. Passing the ValidateSet and
@@ -763,11 +763,11 @@ namespace IXVEVO.Displays
                         VCPSubFunction language;
                         
                         // The language text is first tried as a VCPSubFunction member name,
-                        // ignoring case as ValidateSet does.
-                        if (!Enum.TryParse<VCPSubFunction>(Language, true, out language))
+                        // case-sensitively.
+                        if (!Enum.TryParse<VCPSubFunction>(Language, out language))
                         {
                             //since PortuguesePortugal is not a valid enum value, we need to handle it separately
-                            if (string.Equals(Language, "PortuguesePortugal", StringComparison.OrdinalIgnoreCase))
+                            if (Language == "PortuguesePortugal")
                             {
                                 // PortuguesePortugal has no enum member of that name, so it maps
                                 // to the plain Portuguese member. Any other ValidateSet name that
@@ -1045,9 +1045,9 @@ namespace IXVEVO.Displays
                     if (displayControls.IsFeatureSupported(monitorInfo.SerialNumber, VCPMasterFunction.SplitScreen))
                     {
                         VCPSubFunction splitScreenMode;
-                        // The mode name must be a VCPSubFunction member name, in any case. A
-                        // parse failure ends the whole run, not just this setting.
-                        if (!Enum.TryParse<VCPSubFunction>(VirtualMultipleDisplaysConfiguration, true, out splitScreenMode))
+                        // The mode name must be an exact VCPSubFunction member name. A parse
+                        // failure ends the whole run, not just this setting.
+                        if (!Enum.TryParse<VCPSubFunction>(VirtualMultipleDisplaysConfiguration, out splitScreenMode))
                         {
                             WriteError(new ErrorRecord(new Exception($"Invalid VirtualMultipleDisplaysConfiguration value {VirtualMultipleDisplaysConfiguration}"), "InvalidVirtualMultipleDisplaysConfiguration", ErrorCategory.InvalidArgument, VirtualMultipleDisplaysConfiguration));
                             return;
