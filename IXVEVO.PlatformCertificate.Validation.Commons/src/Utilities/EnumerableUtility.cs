@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -22,6 +23,22 @@ namespace IXVEVO.PlatformCertificate.Validation.Commons.Utilities
             }
 
             return first.SequenceEqual(second);
+        }
+
+        /// <summary>
+        /// The hash counterpart of SequenceEqual: adds the elements in order; null adds nothing.
+        /// </summary>
+        public static void AddSequence<T>(ref HashCode hash, IEnumerable<T>? items)
+        {
+            if (items == null)
+            {
+                return;
+            }
+
+            foreach (T item in items)
+            {
+                hash.Add(item);
+            }
         }
     }
 }

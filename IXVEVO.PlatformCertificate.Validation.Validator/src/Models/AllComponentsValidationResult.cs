@@ -112,20 +112,12 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models
             hash.Add(BiosComponentValidationResult);
             hash.Add(ChassisComponentValidationResult);
             hash.Add(CpuComponentValidationResult);
-            AddItems(ref hash, GfxComponentValidationResults);
-            AddItems(ref hash, StorageComponentValidationResults);
-            AddItems(ref hash, NicComponentValidationResults);
-            AddItems(ref hash, RamComponentValidationResults);
+            EnumerableUtility.AddSequence(ref hash, GfxComponentValidationResults);
+            EnumerableUtility.AddSequence(ref hash, StorageComponentValidationResults);
+            EnumerableUtility.AddSequence(ref hash, NicComponentValidationResults);
+            EnumerableUtility.AddSequence(ref hash, RamComponentValidationResults);
 
             return hash.ToHashCode();
-        }
-
-        private static void AddItems(ref HashCode hash, IEnumerable<ComponentValidationResult> items)
-        {
-            foreach (var item in items)
-            {
-                hash.Add(item);
-            }
         }
 
         private static void AddAll(

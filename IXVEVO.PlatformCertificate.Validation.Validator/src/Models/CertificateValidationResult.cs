@@ -46,10 +46,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models
             hash.Add(HasCriticalMismatches);
             hash.Add(HasWarningMismatches);
             // The field collection is hashed by its contents, in order.
-            foreach (var fieldValidationResult in FieldValidationResults)
-            {
-                hash.Add(fieldValidationResult);
-            }
+            EnumerableUtility.AddSequence(ref hash, FieldValidationResults);
             hash.Add(RevocationResult);
 
             return hash.ToHashCode();

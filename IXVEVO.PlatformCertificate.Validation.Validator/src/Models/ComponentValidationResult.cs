@@ -45,10 +45,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models
             hash.Add(HasCriticalMismatches);
             hash.Add(HasWarningMismatches);
             // Hashed element by element, in order, to match the sequence comparison in Equals.
-            foreach (var fieldValidationResult in FieldValidationResults)
-            {
-                hash.Add(fieldValidationResult);
-            }
+            EnumerableUtility.AddSequence(ref hash, FieldValidationResults);
 
             return hash.ToHashCode();
         }

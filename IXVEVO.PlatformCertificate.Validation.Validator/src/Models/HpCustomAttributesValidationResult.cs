@@ -41,10 +41,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models
             hash.Add(HasCriticalMismatches);
             hash.Add(HasWarningMismatches);
             // The collection is hashed by its contents, in order, to match Equals.
-            foreach (var fieldValidationResult in HPCustomAttributeFieldsValidationResults)
-            {
-                hash.Add(fieldValidationResult);
-            }
+            EnumerableUtility.AddSequence(ref hash, HPCustomAttributeFieldsValidationResults);
 
             return hash.ToHashCode();
         }

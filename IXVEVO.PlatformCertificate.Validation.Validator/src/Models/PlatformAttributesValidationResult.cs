@@ -40,10 +40,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Models
             hash.Add(HasCriticalMismatches);
             hash.Add(HasWarningMismatches);
             // The collection is hashed by its contents, in order, to match Equals.
-            foreach (var fieldValidationResult in AttributeFieldsValidationResults)
-            {
-                hash.Add(fieldValidationResult);
-            }
+            EnumerableUtility.AddSequence(ref hash, AttributeFieldsValidationResults);
 
             return hash.ToHashCode();
         }

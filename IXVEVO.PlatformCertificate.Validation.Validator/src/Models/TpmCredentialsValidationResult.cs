@@ -47,13 +47,7 @@ public class TpmCredentialsValidationResult
         hashCode.Add(HasCriticalMismatches);
         hashCode.Add(HasWarningMismatches);
         hashCode.Add(RootCaValidationResult);
-        if (IcaValidationResults is not null)
-        {
-            foreach (var icaValidationResult in IcaValidationResults)
-            {
-                hashCode.Add(icaValidationResult);
-            }
-        }
+        EnumerableUtility.AddSequence(ref hashCode, IcaValidationResults);
         hashCode.Add(EndorsementCertificateValidationResult);
         return hashCode.ToHashCode();
     }

@@ -74,17 +74,8 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
 
         private static int GetPrerequisitesHashCode(string[] prerequisites)
         {
-            if (prerequisites == null || prerequisites.Length == 0)
-            {
-                return 0;
-            }
-
             var hash = new HashCode();
-            foreach (var prerequisite in prerequisites)
-            {
-                hash.Add(prerequisite);
-            }
-
+            EnumerableUtility.AddSequence(ref hash, prerequisites);
             return hash.ToHashCode();
         }
 

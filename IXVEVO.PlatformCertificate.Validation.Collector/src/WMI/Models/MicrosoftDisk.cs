@@ -230,13 +230,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
             hashCode.Add(LargestFreeExtent);
             hashCode.Add(NumberOfPartitions);
             hashCode.Add(ProvisioningType);
-            if (OperationalStatus != null)
-            {
-                foreach (var status in OperationalStatus)
-                {
-                    hashCode.Add(status);
-                }
-            }
+            EnumerableUtility.AddSequence(ref hashCode, OperationalStatus);
             hashCode.Add(HealthStatus);
             hashCode.Add(BusType);
             hashCode.Add(PartitionStyle);

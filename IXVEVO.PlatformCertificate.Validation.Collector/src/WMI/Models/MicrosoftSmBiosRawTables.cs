@@ -74,13 +74,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
             hashCode.Add(DmiRevision);
             hashCode.Add(InstanceName);
             hashCode.Add(Size);
-            if (SmBiosData != null)
-            {
-                foreach (var dataByte in SmBiosData)
-                {
-                    hashCode.Add(dataByte);
-                }
-            }
+            EnumerableUtility.AddSequence(ref hashCode, SmBiosData);
             hashCode.Add(SmBiosMajorVersion);
             hashCode.Add(SmBiosMinorVersion);
             hashCode.Add(Used20CallingMethod);

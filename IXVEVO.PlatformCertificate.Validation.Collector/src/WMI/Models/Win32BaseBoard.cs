@@ -213,13 +213,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
             // step with Equals when a property is added or removed.
             var hashCode = new HashCode();
             hashCode.Add(Caption);
-            if (ConfigOptions != null)
-            {
-                foreach (var option in ConfigOptions)
-                {
-                    hashCode.Add(option);
-                }
-            }
+            EnumerableUtility.AddSequence(ref hashCode, ConfigOptions);
             hashCode.Add(CreationClassName);
             hashCode.Add(Depth);
             hashCode.Add(Description);

@@ -114,8 +114,8 @@ public class Win32Bios
         HashCode hash = new();
         // Properties are combined in the same order as in Equals. The order affects the resulting
         // value, so both lists must be kept aligned when properties change.
-        AddElements(ref hash, BiosCharacteristics);
-        AddElements(ref hash, BiosVersion);
+        EnumerableUtility.AddSequence(ref hash, BiosCharacteristics);
+        EnumerableUtility.AddSequence(ref hash, BiosVersion);
         hash.Add(BuildNumber);
         hash.Add(Caption);
         hash.Add(CodeSet);
@@ -127,7 +127,7 @@ public class Win32Bios
         hash.Add(InstallableLanguages);
         hash.Add(InstallDate);
         hash.Add(LanguageEdition);
-        AddElements(ref hash, ListOfLanguages);
+        EnumerableUtility.AddSequence(ref hash, ListOfLanguages);
         hash.Add(Manufacturer);
         hash.Add(Name);
         hash.Add(OtherTargetOs);
@@ -148,18 +148,5 @@ public class Win32Bios
         // The result depends on every property added above, so any change to a property changes
         // the hash.
         return hash.ToHashCode();
-    }
-
-    private static void AddElements<T>(ref HashCode hash, T[]? items)
-    {
-        hash.Add(items?.Length ?? 0);
-        if (items is null)
-        {
-            return;
-        }
-        foreach (T item in items)
-        {
-            hash.Add(item);
-        }
     }
 }

@@ -194,9 +194,9 @@ public class Win32ComputerSystem
         hash.Add(BootOptionOnWatchDog);
         hash.Add(BootRomSupported);
         hash.Add(BootupState);
-        // Arrays are hashed by length and elements in order. Contents and order in Equals must stay
+        // Arrays are hashed by their elements in order. Contents and order in Equals must stay
         // consistent with how they are hashed here.
-        AddSequence(ref hash, BootStatus);
+        EnumerableUtility.AddSequence(ref hash, BootStatus);
         hash.Add(Caption);
         hash.Add(ChassisBootupState);
         hash.Add(ChassisSkuNumber);
@@ -211,7 +211,7 @@ public class Win32ComputerSystem
         hash.Add(FrontPanelResetStatus);
         hash.Add(HypervisorPresent);
         hash.Add(InfraredSupported);
-        AddSequence(ref hash, InitialLoadInfo);
+        EnumerableUtility.AddSequence(ref hash, InitialLoadInfo);
         hash.Add(InstallDate);
         hash.Add(KeyboardPasswordStatus);
         hash.Add(LastLoadInfo);
@@ -222,13 +222,13 @@ public class Win32ComputerSystem
         hash.Add(NetworkServerModeEnabled);
         hash.Add(NumberOfLogicalProcessors);
         hash.Add(NumberOfProcessors);
-        AddSequence(ref hash, OemLogoBitmap);
-        AddSequence(ref hash, OemStringArray);
+        EnumerableUtility.AddSequence(ref hash, OemLogoBitmap);
+        EnumerableUtility.AddSequence(ref hash, OemStringArray);
         hash.Add(PartOfDomain);
         hash.Add(PauseAfterReset);
         hash.Add(PcSystemType);
         hash.Add(PcSystemTypeEx);
-        AddSequence(ref hash, PowerManagementCapabilities);
+        EnumerableUtility.AddSequence(ref hash, PowerManagementCapabilities);
         hash.Add(PowerManagementSupported);
         hash.Add(PowerOnPasswordStatus);
         hash.Add(PowerState);
@@ -238,13 +238,13 @@ public class Win32ComputerSystem
         hash.Add(ResetCapability);
         hash.Add(ResetCount);
         hash.Add(ResetLimit);
-        AddSequence(ref hash, Roles);
+        EnumerableUtility.AddSequence(ref hash, Roles);
         hash.Add(Status);
-        AddSequence(ref hash, SupportContactDescription);
+        EnumerableUtility.AddSequence(ref hash, SupportContactDescription);
         hash.Add(SystemFamily);
         hash.Add(SystemSkuNumber);
         hash.Add(SystemStartupDelay);
-        AddSequence(ref hash, SystemStartupOptions);
+        EnumerableUtility.AddSequence(ref hash, SystemStartupOptions);
         hash.Add(SystemStartupSetting);
         hash.Add(SystemType);
         hash.Add(ThermalState);
@@ -255,19 +255,5 @@ public class Win32ComputerSystem
         // HashCode uses a random per-process seed, so this value must not be saved or sent between
         // processes.
         return hash.ToHashCode();
-    }
-
-    private static void AddSequence<T>(ref HashCode hash, T[]? values)
-    {
-        hash.Add(values?.Length ?? 0);
-        if (values is null)
-        {
-            return;
-        }
-
-        foreach (T value in values)
-        {
-            hash.Add(value);
-        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
+using IXVEVO.PlatformCertificate.Validation.Commons.Utilities;
 
 namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models;
 
@@ -68,29 +69,21 @@ public class Win32Data
         // their own GetHashCode. The order of the Add calls must match the order of the
         // comparisons in Equals.
         HashCode hash = new();
-        AddItems(ref hash, HpBiosSettings);
+        EnumerableUtility.AddSequence(ref hash, HpBiosSettings);
         hash.Add(Win32BaseBoard);
         hash.Add(Win32Bios);
         hash.Add(Win32ComputerSystem);
         hash.Add(Win32ComputerSystemProduct);
-        AddItems(ref hash, MicrosoftDisks);
-        AddItems(ref hash, MicrosoftNetworkAdapters);
-        AddItems(ref hash, Win32PhysicalMemories);
+        EnumerableUtility.AddSequence(ref hash, MicrosoftDisks);
+        EnumerableUtility.AddSequence(ref hash, MicrosoftNetworkAdapters);
+        EnumerableUtility.AddSequence(ref hash, Win32PhysicalMemories);
         hash.Add(Win32Processor);
         hash.Add(Win32SystemEnclosure);
-        AddItems(ref hash, Win32VideoControllers);
+        EnumerableUtility.AddSequence(ref hash, Win32VideoControllers);
         hash.Add(MicrosoftSmBiosRawTables);
         hash.Add(MbnDeviceId);
         // The random per-process seed of HashCode means this value is only meaningful within the
         // current process.
         return hash.ToHashCode();
-    }
-
-    private static void AddItems<T>(ref HashCode hash, IEnumerable<T> items)
-    {
-        foreach (T item in items)
-        {
-            hash.Add(item);
-        }
     }
 }

@@ -223,12 +223,12 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
 
             // Arrays are hashed by their elements rather than their reference, so records with
             // equal but distinct arrays land in the same bucket, as Equals requires.
-            AddSequence(ref hash, this.AcceleratorCapabilities);
+            EnumerableUtility.AddSequence(ref hash, this.AcceleratorCapabilities);
             hash.Add(this.AdapterCompatibility);
             hash.Add(this.AdapterDacType);
             hash.Add(this.AdapterRam);
             hash.Add(this.Availability);
-            AddSequence(ref hash, this.CapabilityDescriptions);
+            EnumerableUtility.AddSequence(ref hash, this.CapabilityDescriptions);
             hash.Add(this.Caption);
             hash.Add(this.ColorTableEntries);
             hash.Add(this.ConfigManagerErrorCode);
@@ -266,7 +266,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
             hash.Add(this.NumberOfColorPlanes);
             hash.Add(this.NumberOfVideoPages);
             hash.Add(this.PnpDeviceId);
-            AddSequence(ref hash, this.PowerManagementCapabilities);
+            EnumerableUtility.AddSequence(ref hash, this.PowerManagementCapabilities);
             hash.Add(this.PowerManagementSupported);
             hash.Add(this.ProtocolSupported);
             hash.Add(this.ReservedSystemPaletteEntries);
@@ -286,20 +286,6 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models
             // The result is randomized per process by HashCode, so it must never be persisted or
             // compared across runs.
             return hash.ToHashCode();
-        }
-
-        private static void AddSequence<T>(ref HashCode hash, T[]? values)
-        {
-            // Null and empty arrays both add nothing, so either choice in Equals stays consistent.
-            if (values is null)
-            {
-                return;
-            }
-
-            foreach (T value in values)
-            {
-                hash.Add(value);
-            }
         }
     }
 }

@@ -55,20 +55,8 @@ public class PlatformCertificateSystemDataView
         hashCode.Add(PlatformModel);
         hashCode.Add(PlatformVersion);
         hashCode.Add(PlatformSerial);
-        AddSequence(ref hashCode, Components);
-        AddSequence(ref hashCode, PlatformProperties);
+        EnumerableUtility.AddSequence(ref hashCode, Components);
+        EnumerableUtility.AddSequence(ref hashCode, PlatformProperties);
         return hashCode.ToHashCode();
-    }
-
-    private static void AddSequence<T>(ref HashCode hashCode, IEnumerable<T> items)
-    {
-        if (items is null)
-        {
-            return;
-        }
-        foreach (var item in items)
-        {
-            hashCode.Add(item);
-        }
     }
 }
