@@ -45,10 +45,7 @@ public class PlatformCertificateValidationResult
         hashCode.Add(HasWarningMismatches);
         hashCode.Add(PlatformAttributesValidationResult);
         hashCode.Add(HPCustomAttributesValidationResult);
-        foreach (var componentValidationResult in ComponentValidationResults)
-        {
-            hashCode.Add(componentValidationResult);
-        }
+        Validation.Commons.Utilities.EnumerableUtility.AddSequence(ref hashCode, ComponentValidationResults);
         return hashCode.ToHashCode();
     }
 
