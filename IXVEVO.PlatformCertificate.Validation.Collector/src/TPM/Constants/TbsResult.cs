@@ -6,16 +6,16 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Constants;
 public enum TbsResult : uint
 {
     TbsSuccess = 0x00000000,
-    TbsEBadParameter = 0x80280002,
-    TbsEInternalError = 0x80280001,
-    TbsEInvalidContextParam = 0x80280007,
-    TbsEInvalidOutputPointer = 0x80280003,
-    TbsEServiceDisabled = 0x80280010,
-    TbsEServiceNotRunning = 0x80280008,
-    TbsEServiceStartPending = 0x8028000B,
-    TbsETooManyTbsContexts = 0x80280009,
-    TbsETpmNotFound = 0x8028000F,
+    TbsEBadParameter = 0x80284002,
+    TbsEInternalError = 0x80284001,
+    TbsEInvalidContextParam = 0x80284007,
+    TbsEInvalidOutputPointer = 0x80284003,
+    TbsEServiceDisabled = 0x80284010,
+    TbsEServiceNotRunning = 0x80284008,
+    TbsEServiceStartPending = 0x8028400B,
+    TbsETooManyTbsContexts = 0x80284009,
+    TbsETpmNotFound = 0x8028400F,
 
-    TbsEInvalidContext = 0x80280004,
-    TbsEInsufficientBuffer = 0x80280005
+    TbsEInvalidContext = 0x80284004,
+    TbsEInsufficientBuffer = 0x80284005
 }
