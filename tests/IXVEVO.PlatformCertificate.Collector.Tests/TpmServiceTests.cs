@@ -74,6 +74,10 @@ public class TpmServiceTests : IDisposable
         Assert.True(TpmUtil.VerifyAttestation(attest, name, ecdsa, ak.PublicKey, tpm.TpmAlgId));
         Assert.False(TpmUtil.VerifyAttestation(attest, name, ecdsa, devId.PublicKey, tpm.TpmAlgId));
         Assert.False(TpmUtil.VerifyAttestation(attest, devId.PublicKey.GetName(), ecdsa, ak.PublicKey, tpm.TpmAlgId));
+
+        // The AK template keeps its signing scheme in the owner hierarchy too.
+        var ownerAk = TpmUtil.CreateTpmKeyTemplate(TbsKeyType.AK, Array.Empty<byte>(), tpm.TpmAlgId, TpmRh.Owner, (ushort)EccCurve.NistP256);
+        Assert.IsType<SchemeEcdsa>(((EccParms)ownerAk.parameters).scheme);
     }
 
     [Fact]

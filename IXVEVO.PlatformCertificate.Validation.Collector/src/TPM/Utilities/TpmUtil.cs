@@ -285,8 +285,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Collector.TPM.Utilities
         static IPublicParmsUnion GetTpmKeyParameters(TpmAlgId tpmAlgId, TpmRh hierarchy, ushort size)
         {
             // Configure key parameters according to key type
-            IAsymSchemeUnion scheme =
-                hierarchy == TpmRh.Owner ? (IAsymSchemeUnion)new SchemeEcdh(tpmAlgId) : (IAsymSchemeUnion)new SchemeEcdsa(tpmAlgId);
+            IAsymSchemeUnion scheme = new SchemeEcdsa(tpmAlgId);
             // A default SymDef is used because the constructor requires a symmetric definition
             // even when the key has no use for one.
             SymDef symdef = new SymDef(); // Unnecessary for signing keys, but required.
