@@ -666,14 +666,13 @@ namespace IXVEVO.ExternalDisplayControl
             return setResult;
         }
 
-        public VCPErrorCode IsPixelRefreshRunning(string serialNumber, bool status)
+        public VCPErrorCode IsPixelRefreshRunning(string serialNumber, out bool status)
         {
             _logger.WriteLog(EventLevel.Informational, "DisplayControls : GetPixelRefreshRunningStatus");
             var result = VCPErrorCode.Failure;
+            status = false;
             try
             {
-                // status is a by-value parameter, so what is assigned here is never seen by the
-                // caller. Only the error code comes back.
                 result = GetPixelRefreshRunningStatus(serialNumber, out VCPSubFunction subFunction);
                 status = (subFunction == VCPSubFunction.PixelRefreshRunning);
             }
