@@ -681,6 +681,10 @@ namespace IXVEVO.ExternalDisplayControl.Model.Camera
             cameraPropertyValues = new CameraPropertyValues();
             try
             {
+                if (_cameraHandler == null)
+                {
+                    _cameraHandler = new MFCameraHandler(_logger);
+                }
                 // Nothing is changed unless the camera reports a zoom range and the device
                 // supports FOV.
                 PropertyValue cameraSpecificValues = _cameraHandler.GetCameraPropertyRanges(CameraControlProperty.Zoom, deviceID);
