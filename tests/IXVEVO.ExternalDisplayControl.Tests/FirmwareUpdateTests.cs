@@ -62,6 +62,10 @@ namespace IXVEVO.ExternalDisplayControl.Tests
 
             try
             {
+                // A package from elsewhere is not fetched.
+                Assert.False(new DownloadAndInstall().InstallBegin(prefix + "tools/Tool.zip", folder));
+                Assert.False(Directory.Exists(folder));
+
                 new DownloadAndInstall().InstallBegin(prefix + "devicebridge/windows/DB.zip", folder);
 
                 Assert.True(File.Exists(Path.Combine(folder, "install.iss")));

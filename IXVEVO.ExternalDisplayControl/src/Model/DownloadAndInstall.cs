@@ -83,6 +83,15 @@ namespace IXVEVO.ExternalDisplayControl.Model
                 string baseURLpath = url ?? $"{MonitorHelper.Instance.BaseFtpUrl}{_deviceBridge}{Path.DirectorySeparatorChar}{_windows}{Path.DirectorySeparatorChar}{_dbZipName}";
                 string downloadFolder = tempFolder ?? Path.Combine(Path.GetTempPath(), _hpdc, _deviceBridge);
 
+                if (!baseURLpath.Contains(MonitorHelper.Instance.BaseFtpUrl.Host)
+                    || !baseURLpath.Contains(MonitorHelper.Instance.BaseFtpUrl.Path)
+                    || !baseURLpath.Contains(_windows)
+                    || !baseURLpath.Contains(_dbZipName)
+                    || !Uri.TryCreate(baseURLpath, UriKind.Absolute, out _))
+                {
+                    return result;
+                }
+
                 _downloadFolder = downloadFolder;
                 var varSucess = StartDownloadThread(baseURLpath, downloadFolder);
                 if (varSucess == FirmwareFlashStatus.Success)
