@@ -112,6 +112,8 @@ public class PlatformCertificateModuleTests
         var baseboard = Assert.Single(system.Components);
         Assert.Equal(("Baseboard", "8A22", "PKABC123"), (baseboard.Type, baseboard.ComponentModel, baseboard.ComponentSerial));
         Assert.Contains(system.PlatformProperties, p => p.PropertyName == "UUID" && p.PropertyValue == EvidenceUuid);
+        // Read again, the data compares equal.
+        Assert.Equal(view, Assert.Single(Run("Get-HPPlatformCertificateData -PlatformCertificate $p", ("p", file))));
         File.Delete(file);
     }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using IXVEVO.PlatformCertificate.TCG.Commons.Models.Sequence;
 using IXVEVO.PlatformCertificate.Validation.Commons.Utilities;
@@ -46,6 +47,41 @@ public sealed class PlatformCertificateComponentView
     public CertificateIdentifier ComponentPlatformCert { get; init; }
 
     public UriReference ComponentPlatformCertUri { get; init; }
+
+    /// <summary>
+    /// The ASN.1 parts compare by their encoding and the addresses in order, so views built
+    /// separately from the same identifier are equal. GetHashCode hashes the same fields.
+    /// </summary>
+    public override bool Equals(object obj)
+        => obj is PlatformCertificateComponentView other &&
+           Type == other.Type &&
+           NonEnumerableUtility.IsEqual(ComponentClass, other.ComponentClass) &&
+           ComponentManufacturer == other.ComponentManufacturer &&
+           ComponentModel == other.ComponentModel &&
+           ComponentSerial == other.ComponentSerial &&
+           ComponentRevision == other.ComponentRevision &&
+           ComponentManufacturerId == other.ComponentManufacturerId &&
+           FieldReplaceable == other.FieldReplaceable &&
+           EnumerableUtility.SequenceEqual(ComponentAddresses, other.ComponentAddresses) &&
+           NonEnumerableUtility.IsEqual(ComponentPlatformCert, other.ComponentPlatformCert) &&
+           NonEnumerableUtility.IsEqual(ComponentPlatformCertUri, other.ComponentPlatformCertUri);
+
+    public override int GetHashCode()
+    {
+        var hashCode = new HashCode();
+        hashCode.Add(Type);
+        hashCode.Add(ComponentClass);
+        hashCode.Add(ComponentManufacturer);
+        hashCode.Add(ComponentModel);
+        hashCode.Add(ComponentSerial);
+        hashCode.Add(ComponentRevision);
+        hashCode.Add(ComponentManufacturerId);
+        hashCode.Add(FieldReplaceable);
+        EnumerableUtility.AddSequence(ref hashCode, ComponentAddresses);
+        hashCode.Add(ComponentPlatformCert);
+        hashCode.Add(ComponentPlatformCertUri);
+        return hashCode.ToHashCode();
+    }
 
     /// <summary>
     /// Matches exact, case-sensitive strings. Several class values share the NIC label, and the
