@@ -1,12 +1,15 @@
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using IXVEVO.PlatformCertificate.TCG.Commons.Models.ObjectIdentifier;
+using IXVEVO.PlatformCertificate.Validation.Collector.TPM.Services;
 using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Models;
 using IXVEVO.PlatformCertificate.Validation.Collector.WMI.Services;
 using IXVEVO.PlatformCertificate.TCG.Commons.Models.Sequence;
 using IXVEVO.PlatformCertificate.Validation.Commons.Models.DataInputs;
 using IXVEVO.PlatformCertificate.Validation.Commons.Models.Views;
 using IXVEVO.PlatformCertificate.Validation.Epsc.Services;
+using IXVEVO.PlatformCertificate.Validation.Parser.Models;
+using IXVEVO.PlatformCertificate.Validation.Parser.Services;
 using IXVEVO.PlatformCertificate.Validation.Validator.Constants;
 using IXVEVO.PlatformCertificate.Validation.Validator.Services;
 using Xunit;
@@ -72,6 +75,36 @@ public class ValidationRulesTests
         Assert.Equal(ErrorReasons.ComponentOnlyOnCertificate, storage[0].FieldValidationResults.First().ReasonMessage);
         Assert.False(storage[1].HasCriticalMismatches);
         Assert.Equal(ErrorReasons.ComponentOnlyOnSystem, storage[2].FieldValidationResults.First().ReasonMessage);
+    }
+
+    private sealed class VendorCab(CabFileCertificates certificates, byte[] endorsementCertificate) : ICabFileService, IEndorsementCertificateService
+    {
+        public CabFileCertificates Load(string cabFileLocation) => certificates;
+        public byte[] LoadEndorsementCertificateFromTpm() => endorsementCertificate;
+        public bool IsCertificateHolderFromDevice(Org.BouncyCastle.X509.AttributeCertificateHolder certificateHolder) => false;
+    }
+
+    [Fact]
+    public async Task ASelfSignedVendorRootThatNamesItsOwnKeyEndsTheWalkUpTheCabinetsRoots()
+    {
+        using var rootKey = ECDsa.Create(ECCurve.NamedCurves.nistP256);
+        var rootRequest = new CertificateRequest("CN=Vendor Root CA, O=IXVEVO Test", rootKey, HashAlgorithmName.SHA256);
+        var rootKeyId = new X509SubjectKeyIdentifierExtension(rootRequest.PublicKey, false);
+        rootRequest.CertificateExtensions.Add(new X509BasicConstraintsExtension(true, false, 0, true));
+        rootRequest.CertificateExtensions.Add(rootKeyId);
+        rootRequest.CertificateExtensions.Add(X509AuthorityKeyIdentifierExtension.CreateFromSubjectKeyIdentifier(rootKeyId));
+        using var root = rootRequest.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1));
+        using var ekKey = ECDsa.Create(ECCurve.NamedCurves.nistP256);
+        var ekRequest = new CertificateRequest("CN=Simulated EK", ekKey, HashAlgorithmName.SHA256);
+        ekRequest.CertificateExtensions.Add(X509AuthorityKeyIdentifierExtension.CreateFromSubjectKeyIdentifier(rootKeyId));
+        using var ek = ekRequest.Create(root, DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddDays(1), [1]);
+        var cab = new VendorCab(new CabFileCertificates { RootCertificates = [root] }, ek.RawData);
+
+        var result = await Task.Run(() => new CertificateValidatorService(endorsementCertificateService: cab, cabFileService: cab).ValidateTpmCredentials("vendor.cab"))
+            .WaitAsync(TimeSpan.FromSeconds(30));
+
+        Assert.False(result.HasCriticalMismatches);
+        Assert.Null(result.IcaValidationResults);
     }
 
     [Fact]

@@ -250,9 +250,9 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
         /// Walks upward from the current root through the cabinet's root certificates, so a root
         /// that is itself issued by another root is reported as an intermediate and the topmost
         /// issuer becomes the root. Each step pushes one result onto the stack, so the stack's top
-        /// is the link nearest the true root. The loop ends only when no root certificate passes
-        /// ValidateIca against the current one; a self-signed root in the list that passes against
-        /// itself would keep the loop going.
+        /// is the link nearest the true root. The loop ends when no other root certificate passes
+        /// ValidateIca against the current one; the current root itself is skipped, so a
+        /// self-signed root ends the walk.
         /// </summary>
         private (X509Certificate2, X509Certificate2) FindTrueRootCa(
             CabFileCertificates tpmCertificates,
@@ -264,7 +264,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
             do
             {
                 //In cases where the ICA is issued by the PSIF Root CA, the RCA is the parent of the PSIF Root CA.
-                parentRootCa = tpmCertificates.RootCertificates.FirstOrDefault(rca => !ValidateIca(validRootCa, rca).HasCriticalMismatches);
+                parentRootCa = tpmCertificates.RootCertificates.FirstOrDefault(rca => !rca.Equals(validRootCa) && !ValidateIca(validRootCa, rca).HasCriticalMismatches);
                 if (parentRootCa != null)
                 {
                     // The first parent found turns the original root into the intermediate, but
@@ -365,8 +365,8 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
 
         /// <summary>
         /// The issuer passes when its subject key identifier equals the endorsement certificate's
-        /// authority key identifier and its subject matches the endorsement issuer. A null issuer
-        /// gives a null subject to the comparison rather than throwing at that point.
+        /// authority key identifier, its subject matches the endorsement issuer and its public key
+        /// verifies the endorsement certificate's signature.
         /// </summary>
         private CertificateValidationResult ValidateEndorsementCertificate(X509Certificate2 endorsementCertificate,
             X509Certificate2 certificate)
@@ -376,6 +376,9 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
 
             var isPassedSkiMatch = StringUtility.IsEqual(certSubjectKeyIdentifier, endorsementAuthorityKeyIdentifier);
             var isPassedCnMatch = DistinguishedNameUtility.IsValidDn(endorsementCertificate.Issuer, certificate?.Subject);
+            var signatureValid = VerifyCertificateSignature(
+                new X509CertificateParser().ReadCertificate(endorsementCertificate.RawData),
+                new X509CertificateParser().ReadCertificate(certificate.RawData));
 
             var authorityIssuerField = new FieldValidationResult(
                 "Authority Issuer",
@@ -384,13 +387,18 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
 
             return new CertificateValidationResult(
                 "Endorsement Certificate",
-                new List<FieldValidationResult>(2) {
+                new List<FieldValidationResult>(3) {
                     new FieldValidationResult(
                         "Authority Key Identifier",
                         certSubjectKeyIdentifier,
                         endorsementAuthorityKeyIdentifier,
                         isPassedSkiMatch),
                     authorityIssuerField,
+                    new FieldValidationResult(
+                        "Signature",
+                        "Valid signature",
+                        signatureValid ? "Valid signature" : "Invalid signature",
+                        signatureValid),
                 });
         }
 
