@@ -208,6 +208,12 @@ public sealed class DeviceJobsTests : IDisposable
             var result = RunOne<TpmCredentialsValidationResult>(script, cab);
             Assert.False(result.HasCriticalMismatches);
             Assert.Equal("CN=Test TPM Root CA, O=IXVEVO Test", Assert.Single(result.IcaValidationResults).FieldValidationResults.Single(f => f.Type == "Authority Issuer").ActualValue);
+
+            // The same CAB with its first file's date (in the CFFILE entry at 0x44) changed after signing.
+            var altered = File.ReadAllBytes(DataFile("tpm-chain.cab"));
+            altered[0x50] ^= 1;
+            File.WriteAllBytes(Path.Combine(_folder, "altered.cab"), altered);
+            Assert.Contains("digest does not match", RunError(script, ("c", (object)Path.Combine(_folder, "altered.cab"))));
         }
         finally
         {

@@ -3,8 +3,11 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Utilities
     using IXVEVO.PlatformCertificate.Validation.Commons.Exceptions;
     using Serilog;
     using System;
+    using System.Buffers.Binary;
+    using System.Formats.Asn1;
     using System.IO.Compression;
     using System.Linq;
+    using System.Security.Cryptography;
     using System.Security.Cryptography.Pkcs;
     using System.Security.Cryptography.X509Certificates;
 
@@ -12,8 +15,8 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Utilities
     {
         /// <summary>
         /// Returns true or throws; it never returns false. The CMS signature is checked without
-        /// chain validation because of CheckSignature(true), and the chain and organization are
-        /// then checked separately.
+        /// chain validation because of CheckSignature(true), the file hash it signs is compared
+        /// with the CAB's own hash, and the chain and organization are then checked separately.
         /// </summary>
         public static bool IsSignedAndTrusted(byte[] cabFileData)
         {
@@ -31,6 +34,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Utilities
                 }
 
                 signedCms.CheckSignature(true);
+                VerifyCabDigest(signedCms, cabFileData);
                 VerifyMicrosoftSigner(signedCms);
 
                 return true;
@@ -47,6 +51,34 @@ namespace IXVEVO.PlatformCertificate.Validation.Parser.Utilities
             catch (Exception ex)
             {
                 throw TpmCredentialValidationException.CabSignatureError(ex.Message, ex);
+            }
+        }
+
+        /// <summary>
+        /// Compares the DigestInfo of the signed SpcIndirectDataContent with the CAB's Authenticode
+        /// hash: the header without reserved1 (bytes 4-7) and bytes 34-55 (iCabinet up to and past
+        /// the signature's offset and size in the reserve area), then the rest of the file up to the
+        /// signature, whose offset is at byte 44.
+        /// </summary>
+        private static void VerifyCabDigest(SignedCms signedCms, byte[] cab)
+        {
+            var content = new AsnReader(signedCms.ContentInfo.Content, AsnEncodingRules.BER).ReadSequence();
+            content.ReadEncodedValue();
+            var digestInfo = content.ReadSequence();
+            var algorithm = HashAlgorithmName.FromOid(digestInfo.ReadSequence().ReadObjectIdentifier());
+            var signedDigest = digestInfo.ReadOctetString();
+
+            // Flag 0x0004 (cfhdrRESERVE_PRESENT) says the header has the reserve area.
+            int signatureOffset = cab.Length >= 60 && (cab[30] & 4) != 0 ? BinaryPrimitives.ReadInt32LittleEndian(cab.AsSpan(44)) : -1;
+            if (signatureOffset < 60 || signatureOffset > cab.Length)
+            {
+                throw TpmCredentialValidationException.CabSignatureError("CAB header has no valid signature offset");
+            }
+
+            var hashed = cab[..4].Concat(cab[8..34]).Concat(cab[56..signatureOffset]).ToArray();
+            if (!CryptographicOperations.HashData(algorithm, hashed).SequenceEqual(signedDigest))
+            {
+                throw TpmCredentialValidationException.CabSignatureError("CAB file digest does not match the signed digest");
             }
         }
 
