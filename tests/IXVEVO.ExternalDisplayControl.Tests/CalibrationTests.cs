@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO.Ports;
 using System.Reflection;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.ColorPrimary;
+using IXVEVO.ExternalDisplayControl.ColorCalibration.Colorimeters;
+using IXVEVO.ExternalDisplayControl.ColorCalibration.Common;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Helper;
 using IXVEVO.ExternalDisplayControl.ColorCalibration.Model;
 using Xunit;
@@ -81,6 +84,42 @@ namespace IXVEVO.ExternalDisplayControl.Tests
             getRgbColor.Invoke(null, new object[] { 0, rgb });
 
             Assert.Equal(new[] { 1, 2, 3 }, rgb);
+        }
+
+        [Fact]
+        public void HdrPqEncodingNormalisesAbsoluteLuminanceBy10000()
+        {
+            MethodInfo nonLinearLms = typeof(HDRValidation).GetMethod("NonLinearLMS", BindingFlags.NonPublic | BindingFlags.Static);
+
+            Assert.Equal(0.508, (double)nonLinearLms.Invoke(null, new object[] { 100.0 }), 0.001);
+        }
+
+        [Fact]
+        public void HdrValidationRunTwiceShowsTheSameAdditionalPatternColour()
+        {
+            CalibrationLogger.Instance.Logger ??= new NullLogger();
+            var validation = new HDRValidation();
+            MethodInfo performValidate = typeof(HDRValidation).GetMethod("PerformValidate", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            // No display is set up, so each run stops at its first display call.
+            for (int run = 0; run < 2; run++)
+            {
+                Assert.ThrowsAny<Exception>(() => performValidate.Invoke(validation, new object[] { default(ColorspaceData), null }));
+            }
+
+            var results = (ValidationData[])typeof(HDRValidation).GetField("HDRValidationResult", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(validation);
+            // Slot 23, after the validation patterns, holds "Blue 100", 8-bit 255 widened once.
+            Assert.Equal(1023, results[23].HDRColor.B);
+        }
+
+        [Fact]
+        public void CrMeasurementOnAClosedPortReturnsFalse()
+        {
+            object device = Activator.CreateInstance(typeof(Colorimeter).Assembly.GetType("IXVEVO.ExternalDisplayControl.ColorCalibration.Colorimeters.CRDevice"), true);
+            device.GetType().GetField("serialPort", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(device, new SerialPort());
+            var meas = new XYZ();
+
+            Assert.False(((Colorimeter)device).MeasureXYZ(ref meas));
         }
     }
 }

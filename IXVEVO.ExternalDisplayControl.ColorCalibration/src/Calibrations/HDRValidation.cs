@@ -60,9 +60,8 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
             new HDRCCPattern{ R = 71, G = 94, B = 104, Name = "Cyan"},
         };
         /// <summary>
-        /// This is an instance array that PerformValidate overwrites with 10-bit values. A second
-        /// call on the same instance would widen them again, so 255 would become 1023 and then
-        /// 4095.
+        /// These are 8-bit codes. PerformValidate widens them to 10 bits for the results only and
+        /// leaves this array unchanged, so every run on the same instance shows the same colours.
         /// </summary>
         internal readonly HDRAddtionalPattern[] HDRAddtionalPatterns =
         {
@@ -92,15 +91,16 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
         };
 
         /// <summary>
-        /// PQ-style encoding of one LMS component. The input must be non-negative, because Math.Pow
-        /// with a fractional exponent returns NaN for negative x.
+        /// PQ (SMPTE ST 2084) encoding of one LMS component given in absolute cd/m2, normalised by
+        /// the 10000 cd/m2 PQ peak. The input must be non-negative, because Math.Pow with a
+        /// fractional exponent returns NaN for negative x.
         /// </summary>
         private static double NonLinearLMS(double x)
         {
             double m1 = 0.1593017578125, m2 = 78.84375;
             double c1 = 0.8359375, c2 = 18.8515625, c3 = 18.6875;
 
-            double poww = Math.Pow(x, m1);
+            double poww = Math.Pow(x / 10000, m1);
 
             return Math.Pow((c1 + c2 * poww) / (1 + c3 * poww), m2);
         }
@@ -156,8 +156,8 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Calibrations
                 {
                     var Color = HDRAddtionalPatterns[c].Color;
                     var TenBitConvertedRGB = ConvertTo10Bit(Color.R, Color.G, Color.B);
-                    HDRAddtionalPatterns[c].Color = new RGBHDR(TenBitConvertedRGB.Item1, TenBitConvertedRGB.Item2, TenBitConvertedRGB.Item3);
-                    HDRValidationResult[startIndex++] = new ValidationData(HDRAddtionalPatterns[c].Color, HDRAddtionalPatterns[c].Name);
+                    RGBHDR HDRColor = new RGBHDR(TenBitConvertedRGB.Item1, TenBitConvertedRGB.Item2, TenBitConvertedRGB.Item3);
+                    HDRValidationResult[startIndex++] = new ValidationData(HDRColor, HDRAddtionalPatterns[c].Name);
                 }
 
                 for (int i = 0; i < ValidationPatterns.Length; i++)
