@@ -334,14 +334,13 @@ internal class CRDevice : Colorimeter
         string readXyCommand = "RM XYZ\r\n";
         #region CR90 trigger measurement
 
-        // This write sits outside the try, so a closed or missing port throws to the caller here.
-        this.serialPort?.Write(triggerMeasurement);
-
         int retry = 15;
         int delay = crSleep;
         string dataString = string.Empty;
         try
         {
+            this.serialPort?.Write(triggerMeasurement);
+
             // Back-off polling: waits start at 200 ms and grow by 1.5 each time (200, 300, 450,
             // 675, ...), allowing long integrations before giving up after 15 tries.
             for (int i = 0; i < retry; ++i)
