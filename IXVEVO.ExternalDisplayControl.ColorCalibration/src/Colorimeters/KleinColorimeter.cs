@@ -119,9 +119,13 @@ public class KleinColorimeter : Colorimeter
         int avg = 1; // default Avg
         double x = 0, y = 0, z = 0;
 
-        // The result of Measure is ignored; the method returns true with whatever values the call
-        // left, zeros if none were written.
-        NativeKleinApi.Measure(this.DevHandle, avg, ref x, ref y, ref z);
+        // A non-zero return means failure, and no measurement is reported.
+        if (NativeKleinApi.Measure(this.DevHandle, avg, ref x, ref y, ref z) != 0)
+        {
+            this.logger?.WriteLog(EventLevel.Error, "Measure() failed");
+            return false;
+        }
+
         meas.X = x;
         meas.Y = y;
         meas.Z = z;
