@@ -1440,6 +1440,7 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
                 return false;
             }
 
+            initBackLight = (byte)backlight;
             return true;
         }
 
@@ -1788,8 +1789,8 @@ namespace IXVEVO.ExternalDisplayControl.ColorCalibration.Helper
             if (Math.Abs(maxLuminance - (inputLuminance / 100f)) <= luminanceMargin)
             {
                 Logger.WriteLog(EventLevel.Informational, $"RealtekGLHubCommandHelper: LuminanceCalibration luminance is in the target range");
-                // Luminance is already on target, so the backlight found by an earlier
-                // AdjustBackLight is written again. It is 0 if none has run.
+                // Luminance is already on target, so the backlight last set by SetBacklight is
+                // written again.
                 adjustedBacklight = initBackLight;
 
             }
