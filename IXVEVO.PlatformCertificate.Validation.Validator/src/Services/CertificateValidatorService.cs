@@ -376,9 +376,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
 
             var isPassedSkiMatch = StringUtility.IsEqual(certSubjectKeyIdentifier, endorsementAuthorityKeyIdentifier);
             var isPassedCnMatch = DistinguishedNameUtility.IsValidDn(endorsementCertificate.Issuer, certificate?.Subject);
-            var signatureValid = VerifyCertificateSignature(
-                new X509CertificateParser().ReadCertificate(endorsementCertificate.RawData),
-                new X509CertificateParser().ReadCertificate(certificate.RawData));
+            var signatureValid = VerifyCertificateSignature(endorsementCertificate, certificate);
 
             var authorityIssuerField = new FieldValidationResult(
                 "Authority Issuer",
@@ -446,9 +444,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
         }
 
         /// <summary>
-        /// Returns a result with no fields when either certificate is null. The certificates are
-        /// re-parsed with BouncyCastle so that the same signature check is used for both
-        /// certificate types.
+        /// Returns a result with no fields when either certificate is null.
         /// </summary>
         private CertificateValidationResult ValidateIca(X509Certificate2 ica, X509Certificate2 rootCa)
         {
@@ -472,9 +468,7 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
                 ica.Issuer,
                 isPassedCnMatch);
 
-            var bcIca = new X509CertificateParser().ReadCertificate(ica.RawData);
-            var bcRca = new X509CertificateParser().ReadCertificate(rootCa.RawData);
-            var signatureValid = VerifyCertificateSignature(bcIca, bcRca);
+            var signatureValid = VerifyCertificateSignature(ica, rootCa);
 
             var signatureValidationField = new FieldValidationResult(
                 "Signature",
@@ -812,6 +806,15 @@ namespace IXVEVO.PlatformCertificate.Validation.Validator.Services
                 return false;
             }
         }
+
+        /// <summary>
+        /// The certificates are re-parsed with BouncyCastle so that the same signature check is
+        /// used for both certificate types.
+        /// </summary>
+        private static bool VerifyCertificateSignature(X509Certificate2 certificate, X509Certificate2 issuerCertificate)
+            => VerifyCertificateSignature(
+                new X509CertificateParser().ReadCertificate(certificate.RawData),
+                new X509CertificateParser().ReadCertificate(issuerCertificate.RawData));
 
         private static bool VerifyPlatformCertificateSignature(Org.BouncyCastle.X509.X509V2AttributeCertificate platformCertificate, Org.BouncyCastle.X509.X509Certificate issuerCertificate)
         {
