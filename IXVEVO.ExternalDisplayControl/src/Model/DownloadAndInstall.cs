@@ -83,11 +83,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
                 string baseURLpath = url ?? $"{MonitorHelper.Instance.BaseFtpUrl}{_deviceBridge}{Path.DirectorySeparatorChar}{_windows}{Path.DirectorySeparatorChar}{_dbZipName}";
                 string downloadFolder = tempFolder ?? Path.Combine(Path.GetTempPath(), _hpdc, _deviceBridge);
 
-                if (!baseURLpath.Contains(MonitorHelper.Instance.BaseFtpUrl.Host)
-                    || !baseURLpath.Contains(MonitorHelper.Instance.BaseFtpUrl.Path)
-                    || !baseURLpath.Contains(_windows)
-                    || !baseURLpath.Contains(_dbZipName)
-                    || !Uri.TryCreate(baseURLpath, UriKind.Absolute, out _))
+                if (!IsDeviceBridgePackageUrl(baseURLpath))
                 {
                     return result;
                 }
@@ -127,12 +123,7 @@ namespace IXVEVO.ExternalDisplayControl.Model
                 if (!MonitorHelper.Instance.ValidateFilePath(downloadFolder))
                     return FirmwareFlashStatus.InvalidParameters;
 
-                Uri baseURLResult;
-                if (!baseURLpath.Contains(MonitorHelper.Instance.BaseFtpUrl.Host)
-                    || !baseURLpath.Contains(MonitorHelper.Instance.BaseFtpUrl.Path)
-                    || !baseURLpath.Contains(_windows)
-                    || !baseURLpath.Contains(_dbZipName)
-                    || !Uri.TryCreate(baseURLpath, UriKind.Absolute, out baseURLResult))
+                if (!IsDeviceBridgePackageUrl(baseURLpath))
                 {
                     return FirmwareFlashStatus.InvalidParameters;
                 }
@@ -161,6 +152,18 @@ namespace IXVEVO.ExternalDisplayControl.Model
         /// Starts the download thread.
         /// </summary>
         /// <returns>FirmwareFlashStatus</returns>
+        /// <summary>
+        /// The device bridge package is taken only from the firmware site's host and path.
+        /// </summary>
+        private bool IsDeviceBridgePackageUrl(string url)
+        {
+            return url.Contains(MonitorHelper.Instance.BaseFtpUrl.Host)
+                && url.Contains(MonitorHelper.Instance.BaseFtpUrl.Path)
+                && url.Contains(_windows)
+                && url.Contains(_dbZipName)
+                && Uri.TryCreate(url, UriKind.Absolute, out _);
+        }
+
         private FirmwareFlashStatus StartDownloadThread(string downloadURL, string downloadFolder)
         {
             _logger.WriteLog(EventLevel.Informational, "DeviceBridgeViewModel : StartDownloadThread");
